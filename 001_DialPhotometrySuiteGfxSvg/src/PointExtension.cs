@@ -1,0 +1,54 @@
+using System.Globalization;
+using System.Text;
+using Dial.PhotometrySuite.Gfx.Interface;
+
+namespace Dial.PhotometrySuite.Gfx.Svg;
+
+internal static class PointExtension
+{
+	/// <summary>
+	/// Builds a points attribute of space-separated x,y pairs. For example, (1.5,2) and (3,4) give
+	/// "1.5,2 3,4 ", and SVG accepts the trailing space. The invariant culture keeps the dot as the
+	/// decimal mark, so a comma only ever separates x from y.
+	/// </summary>
+	public static string Transform(this Point2D[] points)
+	{
+		var builder = new StringBuilder();
+
+		foreach (var item in points)
+		{
+			builder.Append(string.Format(CultureInfo.InvariantCulture, "{0},{1} ", item.X, item.Y));
+		}
+
+		return builder.ToString();
+	}
+}
+public class Polygon : Interface.Base.Polygon
+{
+	public Polygon(Point2D[] points, IStrokeAndFillStyle strokeAndFillStyle, IClipPath clipPath = null) : base(points, strokeAndFillStyle, clipPath)
+	{
+	}
+	
+	public override void Draw(IGfxDevice gfx)
+	{
+		// Falls back to the shared clip area when no clip path is set.
+		var clippingAreaReference = CommonValues.ClippingAreaReference;
+
+		if (this.ClipPath != null)
+		{
+			clippingAreaReference = $"clip-path='url(#{this.ClipPath.Id})'";
+		}
+		
+		var builder = (StringBuilder) gfx.Device;
+		
+		builder.AppendLine(string.Format(CultureInfo.InvariantCulture, "<polygon points='{0}' {1} {2}/>", this.Points.Transform(), this.StrokeAndFillStyle.Transform(), clippingAreaReference));
+	}
+
+	/// <summary>
+	/// Only the geometry, for embedding inside a clipPath element.
+	/// </summary>
+	public override object Transform()
+	{
+		return string.Format(CultureInfo.InvariantCulture, "<polygon points='{0}' />", this.Points.Transform());
+	}
+}

@@ -1,0 +1,93 @@
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Charts.DataImpl.IsolucChartsSettingsDefaultCalculator;
+using Dial.PhotometrySuite.Core.Public;
+
+namespace Dial.PhotometrySuite.Charts.DataImpl;
+
+/// <summary>
+/// Settings for isolux charts. Lengths, counts and the light-centre height start at zero. Only the
+/// constructor that takes photometry data fills them in.
+/// </summary>
+public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
+{
+    public IsoluxChartSettings()
+    {
+        TextForAbcissa = Defaults.HorizontalAxisForIsoluxChart;
+        TextForMajorAxis = Defaults.VerticalAxisForIsoluxChart;
+
+        XLength = 0;
+        YLength = 0;
+
+        XCount = 0;
+        YCount = 0;
+        LightCenterHeight = 0;
+        LumPosition = LumPosition.BelowLum;
+
+        BodyShape = BodyShape.Cylindrical;
+        XLengthBody = 0;
+        YLengthBody = 0;
+
+        IlluminanceThresholdValues = new List<double>();
+        PlaneConfiguration = new List<PathSettings>();
+
+        LeftScaleWidth = 50;
+        TopScaleHeight = 20;
+
+        IsPhotometryFileIes = false;
+        ShouldBeRotated = false;
+
+        DefaultValuesAleradyCalculated = false;
+    }
+
+    /// <summary>
+    /// Chains to the parameterless constructor first, so the calculator overwrites its zero
+    /// defaults and not the other way round. The flag is set only if the calculation returns
+    /// without throwing.
+    /// </summary>
+    public IsoluxChartSettings(IPhotometryData data) : this()
+    {
+        IsoluxChartsSettingsDefaultCalculator.CalculateDefaultSettingsValues(
+            data, this);
+
+        DefaultValuesAleradyCalculated = true;
+    }
+
+    public string TextForAbcissa { get; set; }
+
+    public string TextForMajorAxis { get; set; }
+
+    public double XLength { get; set; }
+
+    public double YLength { get; set; }
+
+    public int XCount { get; set; }
+
+    public int YCount { get; set; }
+
+    public double LightCenterHeight { get; set; }
+
+    public LumPosition LumPosition { get; set; }
+
+    public BodyShape BodyShape { get; set; }
+
+    public double XLengthBody { get; set; }
+
+    public double YLengthBody { get; set; }
+
+    public List<double> IlluminanceThresholdValues { get; set; }
+
+    public List<PathSettings> PlaneConfiguration { get; set; }
+
+    public int LeftScaleWidth { get; set; }
+
+    public int TopScaleHeight { get; set; }
+
+    public bool IsPhotometryFileIes { get; set; }
+
+    public bool ShouldBeRotated { get; set; }
+
+    /// <summary>
+    /// Get-only, so only a constructor can set it.
+    /// </summary>
+    public bool DefaultValuesAleradyCalculated { get; }
+}

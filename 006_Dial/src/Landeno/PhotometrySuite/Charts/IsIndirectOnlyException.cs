@@ -1,0 +1,16 @@
+using System;
+using Landeno.PhotometrySuite.ErrorHandling.Public;
+
+namespace Landeno.PhotometrySuite.Charts
+{
+    /// <summary>
+    /// Signals a distribution that is indirect only, leaving no downward curve to plot.
+    /// </summary>
+    [Serializable]
+    public class IsIndirectOnlyException : PhotometrySuiteException
+    {
+        public IsIndirectOnlyException(string paramName, string message) : base(paramName, message)
+        {
+        }        
+    }
+}

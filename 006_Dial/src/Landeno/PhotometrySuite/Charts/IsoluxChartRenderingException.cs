@@ -1,0 +1,25 @@
+using System;
+using Landeno.PhotometrySuite.ErrorHandling.Public;
+
+namespace Landeno.PhotometrySuite.Charts
+{
+    /// <summary>
+    /// Wraps a failure while rendering the isolux chart, keeping the parameter name and the
+    /// underlying cause.
+    /// </summary>
+    [Serializable]
+    public class IsoluxChartRenderingException : PhotometrySuiteException
+    {
+        /// <summary>
+        /// Use this overload when no inner exception is available.
+        /// </summary>
+        public IsoluxChartRenderingException(string paramName, string message) : base(paramName, message)
+        {
+        }
+
+        public IsoluxChartRenderingException(string paramName, string message, Exception inner)
+            : base(paramName, message, inner)
+        {
+        }
+    }    
+}

@@ -1,0 +1,24 @@
+using System;
+using Landeno.PhotometrySuite.ErrorHandling.Public;
+
+namespace Landeno.PhotometrySuite.Charts
+{
+    /// <summary>
+    /// Wraps a failure while rendering the polar chart, keeping the parameter name and the
+    /// underlying cause.
+    /// </summary>
+    [Serializable]
+    public class PolarLdcChartRenderingException : PhotometrySuiteException
+    {
+        /// <summary>
+        /// Use this overload when no inner exception is available.
+        /// </summary>
+        public PolarLdcChartRenderingException(string paramName, string message) : base(paramName, message)
+        {
+        }
+
+        public PolarLdcChartRenderingException(string paramName, string message, Exception inner) : base(paramName, message, inner)
+        {
+        }
+    }    
+}

@@ -1,0 +1,16 @@
+using System;
+using Landeno.PhotometrySuite.ErrorHandling.Public;
+
+namespace Landeno.PhotometrySuite.Charts
+{
+    /// <summary>
+    /// Signals that the symmetry information needed for a chart is absent.
+    /// </summary>
+    [Serializable]
+    public class SymmetryIsMissingException : PhotometrySuiteException
+    {
+        public SymmetryIsMissingException(string paramName, string message) : base(paramName, message)
+        {
+        }        
+    }
+}

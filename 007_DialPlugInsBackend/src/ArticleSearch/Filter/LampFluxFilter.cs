@@ -1,0 +1,50 @@
+using System.Linq;
+using Dial.PlugInComponents.Model;
+using Dial.PlugIns.Models.Filter;
+
+namespace Dial.PlugIns.Backend.ArticleSearch.Filter
+{
+    internal class LampFluxFilter : IFilter
+    {
+        private readonly Range<double> _selectedRange;
+
+        public LampFluxFilter(Range<double> selectedRange)
+        {
+            _selectedRange = selectedRange;
+        }
+
+        public bool IsMatch(Article article)
+        {
+            if(_selectedRange == null)
+            {
+                return true;
+            }
+
+            // A single lamp whose flux lies within the range, bounds included, is enough.
+            if (article.Lamps.Any(l => l.Flux >= _selectedRange.Min && l.Flux <= _selectedRange.Max))
+            {
+                return true;
+            }
+
+			// Modules are checked only against the minimum, so a module flux above the maximum
+			// still matches.
+			if (article.Modules.Any())
+			{
+				double maxFlux = GetMaxFluxOfModules(article);
+				if (maxFlux >= _selectedRange.Min)
+				{
+					return true;
+				}
+			}
+
+			return false;
+        }
+
+        private double GetMaxFluxOfModules(Article article)
+        {
+	        // The flux of a module is the sum of its channel lamp fluxes, and the largest module
+	        // total is used.
+	        return article.Modules.Select(m => m.Channels.Sum(c => c.Lamp.Flux)).Max();
+        }
+    }
+}
