@@ -84,6 +84,7 @@ namespace Dial.Tests.Backend
         [InlineData(SortValue.ArticleName, SortOrder.Descending, "E-300,P-200,D-100")]
         [InlineData(SortValue.Power, SortOrder.Ascending, "E-300,D-100,P-200")]
         [InlineData(SortValue.Efficacy, SortOrder.Descending, "P-200,D-100,E-300")]
+        [InlineData(SortValue.ColourTemperature, SortOrder.Ascending, "E-300,D-100,P-200")] // "3000K" counts as 3000
         [InlineData(SortValue.OrderingNumber, SortOrder.Descending, "E-300,D-100,P-200")]
         public void SorterOrdersByChosenKey(SortValue sortValue, SortOrder order, string expectedNumbers)
         {

@@ -34,7 +34,7 @@ namespace Dial.Tests.Backend
         [InlineData("light colour WHITE", "D-100,P-200")]
         [InlineData("emergency only", "E-300")]
         [InlineData("emergency combined", "P-200")]
-        [InlineData("no emergency", "D-100")]
+        [InlineData("no emergency", "D-100")] // D-100 has no Leos
         [InlineData("warm white", "D-100")]
         [InlineData("daylight white", "E-300")]
         public void CriterionKeepsMatchingArticles(string criterion, string expectedNumbers)

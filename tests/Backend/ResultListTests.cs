@@ -28,9 +28,11 @@ namespace Dial.Tests.Backend
         [Fact]
         public void ConverterShowsPlaceholdersAdjustableColourAndNoEmergencyState()
         {
+            var kelvin = new ArticleToResultListArticleConverter().ConvertArticle(TestArticles.Create()[0]);
             var module = new ArticleToResultListArticleConverter().ConvertArticle(TestArticles.Create()[2]);
             var empty = new ArticleToResultListArticleConverter().ConvertArticle(new Article());
 
+            Assert.Equal("3000 " + Translations.KelvinUnit, kelvin.Cct);
             Assert.Equal(Translations.ColourAdjustable, module.Cct);
             Assert.Equal(new[] { "-", "-", "-", "-", "-" }, new[] { empty.Power, empty.Flux, empty.Efficacy, empty.Cct, empty.Dimensions });
             Assert.Equal(EmergencyLightingProperty.None, empty.EmergencyLightingProperty);
@@ -57,16 +59,19 @@ namespace Dial.Tests.Backend
         [Fact]
         public void DetailsOfArticleWithoutGroupsMountingOrEquipment()
         {
-            var article = new Article { Lamps = { new Lamp { DCLampType = "LED", Socket = Translations.NoSocket } } };
+            var article = new Article { NominalVoltage = "230 V", Lamps = { new Lamp { DCLampType = "LED", Socket = Translations.NoSocket } } };
 
             var details = new ArticleDetailsGenerator().GetArticleDetails(article, new LocalizedConfiguration { Group1DisplayName = "Family" });
+            var moduleWithoutLamps = new ArticleDetailsGenerator().GetArticleDetails(TestArticles.Create()[2], new LocalizedConfiguration());
 
             Assert.Equal(new Dictionary<string, string>
             {
+                [Translations.NominalVoltage] = "230 " + Translations.VoltUnit,
                 [Translations.LightSource] = "LED",
                 [Translations.NumberOfLamps] = "1",
-                [Translations.EmergencyLighting] = Translations.EmergencyLightingOnly
+                [Translations.EmergencyLighting] = Translations.NoEmergencyLighting
             }, details);
+            Assert.Equal(Translations.ColourAdjustable, moduleWithoutLamps[Translations.ColourTemperature]);
         }
     }
 }

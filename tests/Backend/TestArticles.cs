@@ -4,8 +4,9 @@ using Dial.PlugInComponents.Model;
 namespace Dial.Tests.Backend
 {
     /// <summary>
-    /// Three luminaires as the catalogue model holds them: a warm downlight, a neutral panel with
-    /// partial emergency lighting, and an emergency exit sign with a two-channel daylight module.
+    /// Three luminaires as the catalogue model holds them: a warm downlight without Leos, a
+    /// neutral panel with partial emergency lighting, and an emergency exit sign with a two-channel
+    /// daylight module.
     /// </summary>
     internal static class TestArticles
     {
@@ -19,7 +20,7 @@ namespace Dial.Tests.Backend
                 {
                     NodeId = 1, SortNo = 2, Name = "Alpha Downlight", Number = "D-100", DescriptionText = "Round recessed downlight",
                     Power = 10, Flux = 1000, TotalFlux = 1000, Diameter = 0.1, Height = 0.05, IkRating = "IK06",
-                    Lamps = { downlightLamp }, Equipments = { new Equipment { Lamps = { downlightLamp } } }, Leos = { new Leo() },
+                    Lamps = { downlightLamp }, Equipments = { new Equipment { Lamps = { downlightLamp } } },
                     Groups = { ["Group1"] = Group("Downlights") }, Regions = { new Region { Name = "EU" } },
                     MountingTypes = { new MountingTypeInfo { MountingType = "Recessed" } },
                     DCProtection = { new DcValue { Value = "IP44" } }, LSLabel = { new DcValue { Value = "CE" }, new DcValue { Value = "ENEC" } }

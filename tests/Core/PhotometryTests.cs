@@ -67,10 +67,12 @@ namespace Dial.Tests.Core
             Assert.Equal(data.DirectRatios, back.DirectRatios);
         }
 
-        [Fact]
-        public void Ies_IsReadAndExportedBackEqual()
+        [Theory]
+        [InlineData("1 1000 1 3")]
+        [InlineData("1 -1 1 3")] // absolute photometry
+        public void Ies_IsReadAndExportedBackEqual(string lampFields)
         {
-            var data = Parse("small.ies");
+            var data = ParseText(File.ReadAllText(DataFile("small.ies")).Replace("1 1000 1 3", lampFields));
 
             Assert.Equal(LdtSymmetry.HorizontalPlanes, data.Symmetry);
             Assert.Equal(new[] { 0.0, 90, 180, 270 }, data.CAngles);
@@ -84,16 +86,36 @@ namespace Dial.Tests.Core
             AssertSameDistribution(data, back);
             Assert.Equal((data.LeoLength, data.LeoWidth), (back.LeoLength, back.LeoWidth));
             Assert.Equal(data.ReadModel.ProductName, back.ReadModel.ProductName);
+
+            var ldtBack = ParseText(Dial.PhotometrySuite.Export.Module.CreateLdtExport().ExportAsText(data, new UTF8Encoding(false)));
+            Assert.Equal(90, ldtBack.Calculations.GetIntensity(InterpolationType.Linear, 90, 45, true), 9);
         }
 
         [Fact]
-        public void IesStreetExport_WritesTheRotatedPlanesFirst()
+        public void IesExport_WritesTheNadirMeanAndLeavesTheDataAsItWas()
         {
-            var lines = Dial.PhotometrySuite.Export.Module.CreateIesExport(ReferenceSystem.Street).ExportAsText(Parse("small.ies"), new UTF8Encoding(false)).Split('\n');
+            var data = ParseText(File.ReadAllText(DataFile("small.ies")).Replace("\n100 80 0", "\n70 80 0"));
+            var intensities = (double[])data.Intensities.Clone();
+
+            var back = ParseText(Dial.PhotometrySuite.Export.Module.CreateIesExport().ExportAsText(data, new UTF8Encoding(false)));
+
+            Assert.Equal(intensities, data.Intensities);
+            Assert.Equal(92.5, back.Intensities[0]);
+        }
+
+        [Fact]
+        public void IesStreetExport_WritesTheRotatedPlanesOnly()
+        {
+            var data = Parse("small.ies");
+            var text = Dial.PhotometrySuite.Export.Module.CreateIesExport(ReferenceSystem.Street).ExportAsText(data, new UTF8Encoding(false));
+            var lines = text.Split('\n');
             var gAnglesLine = Array.FindIndex(lines, l => l.Trim() == "0 45 90");
 
-            // Turned by 90°, C0 shows what C270 showed.
+            // Turned by 90°, C0 shows what C270 showed; the added C360 repeats C0.
+            Assert.Equal("0 90 180 270 360", lines[gAnglesLine + 1].Trim());
             Assert.Equal("100.000 90.000 10.000", lines[gAnglesLine + 2].Trim());
+            Assert.Equal(lines[gAnglesLine + 2], lines[gAnglesLine + 6]);
+            Assert.Equal(data.Calculations.GetIntensity(InterpolationType.Linear, 180, 45), ParseText(text, strict: true).Calculations.GetIntensity(InterpolationType.Linear, 270, 45), 9);
         }
 
         [Theory]

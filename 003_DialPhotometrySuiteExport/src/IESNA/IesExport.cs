@@ -14,7 +14,7 @@ namespace Dial.PhotometrySuite.Export.IESNA;
 
 /// <summary>
 /// Writes an LM-63-2002 file from the first light emitting object and the first equipment entry
-/// only. ReferenceSystem.Street adds a block of rows rotated by 90°.
+/// only. ReferenceSystem.Street writes the planes and rows of a copy rotated by 90°.
 /// </summary>
 internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : Base.Export, IIesExport
 {
@@ -115,7 +115,10 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
         var added360 = false;
         var planeCount = 0; // Total number of matrix columns
         var missingGAngles = new double[0]; // The missing g-angles between the last one and 180° if present as an array.
-        var cPlanes = GetCPlanes(leo, ref planeCount, ref added360);
+        // If Photometry Type is StreetLuminaire, the C-Planes are shifted by 90°: planes, their count and rows come from the rotated copy.
+        // Otherwise from a plain copy, so that the nadir mean below leaves the caller's data as it was.
+        var ldc = _refSystem == ReferenceSystem.Street ? DoRotationBy90Degrees(leo) : Core.Module.CreateLightDistribution(leo.Photometry.LightDistribution);
+        var cPlanes = GetCPlanes(ldc, ref planeCount, ref added360);
         var gAngles = GetGAngles(leo, ref missingGAngles);
         var photometryHeader = GetPhotometryHeader(luminaire, missingGAngles, planeCount);
 
@@ -123,41 +126,36 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
         WriteRow(ref rowCounter, gAngles, null, true);
         WriteRow(ref rowCounter, cPlanes, null, true);
 
-        // If Photometry Type is StreetLuminaire, the IES file needs to be modified. In this case the C-Planes are shifted by 90° and new Intensities need to be written.
-        if (_refSystem == ReferenceSystem.Street)
-        {
-            DoRotationBy90Degrees(leo, missingGAngles, ref rowCounter);
-        }
-
         // Write intensity values, one line per C-Plane
         // if last g-angle is not zero, no problems occur
-        EqualizeNadirValues(leo);
+        EqualizeNadirValues(ldc);
         // 360° must be taken into account for symmetrical photometries, i.e. when 180° was added
         if (added360)
         {
-            WriteRowsIfAdded360(planeCount, ref rowCounter, leo, missingGAngles);
+            WriteRowsIfAdded360(planeCount, ref rowCounter, leo, missingGAngles, ldc);
         }
         else
         {
-            WriteRows(planeCount, ref rowCounter, leo, missingGAngles);
+            WriteRows(planeCount, ref rowCounter, leo, missingGAngles, ldc);
         }
     }
 
     /// <summary>
-    /// Averages the G=0° intensity over all C-planes and writes that mean back into every plane, so
-    /// every plane reports the same value for the one nadir direction. Example: three planes with
-    /// 100, 110 and 120 cd at 0° all become 110. Returns early when the first G-angle is not zero.
+    /// Averages the G=0° intensity over all C-planes and writes that mean back into every plane of
+    /// the copy to be written, so every plane reports the same value for the one nadir direction.
+    /// Example: three planes with 100, 110 and 120 cd at 0° all become 110. Returns early when the
+    /// first G-angle is not zero.
     /// </summary>
-    private void EqualizeNadirValues(ILightEmittingObjectImmutable leo)
+    private void EqualizeNadirValues(ILightDistribution ldc)
     {
-        if (!leo.Photometry.GAngles[0].IsZero())
+        if (!ldc.GAngles[0].IsZero())
         {
             return;
         }
 
-        var intensities = leo.Photometry.IValues;
-        var planes = leo.Photometry.CAngles.Length; // Anzahl der C-Ebenen (Zeilen, standardmäßig 360°/5°C = 72)
-        var verticals = leo.Photometry.GAngles.Length; // Anzahl der verti. Winkel (Spalten, standardmäßig 180°/2,5°C = 72)
+        var intensities = ldc.IValues;
+        var planes = ldc.CAngles.Length; // Anzahl der C-Ebenen (Zeilen, standardmäßig 360°/5°C = 72)
+        var verticals = ldc.GAngles.Length; // Anzahl der verti. Winkel (Spalten, standardmäßig 180°/2,5°C = 72)
 
         // Summieren der Intensitäten bei 0°V über die einzelnen C-Pläne
         var total = 0.0;
@@ -178,34 +176,34 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
         }
     }
 
-    private void WriteRows(int planeCount, ref int rowCounter, ILightEmittingObjectImmutable leo, double[] missingGAngles)
+    private void WriteRows(int planeCount, ref int rowCounter, ILightEmittingObjectImmutable leo, double[] missingGAngles, ILightDistribution values)
     {
         for (var i = 0; i < planeCount; i++)
         {
-            WriteRow(ref rowCounter, GetIntensityValues(leo, missingGAngles, i), null, true);
+            WriteRow(ref rowCounter, GetIntensityValues(leo, missingGAngles, i, values), null, true);
         }
     }
 
     /// <summary>
     /// planeCount includes the appended 360° plane, which has no measured row. The real planes are
-    /// written first, and then the last real plane is repeated as the 360° row, so the row count
-    /// matches the header count. Example: 0..355° in 5° steps gives 72 rows plus a repeat of the
-    /// 355° row, 73 in all.
+    /// written first, and then the C0 row is repeated as the 360° row, so the row count matches the
+    /// header count. Example: 0..355° in 5° steps gives 72 rows plus a repeat of the 0° row, 73 in
+    /// all.
     /// </summary>
-    private void WriteRowsIfAdded360(int planeCount, ref int rowCounter, ILightEmittingObjectImmutable leo, double[] missingGAngles)
+    private void WriteRowsIfAdded360(int planeCount, ref int rowCounter, ILightEmittingObjectImmutable leo, double[] missingGAngles, ILightDistribution values)
     {
         planeCount--; // 360° oder 180° suchen
-        WriteRows(planeCount, ref rowCounter, leo, missingGAngles); // Alle Zeilen bis 180° oder 360° - 5°
+        WriteRows(planeCount, ref rowCounter, leo, missingGAngles, values); // Alle Zeilen bis 180° oder 360° - 5°
 
-        // Write last row (C180°) again, so that the file will be not corrupt shone by Relux app.
-        WriteRow(ref rowCounter, GetIntensityValues(leo, missingGAngles, planeCount - 1), null, true);
+        // Write the first row (C0°) again as C360°, so that the file will be not corrupt shone by Relux app.
+        WriteRow(ref rowCounter, GetIntensityValues(leo, missingGAngles, 0, values), null, true);
     }
 
     /// <summary>
-    /// Throws when there is no light distribution. Writes one row per C-angle of the rotated copy,
-    /// ahead of the regular intensity rows.
+    /// Throws when there is no light distribution. Returns a copy rotated by 90°, whose planes and
+    /// rows are written in place of the regular ones.
     /// </summary>
-    private void DoRotationBy90Degrees(ILightEmittingObjectImmutable leo, double[] missingGAngles, ref int rowCounter)
+    private ILightDistribution DoRotationBy90Degrees(ILightEmittingObjectImmutable leo)
     {
         if (leo.Photometry.LightDistribution is null)
         {
@@ -214,11 +212,7 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
 
         var ldtRotated = Core.Module.CreateLightDistribution(leo.Photometry.LightDistribution); // Clone
         ((IChangeableLightDistribution)ldtRotated).RotateZAxisBy(Std.C90Degree);
-
-        for (var i = 0; i < ldtRotated.CAngles.Count(); i++)
-        {
-            WriteRow(ref rowCounter, GetIntensityValues(leo, missingGAngles, i, ldtRotated), null, true);
-        }
+        return ldtRotated;
     }
 
     /// <summary>

@@ -6,12 +6,12 @@ namespace Dial.PlugIns.Backend.ArticleSearch
     static class EmergencyLightingPropertyDetector
     {
         /// <summary>
-        /// All emergency gives OnlyEmergency, some gives Both, none gives NoEmergency. With no
-        /// Leos, All is true, so such an article is reported as OnlyEmergency.
+        /// All emergency gives OnlyEmergency, some gives Both, none gives NoEmergency. An article
+        /// without Leos has no emergency lighting.
         /// </summary>
         public static Dial.PlugIns.Models.Enums.EmergencyLightingProperty GetEmergencyLightingProperty(PlugInComponents.Model.Article article)
         {
-            if (article.Leos.All(l => l.IsEmergency))
+            if (article.Leos.Any() && article.Leos.All(l => l.IsEmergency))
             {
                 return Dial.PlugIns.Models.Enums.EmergencyLightingProperty.OnlyEmergency;
             }

@@ -94,15 +94,15 @@ namespace Dial.PlugIns.Backend.ResultList
         }
 
         /// <summary>
-        /// Only the first lamp of the first equipment counts. Unparsable, zero or negative values
-        /// give 0, so such articles sort before all real temperatures when ascending.
+        /// Only the first lamp of the first equipment counts; a trailing k or K is dropped, as the
+        /// colour temperature query does. Unparsable, zero or negative values give 0, so such articles sort before all real temperatures when ascending.
         /// </summary>
         private double GetCct(Article article)
         {
             if (article?.Equipments?.FirstOrDefault()?.Lamps?.Any() == true)
             {
                 var successfulParsing = 
-                    int.TryParse(article.Equipments.First().Lamps.First().ColorTemperature, out var cct);
+                    int.TryParse(article.Equipments.First().Lamps.First().ColorTemperature?.TrimEnd('k', 'K'), out var cct);
                 var validCctValue = cct > 0;
                 if (successfulParsing && validCctValue)
                 {

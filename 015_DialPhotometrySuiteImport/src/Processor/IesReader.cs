@@ -109,7 +109,8 @@ namespace Dial.PhotometrySuite.Import.Public.Processor
 
             var calculations = (ILightDistributionCalculator)distribution;
             luminaire.LightOutputRatio = calculations.GetLightOutputRatio();
-            var equipment = (IEquipmentMutable)Core.Module.CreateEquipment(lampCount, keywords.GetValueOrDefault("LAMP", string.Empty),
+            // A negative lamp count marks absolute photometry in the model, as in Eulumdat.
+            var equipment = (IEquipmentMutable)Core.Module.CreateEquipment(isAbsolute ? -lampCount : lampCount, keywords.GetValueOrDefault("LAMP", string.Empty),
                 isAbsolute ? calculations.IntegratedFluxes.Sum : flux, string.Empty, string.Empty, inputWatts);
             equipment.BallastDesignation = keywords.GetValueOrDefault("BALLAST", string.Empty);
             equipment.BallastArticleNumber = keywords.GetValueOrDefault("BALLASTCAT", string.Empty);

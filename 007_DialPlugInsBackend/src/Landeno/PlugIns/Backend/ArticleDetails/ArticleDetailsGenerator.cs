@@ -125,15 +125,11 @@ namespace Dial.PlugIns.Backend.ArticleDetails
             // Strips every "v" after lower-casing, so "230V" and "230 v" both become "230"; a
             // value that reduces to "0" is skipped.
             if (!string.IsNullOrWhiteSpace(article.NominalVoltage) && !article.NominalVoltage.ToLower().Replace("v", "").Trim().Equals("0"))
-                AddDetail(details, Translations.NominalVoltage, article.NominalVoltage.ToLower().Replace("v", "") + " " + Translations.VoltUnit);
+                AddDetail(details, Translations.NominalVoltage, article.NominalVoltage.ToLower().Replace("v", "").Trim() + " " + Translations.VoltUnit);
         }
 
         private void LoadLampInfos(Dictionary<string, string> details, Article article)
         {
-            // Without lamps no lamp detail, including the lamp count, is added.
-            if (!article.Lamps.Any())
-                return;
-
             var lamps = article.Lamps;
             var defaultEquipmentLamp = GetDefaultEquipmentLamp(article);
             if (defaultEquipmentLamp != null && defaultEquipmentLamp.ColorIndex > 0)
@@ -149,6 +145,10 @@ namespace Dial.PlugIns.Backend.ArticleDetails
             {
                 AddDetail(details, Translations.ColourTemperature, colorTemperature + " " + Translations.KelvinUnit);
             }
+
+            // Without lamps no light source, socket or lamp count is added.
+            if (!article.Lamps.Any())
+                return;
 
             // True whenever there is at least one lamp, since selecting keeps one element per lamp
             // even if the type is null.
@@ -217,12 +217,11 @@ namespace Dial.PlugIns.Backend.ArticleDetails
         }
 
         /// <summary>
-        /// All() is true on an empty collection, so an article without any Leos is reported as
-        /// emergency-only.
+        /// An article without any Leos has no emergency lighting, as its filter choice says.
         /// </summary>
         private void LoadEmergencyInfo(Dictionary<string, string> details, Article article)
         {
-            if (article.Leos.All(l => l.IsEmergency))
+            if (article.Leos.Any() && article.Leos.All(l => l.IsEmergency))
             {
                 AddDetail(details, Translations.EmergencyLighting, Translations.EmergencyLightingOnly);
             }
@@ -330,11 +329,11 @@ namespace Dial.PlugIns.Backend.ArticleDetails
             if (article?.Equipments?.FirstOrDefault()?.Lamps?.Any() == true)
             {
                 var colorTemperature = GetDefaultEquipmentLamp(article).ColorTemperature;
-                // Non-numeric or non-positive temperatures yield an empty string so no Kelvin
-                // entry is written.
-                if (int.TryParse(colorTemperature,out int colorTemperatureInt)&& colorTemperatureInt > 0)
+                // A trailing k or K is dropped, as the colour temperature query does; non-numeric
+                // or non-positive temperatures yield an empty string so no Kelvin entry is written.
+                if (int.TryParse(colorTemperature?.TrimEnd('k', 'K'),out int colorTemperatureInt)&& colorTemperatureInt > 0)
                 {
-                    return colorTemperature;
+                    return colorTemperatureInt.ToString();
                 }
             }
 
