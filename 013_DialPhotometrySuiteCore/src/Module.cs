@@ -1,5 +1,4 @@
 using Dial.PhotometrySuite.Core.BaseFormat;
-using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.ErrorHandling.Public;
 

@@ -78,8 +78,45 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
                 (c, g) = (c + Std.C180Degree, 360 - g);
             }
 
-            var value = InterpolateC(Normalize(c), g);
+            var value = InterpolateC(Normalize(c), g, interpolation == InterpolationType.Quadratic);
             return absolute && !IsAbsolutePhotometry ? value.ToAbsoluteCandela(TotalFlux) : value;
+        }
+
+        public bool TryGetMaxIntensityForSpecificCAngle(double c, out double maxIntensity)
+        {
+            maxIntensity = PlaneProfile(c).Max();
+            return maxIntensity.IsPositive();
+        }
+
+        public bool TryGetCgOfMaxIntensityForSpecificCAngle(double c, out CgDirection direction)
+        {
+            var profile = PlaneProfile(c);
+            var k = Array.IndexOf(profile, profile.Max());
+            direction = profile[k].IsPositive() ? new CgDirection(Normalize(c), GAngles[k]) : default;
+            return profile[k].IsPositive();
+        }
+
+        public bool TryGetBeamAngleForCPlane(double c, out double beamAngle, LdcType ldcType = LdcType.None)
+        {
+            var fromZenith = (ldcType == LdcType.None ? IntegratedFluxes.LdcType : ldcType) == LdcType.IndirectHalfSpace;
+            double[] one = PlaneProfile(c), other = PlaneProfile(c + Std.C180Degree);
+            var half = Math.Max(one.Max(), other.Max()) / 2;
+            if (!half.IsPositive())
+            {
+                beamAngle = 0;
+                return false;
+            }
+
+            double a = HalfBeam(one, half, fromZenith), b = HalfBeam(other, half, fromZenith);
+            beamAngle = a + b;
+            return Math.Abs(a - b) < 0.5;
+        }
+
+        public double GetLuminance(ILightEmittingObjectImmutable leo, InterpolationType interpolation, double c, double g, double flux)
+        {
+            var area = ProjectedArea(leo, c.ToRadian(), g.ToRadian());
+            var intensity = GetIntensity(interpolation, c, g);
+            return area.IsPositive() ? (IsAbsolutePhotometry ? intensity : intensity.ToAbsoluteCandela(flux)) / area : 0;
         }
 
         public void RotateZAxisBy(double angle)
@@ -94,7 +131,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             {
                 for (var k = 0; k < GAngles.Length; k++)
                 {
-                    rotated[j * GAngles.Length + k] = InterpolateC(Normalize(CAngles[j] - angle), GAngles[k]);
+                    rotated[j * GAngles.Length + k] = InterpolateC(Normalize(CAngles[j] - angle), GAngles[k], false);
                 }
             }
 
@@ -116,9 +153,48 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         }
 
         /// <summary>
-        /// Linear between the two planes around c (across 360° to C0 at the end).
+        /// The intensities of the half plane C at the measured G angles (linear between the planes).
         /// </summary>
-        private double InterpolateC(double c, double g)
+        private double[] PlaneProfile(double c) => GAngles.Select(g => InterpolateC(Normalize(c), g, false)).ToArray();
+
+        /// <summary>
+        /// The outermost angle from nadir (from zenith) at which the profile still reaches half,
+        /// with the crossing found linearly between the G angles; 0 where it never does.
+        /// </summary>
+        private double HalfBeam(double[] profile, double half, bool fromZenith)
+        {
+            var m = GAngles.Length;
+            var k = fromZenith ? Array.FindIndex(profile, v => v >= half) : Array.FindLastIndex(profile, v => v >= half);
+            if (k < 0)
+            {
+                return 0;
+            }
+
+            var next = fromZenith ? k - 1 : k + 1;
+            var g = next < 0 || next >= m ? GAngles[k] : GAngles[k] + (profile[k] - half) / (profile[k] - profile[next]) * (GAngles[next] - GAngles[k]);
+            return fromZenith ? Std.G180Degree - g : g;
+        }
+
+        /// <summary>
+        /// The luminous area in m² seen from (C, G) in radians: the bottom face (Length x Width, or
+        /// a circle of diameter Length without a width) times cos G, and the side faces (Eulumdat
+        /// heights at C0, C90, C180, C270; a cylinder's at C0) as far as they face the direction.
+        /// </summary>
+        private static double ProjectedArea(ILightEmittingObjectImmutable leo, double c, double g)
+        {
+            double length = leo.Length / 1000, width = leo.Width / 1000, cos = Math.Cos(c), sin = Math.Sin(c);
+            var bottom = width.IsPositive() ? length * width : Math.PI / 4 * length * length;
+            var sides = width.IsPositive()
+                ? (width * (leo.HeightC0 * Math.Max(cos, 0) + leo.HeightC180 * Math.Max(-cos, 0)) + length * (leo.HeightC90 * Math.Max(sin, 0) + leo.HeightC270 * Math.Max(-sin, 0))) / 1000
+                : length * leo.HeightC0 / 1000;
+            return bottom * Math.Max(Math.Cos(g), 0) + sides * Math.Sin(g);
+        }
+
+        /// <summary>
+        /// Between the two planes around c (across 360° to C0 at the end); quadratic through the
+        /// plane after them as the third.
+        /// </summary>
+        private double InterpolateC(double c, double g, bool quadratic)
         {
             var n = CAngles.Length;
             var upper = Array.FindIndex(CAngles, a => a > c + Std.Epsilon);
@@ -127,17 +203,25 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             var span = Normalize(CAngles[upper] - CAngles[lower]);
             if (span.IsZero())
             {
-                return PlaneValue(lower, g);
+                return PlaneValue(lower, g, quadratic);
             }
 
-            var t = Normalize(c - CAngles[lower]) / span;
-            return PlaneValue(lower, g) * (1 - t) + PlaneValue(upper, g) * t;
+            var t = Normalize(c - CAngles[lower]);
+            if (quadratic && n > 2)
+            {
+                var next = (upper + 1) % n;
+                return Quadratic(0, span, span + Normalize(CAngles[next] - CAngles[upper]), PlaneValue(lower, g, true), PlaneValue(upper, g, true), PlaneValue(next, g, true), t);
+            }
+
+            t /= span;
+            return PlaneValue(lower, g, quadratic) * (1 - t) + PlaneValue(upper, g, quadratic) * t;
         }
 
         /// <summary>
-        /// Linear between the G angles of one plane; 0 outside them.
+        /// Between the G angles of one plane, quadratic through the next (or previous) angle as the
+        /// third; 0 outside them.
         /// </summary>
-        private double PlaneValue(int plane, double g)
+        private double PlaneValue(int plane, double g, bool quadratic)
         {
             var m = GAngles.Length;
             if (m == 0 || g < GAngles[0] - Std.Epsilon || g > GAngles[m - 1] + Std.Epsilon)
@@ -146,13 +230,31 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             }
 
             var k = Math.Max(Array.FindIndex(GAngles, a => a >= g - Std.Epsilon), 0);
+            var at = plane * m;
             if (k == 0 || Math.Abs(GAngles[k] - g) < Std.Epsilon)
             {
-                return IValues[plane * m + k];
+                return IValues[at + k];
+            }
+
+            if (quadratic && m > 2)
+            {
+                var third = k + 1 < m ? k + 1 : k - 2;
+                return Quadratic(GAngles[k - 1], GAngles[k], GAngles[third], IValues[at + k - 1], IValues[at + k], IValues[at + third], g);
             }
 
             var t = (g - GAngles[k - 1]) / (GAngles[k] - GAngles[k - 1]);
-            return IValues[plane * m + k - 1] * (1 - t) + IValues[plane * m + k] * t;
+            return IValues[at + k - 1] * (1 - t) + IValues[at + k] * t;
+        }
+
+        /// <summary>
+        /// The parabola through (x0, y0), (x1, y1), (x2, y2) at x, never below 0.
+        /// </summary>
+        private static double Quadratic(double x0, double x1, double x2, double y0, double y1, double y2, double x)
+        {
+            var value = y0 * (x - x1) * (x - x2) / ((x0 - x1) * (x0 - x2))
+                      + y1 * (x - x0) * (x - x2) / ((x1 - x0) * (x1 - x2))
+                      + y2 * (x - x0) * (x - x1) / ((x2 - x0) * (x2 - x1));
+            return Math.Max(value, 0);
         }
 
         /// <summary>
@@ -176,7 +278,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
                         continue;
                     }
 
-                    double ia = PlaneValue(j, a), ib = PlaneValue(j, b), ar = a.ToRadian(), br = b.ToRadian();
+                    double ia = PlaneValue(j, a, false), ib = PlaneValue(j, b, false), ar = a.ToRadian(), br = b.ToRadian();
                     var zone = ia * (Math.Cos(ar) - Math.Cos(br)) + (ib - ia) / (br - ar) * (Math.Sin(br) - Math.Sin(ar) - (br - ar) * Math.Cos(br));
                     total += weight * zone;
                 }

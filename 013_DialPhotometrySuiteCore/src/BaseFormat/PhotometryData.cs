@@ -56,5 +56,6 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         public double TiltDuringMeasurement => _luminaire.Metadata.Tilt;
         public IReadOnlyList<IEquipmentImmutable> Equipments => _luminaire.Equipments;
         public double[] DirectRatios => _luminaire.DirectRatios;
+        public bool IsAbsolutePhotometry => Leo.IsAbsolutePhotometry;
     }
 }

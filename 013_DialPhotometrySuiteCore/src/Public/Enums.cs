@@ -66,11 +66,26 @@ namespace Dial.PhotometrySuite.Core.Public
         None = 0,
         DirectHalfSpace = 1,
         Direct = DirectHalfSpace,
+        /// <summary>The cartesian chart's name for light only below the horizon (angles up to 90°).</summary>
+        CosCSinG = DirectHalfSpace,
         Downwards = DirectHalfSpace,
         IndirectHalfSpace = 2,
         Indirect = IndirectHalfSpace,
         Upwards = IndirectHalfSpace,
         BothHalfSpaces = 3
+    }
+
+    /// <summary>
+    /// Units of shown lengths and illuminances; Metric and Imperial name the length units.
+    /// </summary>
+    public enum CommonUnits
+    {
+        Meter,
+        Metric = Meter,
+        Feet,
+        Imperial = Feet,
+        Lux,
+        FootCandle
     }
 
     /// <summary>

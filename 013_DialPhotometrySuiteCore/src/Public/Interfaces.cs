@@ -54,6 +54,7 @@ namespace Dial.PhotometrySuite.Core.Public
         double TiltDuringMeasurement { get; }
         IReadOnlyList<IEquipmentImmutable> Equipments { get; }
         double[] DirectRatios { get; }
+        bool IsAbsolutePhotometry { get; }
     }
 
     public interface ILuminaireImmutable
@@ -208,15 +209,42 @@ namespace Dial.PhotometrySuite.Core.Public
     public interface ILightDistributionCalculator
     {
         /// <summary>
-        /// Intensity at (C, G) in degrees, interpolated linearly between the planes and angles
-        /// (every interpolation type is served linearly). Angles outside the measured G range
-        /// give 0. Relative data gives cd/klm, or cd of the total flux when absolute is true.
+        /// Intensity at (C, G) in degrees, interpolated between the planes and between the angles:
+        /// quadratically (through three neighbours, never below 0) for Quadratic, linearly for the
+        /// other types. Angles outside the measured G range give 0. Relative data gives cd/klm, or
+        /// cd of the total flux when absolute is true.
         /// </summary>
         double GetIntensity(InterpolationType interpolation, double c, double g, bool absolute = false);
 
         double GetMaxIntensity();
 
         CgDirection GetCgOfMaxIntensity();
+
+        /// <summary>
+        /// Highest intensity in the half plane C (between the measured planes, linear); false when
+        /// it is not above 0.
+        /// </summary>
+        bool TryGetMaxIntensityForSpecificCAngle(double c, out double maxIntensity);
+
+        /// <summary>
+        /// Direction of the highest intensity in the half plane C; false (and the default direction)
+        /// when no intensity there is above 0.
+        /// </summary>
+        bool TryGetCgOfMaxIntensityForSpecificCAngle(double c, out CgDirection direction);
+
+        /// <summary>
+        /// Beam angle of the plane pair C and C+180 in degrees: the angle between the outermost
+        /// directions, counted from nadir (from zenith for Indirect; None takes the data's own
+        /// type), whose intensity is half the pair's maximum. False when the pair has no light or
+        /// its two half angles differ by half a degree or more.
+        /// </summary>
+        bool TryGetBeamAngleForCPlane(double c, out double beamAngle, LdcType ldcType = LdcType.None);
+
+        /// <summary>
+        /// Luminance in cd/m² at (C, G): the intensity (cd/klm scaled to flux lm, or cd of absolute
+        /// data) over the luminous area of leo seen from that direction; 0 where none is seen.
+        /// </summary>
+        double GetLuminance(ILightEmittingObjectImmutable leo, InterpolationType interpolation, double c, double g, double flux);
 
         IntegratedFluxes IntegratedFluxes { get; }
 

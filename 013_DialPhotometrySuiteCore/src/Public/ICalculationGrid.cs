@@ -1,6 +1,6 @@
 using Dial.PhotometrySuite.Core.MathFunctions;
 
-namespace Dial.PhotometrySuite.Core.DataInterface
+namespace Dial.PhotometrySuite.Core.Public
 {
     /// <summary>
     /// XCount x YCount points (X running fastest) evenly spread from (0, 0) to (XLength, YLength)
@@ -10,7 +10,7 @@ namespace Dial.PhotometrySuite.Core.DataInterface
     {
         int XCount { get; }
         int YCount { get; }
-        Point3D[] Points { get; }
+        Vector3D[] Points { get; }
         double[] Values { get; }
     }
 }

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using Dial.PhotometrySuite.Core.Public;
+using Dial.PhotometrySuite.Import.Public;
+using Xunit;
+using CoreModule = Dial.PhotometrySuite.Core.Module;
+
+namespace Dial.Tests.Core
+{
+    public class LightDistributionTests
+    {
+        private static IPhotometryData Parse(string name) =>
+            Dial.PhotometrySuite.Import.Module.CreatePhotometryParser(LorReturnMode.ReturnNewData).Parse(Path.Combine(AppContext.BaseDirectory, "Data", "Core", name), default(Validate), false);
+
+        /// <summary>A rotationally symmetric cosine (Lambert) distribution of 100 cd/klm, from nadir or from zenith.</summary>
+        private static IPhotometryData Lambert(bool upwards)
+        {
+            var g = Enumerable.Range(0, 19).Select(i => i * 10.0).ToArray();
+            var values = g.Select(a => Math.Max(0, 100 * Math.Cos((upwards ? 180 - a : a) * Math.PI / 180))).ToArray();
+            var ld = CoreModule.CreateLightDistribution(null, new[] { 0.0 }, g, values, LdtSymmetry.Rotational, 1000);
+            return CoreModule.CreatePhotometryData(CoreModule.CreateLightEmittingObject(ld), LorReturnMode.Automatic);
+        }
+
+        [Theory]
+        [InlineData(false, LdcType.None, 120, true)] // half at cos 60°
+        [InlineData(true, LdcType.None, 120, true)] // an uplight's beam counts from zenith
+        [InlineData(true, LdcType.Direct, 360, true)] // from nadir it reaches G 180 on both sides
+        public void BeamAngle_OfACosineDistribution(bool upwards, LdcType counting, double expected, bool symmetric)
+        {
+            Assert.Equal(symmetric, Lambert(upwards).Calculations.TryGetBeamAngleForCPlane(0, out var beamAngle, counting));
+            Assert.Equal(expected, beamAngle, 9);
+        }
+
+        [Theory]
+        [InlineData(0, 180, false)] // C0 reaches half (75) at G 45, C180 at G 135
+        [InlineData(90, 270, true)] // C90 and C270 alike: half (50) at G 135
+        public void BeamAngle_OfAPlanePair_IsSymmetricOnlyWhenBothHalvesAgree(double c, double expected, bool symmetric)
+        {
+            Assert.Equal(symmetric, Parse("c0c180.ldt").Calculations.TryGetBeamAngleForCPlane(c, out var beamAngle));
+            Assert.Equal(expected, beamAngle, 9);
+        }
+
+        [Fact]
+        public void Intensity_Quadratic_RunsThroughThreeAngles()
+        {
+            var calculations = Parse("c0c180.ldt").Calculations;
+
+            // C180 holds 100, 150, 0 at G 0, 90, 180.
+            Assert.Equal(150, calculations.GetIntensity(InterpolationType.Quadratic, 180, 45), 9);
+            Assert.Equal(125, calculations.GetIntensity(InterpolationType.Linear, 180, 45), 9);
+        }
+
+        [Theory]
+        [InlineData(0, 0, 200 / (0.5 * 0.25))] // 100 cd/klm of 2000 lm over the 500 x 250 mm bottom
+        [InlineData(90, 90, 200 / (0.5 * 0.006))] // the side at C90, 500 x 6 mm
+        [InlineData(180, 90, 300 / (0.25 * 0.007))] // the side at C180, 250 x 7 mm
+        public void Luminance_IsIntensityOverTheAreaSeen(double c, double g, double expected)
+        {
+            var data = Parse("c0c180.ldt");
+
+            Assert.Equal(expected, data.Calculations.GetLuminance(data.ReadModel.Leos[0], InterpolationType.Linear, c, g, 2000), 6);
+        }
+    }
+}
