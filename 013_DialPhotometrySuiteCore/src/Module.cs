@@ -53,6 +53,14 @@ namespace Dial.PhotometrySuite.Core
             return new Equipment { Count = count, LampName = lampName, LuminousFlux = luminousFlux, CCT = cct, CRI = cri, ConnectedLoad = connectedLoad };
         }
 
+        /// <summary>
+        /// A lamp's spectrum: emmisionValues[i] at wavelengths[i] nm, ascending.
+        /// </summary>
+        public static ISpectrumImmutable CreateSpectrum(double[] wavelengths, double[] emmisionValues)
+        {
+            return new Spectrum(wavelengths, emmisionValues);
+        }
+
         public static ICalculationGrid CreateCalculationGrid(double xLength, double yLength, int xCount, int yCount)
         {
             return new CalculationGrid(xLength, yLength, xCount, yCount);

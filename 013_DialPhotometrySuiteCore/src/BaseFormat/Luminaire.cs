@@ -57,6 +57,19 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         public double ConnectedLoad { get; set; }
         public string BallastDesignation { get; set; } = string.Empty;
         public string BallastArticleNumber { get; set; } = string.Empty;
+        public ISpectrumImmutable? Spectrum { get; set; }
+    }
+
+    internal class Spectrum : ISpectrumImmutable
+    {
+        public Spectrum(double[] wavelengths, double[] emmisionValues)
+        {
+            Wavelengths = wavelengths;
+            EmmisionValues = emmisionValues;
+        }
+
+        public double[] Wavelengths { get; }
+        public double[] EmmisionValues { get; }
     }
 
     internal class Metadata : IMetadata

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dial.PhotometrySuite.Core.MathFunctions;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.ErrorHandling.Public;
 
@@ -56,5 +57,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         public double TiltDuringMeasurement => _luminaire.Metadata.Tilt;
         public IReadOnlyList<IEquipmentImmutable> Equipments => _luminaire.Equipments;
         public double[] DirectRatios => _luminaire.DirectRatios;
+        public ICie15SpectralCalculations Cie15SpectralCalculations { get; } = new Cie15SpectralCalculations();
+        public ITm30SpectralCalculations Tm30SpectralCalculations => new Tm30SpectralCalculations(_luminaire.Equipments[0].Spectrum!);
     }
 }

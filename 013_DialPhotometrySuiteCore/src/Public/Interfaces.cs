@@ -54,6 +54,10 @@ namespace Dial.PhotometrySuite.Core.Public
         double TiltDuringMeasurement { get; }
         IReadOnlyList<IEquipmentImmutable> Equipments { get; }
         double[] DirectRatios { get; }
+
+        ICie15SpectralCalculations Cie15SpectralCalculations { get; }
+        /// <summary>TM-30 of the first equipment's spectrum, computed on each call.</summary>
+        ITm30SpectralCalculations Tm30SpectralCalculations { get; }
     }
 
     public interface ILuminaireImmutable
@@ -115,6 +119,7 @@ namespace Dial.PhotometrySuite.Core.Public
         double ConnectedLoad { get; }
         string BallastDesignation { get; }
         string BallastArticleNumber { get; }
+        ISpectrumImmutable? Spectrum { get; }
     }
 
     public interface IEquipmentMutable : IEquipmentImmutable
@@ -127,6 +132,7 @@ namespace Dial.PhotometrySuite.Core.Public
         new double ConnectedLoad { get; set; }
         new string BallastDesignation { get; set; }
         new string BallastArticleNumber { get; set; }
+        new ISpectrumImmutable? Spectrum { get; set; }
     }
 
     /// <summary>
