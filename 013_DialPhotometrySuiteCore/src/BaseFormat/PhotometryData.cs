@@ -57,6 +57,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         public double TiltDuringMeasurement => _luminaire.Metadata.Tilt;
         public IReadOnlyList<IEquipmentImmutable> Equipments => _luminaire.Equipments;
         public double[] DirectRatios => _luminaire.DirectRatios;
+        public bool IsAbsolutePhotometry => Leo.IsAbsolutePhotometry;
         public ICie15SpectralCalculations Cie15SpectralCalculations { get; } = new Cie15SpectralCalculations();
         public ITm30SpectralCalculations Tm30SpectralCalculations => new Tm30SpectralCalculations(_luminaire.Equipments[0].Spectrum!);
     }
