@@ -6,7 +6,7 @@ using Dial.PlugIns.Standard.Offline.DataAccess;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Gfx.Factory;
 using Dial.PhotometrySuite.Import.Public;
-using Dial.PhotometrySuite.Charts.Module;
+using static Dial.PhotometrySuite.Charts.Module;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.Import;
 using SkiaSharp;

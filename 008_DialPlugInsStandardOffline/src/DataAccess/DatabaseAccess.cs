@@ -74,8 +74,8 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
         }
 
         /// <summary>
-        /// Uses _logger in its error path, so a failure before InitializeDatabaseAccess has set the
-        /// logger throws there instead.
+        /// Before InitializeDatabaseAccess has set the logger (App counting a database's articles),
+        /// a failure is only rethrown, for the caller to log.
         /// </summary>
         public DBA InitializeDba(string dbFilePath)
         {
@@ -92,7 +92,7 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
             }
             catch (Exception ex)
             {
-                _logger.Error(ex, "Can't initialize DBA");
+                _logger?.Error(ex, "Can't initialize DBA");
                 throw;
             }
         }

@@ -120,7 +120,7 @@ namespace Dial.PlugIns.Standard.Offline.Export
                 {
                     var structureArticle = _databaseAccess.Dba.GetLuminaireUsingFileCache(article.NodeId, _databaseAccess.LanguageId).Clone() as DialStructure.Article;
                     pdfCreator.CreatePdf(structureArticle, _databaseAccess.LanguageId, filename);
-                    Process.Start(new ProcessStartInfo(filename));
+                    Process.Start(new ProcessStartInfo(filename) { UseShellExecute = true });
                 }
                 catch (Exception ex)
                 {

@@ -101,7 +101,7 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
             }
             try
             {
-                Process.Start(new ProcessStartInfo(url));
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch
             {
