@@ -1,5 +1,4 @@
 using Dial.PhotometrySuite.Core.BaseFormat;
-using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.ErrorHandling.Public;
 
@@ -51,6 +50,14 @@ namespace Dial.PhotometrySuite.Core
         public static IEquipmentImmutable CreateEquipment(int count, string lampName, double luminousFlux, string cct, string cri, double connectedLoad)
         {
             return new Equipment { Count = count, LampName = lampName, LuminousFlux = luminousFlux, CCT = cct, CRI = cri, ConnectedLoad = connectedLoad };
+        }
+
+        /// <summary>
+        /// A lamp's spectrum: emmisionValues[i] at wavelengths[i] nm, ascending.
+        /// </summary>
+        public static ISpectrumImmutable CreateSpectrum(double[] wavelengths, double[] emmisionValues)
+        {
+            return new Spectrum(wavelengths, emmisionValues);
         }
 
         public static ICalculationGrid CreateCalculationGrid(double xLength, double yLength, int xCount, int yCount)
