@@ -1,0 +1,16 @@
+using Dial.PhotometrySuite.Analytics.LiTG;
+using Dial.PhotometrySuite.Analytics.Public;
+
+namespace Dial.PhotometrySuite.Analytics
+{
+    /// <summary>
+    /// Factories of the analytics package.
+    /// </summary>
+    public static class Module
+    {
+        public static ILiTGMethod CreateLiTGCalculator()
+        {
+            return new LiTGMethod();
+        }
+    }
+}
