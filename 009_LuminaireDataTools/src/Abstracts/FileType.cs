@@ -14,5 +14,7 @@ public enum FileType
     Ies = 5,
     CibseTm14 = 6,
     Ltli = 7,
-    FileNotExists = 8
+    FileNotExists = 8,
+    /// <summary>No known format by extension or content, yet the photometry parser reads it.</summary>
+    Parsable = 9
 }

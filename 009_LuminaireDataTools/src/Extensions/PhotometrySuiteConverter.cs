@@ -12,7 +12,7 @@ public static class PhotometrySuiteConverter
     /// Any suite symmetry value without a matching case falls back to None, so an unknown symmetry
     /// is never rejected and is read as no symmetry.
     /// </summary>
-    public static LdtSymmetry ToUnifiedLuminaireData(Dial.PhotometrySuite.Core.Public.LdtSymmetry symmetry)
+    public static LdtSymmetry ToUnifiedLuminaireData(this Dial.PhotometrySuite.Core.Public.LdtSymmetry symmetry)
     {
         LdtSymmetry ldtSymmetry;
         switch (symmetry)
@@ -46,7 +46,7 @@ public static class PhotometrySuiteConverter
     /// Unknown interpolation values fall back to Linear, so the result is always one of the two
     /// named members.
     /// </summary>
-    public static InterpolationType ToUnifiedLuminaireData(Dial.PhotometrySuite.Core.Public.InterpolationType symmetry)
+    public static InterpolationType ToUnifiedLuminaireData(this Dial.PhotometrySuite.Core.Public.InterpolationType symmetry)
     {
         InterpolationType interpolationType;
         switch (symmetry)
@@ -69,7 +69,7 @@ public static class PhotometrySuiteConverter
     /// Reverse of the suite-to-unified mapping, with the same fallback to None for unmatched
     /// values. A round trip keeps each of the five named members unchanged.
     /// </summary>
-    public static Dial.PhotometrySuite.Core.Public.LdtSymmetry ToPhotometrySuite(LdtSymmetry symmetry)
+    public static Dial.PhotometrySuite.Core.Public.LdtSymmetry ToPhotometrySuite(this LdtSymmetry symmetry)
     {
         Dial.PhotometrySuite.Core.Public.LdtSymmetry ldtSymmetry;
         switch (symmetry)
@@ -101,7 +101,7 @@ public static class PhotometrySuiteConverter
     /// <summary>
     /// Unmatched values become Linear, which mirrors the fallback of the opposite direction.
     /// </summary>
-    public static Dial.PhotometrySuite.Core.Public.InterpolationType ToPhotometrySuite(InterpolationType symmetry)
+    public static Dial.PhotometrySuite.Core.Public.InterpolationType ToPhotometrySuite(this InterpolationType symmetry)
     {
         Dial.PhotometrySuite.Core.Public.InterpolationType interpolationType;
         switch (symmetry)

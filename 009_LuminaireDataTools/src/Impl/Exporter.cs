@@ -133,9 +133,9 @@ namespace LuminaireDataTools.Impl
             photometryData.ChangeModel.Equipments = leoItem.LampDatas.Select(ld => _factory.CreateEquipment(ld)).ToList();
             photometryData.ChangeModel.ProductName = leoItem.Name;
             // Sizes are multiplied by 1000 for the photometry model; for example 0.6 becomes 600.
-            // Length takes X here, while the data item step below maps Length to Y.
-            photometryData.ChangeModel.Leos[0].Length = leoItem.Size.X * 1000d;
-            photometryData.ChangeModel.Leos[0].Width = leoItem.Size.Y * 1000d;
+            // Length is Y and width X, as the enricher reads them.
+            photometryData.ChangeModel.Leos[0].Length = leoItem.Size.Y * 1000d;
+            photometryData.ChangeModel.Leos[0].Width = leoItem.Size.X * 1000d;
             photometryData.ChangeModel.Leos[0].HeightC0 = leoItem.HeightC0 * 1000d;
             photometryData.ChangeModel.Leos[0].HeightC90 = leoItem.HeightC90 * 1000d;
             photometryData.ChangeModel.Leos[0].HeightC180 = leoItem.HeightC180 * 1000d;

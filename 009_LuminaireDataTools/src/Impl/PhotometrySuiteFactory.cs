@@ -7,6 +7,8 @@ using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Extensions;
 using UnifiedLuminaireDataTools.Abstract.LampData;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
+using ILightDistribution = Dial.PhotometrySuite.Core.Public.ILightDistribution;
+using LdtSymmetry = UnifiedLuminaireDataTools.Abstract.Photometry.LdtSymmetry;
 
 namespace LuminaireDataTools.Impl
 {

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using Dial.PhotometrySuite.Core.Public;
-using Dial.PhotometrySuite.Core.Public.Common;
-using Dial.PhotometrySuite.Core.Public.Objects.Metadata;
 using Dial.PhotometrySuite.Import.Public.Processor;
 using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Abstracts.Exceptions;

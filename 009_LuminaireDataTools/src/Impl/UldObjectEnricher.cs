@@ -306,20 +306,20 @@ namespace LuminaireDataTools.Impl
                 lampData.SpectrumName = lampData.ColorTemperature + "K";
                 leo.LampDatas.Add(lampData);
             }
-            // A zero width with a non-zero length becomes a rectangle with X equal to Y. A
-            // non-zero width sets the shape to circular. If both are zero, the shape set from the
-            // geometry stays.
+            // A zero width with a non-zero length is a circle of that diameter (Eulumdat), with X
+            // equal to Y. A non-zero width sets the shape to rectangle. If both are zero, the
+            // shape set from the geometry stays.
             if (leo.Size.X.ApproxZero())
             {
                 if (!leo.Size.Y.ApproxZero())
                 {
-                    leo.Shape2D = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Rectangle;
+                    leo.Shape2D = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Circular;
                     leo.Size.X = leo.Size.Y;
                 }
             }
             else
             {
-                leo.Shape2D = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Circular;
+                leo.Shape2D = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Rectangle;
             }
             // Emitting surfaces are flat, so depth is always 0.
             leo.Size.Z = 0;

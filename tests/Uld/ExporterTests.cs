@@ -1,0 +1,32 @@
+using System.Linq;
+using LuminaireDataTools.Impl;
+using UnifiedLuminaireDataTools.Abstract;
+using Xunit;
+
+namespace Dial.Tests.Uld
+{
+    public class ExporterTests
+    {
+        private static IUldProduct Panel() => (IUldProduct)UldCreator.DefaultInstance.CreateFromFile(UldData.File("panel.ldt"));
+
+        [Fact]
+        public void LdtExport_EqualsTheSource()
+        {
+            var source = PhotometryLoader.DefaultInstance.CreatePhotometryData(UldData.File("panel.ldt"));
+            var photometricObject = Panel().DataItems[0].LightEmittingObjs[0].PhotometricObject;
+
+            var exported = PhotometryLoader.DefaultInstance.CreatePhotometryData(Exporter.DefaultInstance.CreateLdtFile(photometricObject));
+
+            Assert.Equal(source.Symmetry, exported.Symmetry);
+            Assert.Equal(source.CAngles, exported.CAngles);
+            Assert.Equal(source.GAngles, exported.GAngles);
+            Assert.Equal(source.Intensities, exported.Intensities);
+            Assert.Equal((source.Manufacturer, source.ArticleDescription, source.ArticleNumber, source.ReportNumber), (exported.Manufacturer, exported.ArticleDescription, exported.ArticleNumber, exported.ReportNumber));
+            Assert.Equal((source.LuminaireLength, source.LuminaireWidth, source.LuminaireHeight, source.LeoLength, source.LeoWidth), (exported.LuminaireLength, exported.LuminaireWidth, exported.LuminaireHeight, exported.LeoLength, exported.LeoWidth));
+            var (lamp, exportedLamp) = (source.Equipments.Single(), exported.Equipments.Single());
+            Assert.Equal((lamp.Count, lamp.LampName, lamp.LuminousFlux, lamp.CCT, lamp.CRI, lamp.ConnectedLoad), (exportedLamp.Count, exportedLamp.LampName, exportedLamp.LuminousFlux, exportedLamp.CCT, exportedLamp.CRI, exportedLamp.ConnectedLoad));
+            // The file has no direct ratios; the export carries those the LiTG method gave.
+            Assert.Equal(photometricObject.DirectRatios.Select(r => System.Math.Round(r, 2)), exported.DirectRatios);
+        }
+    }
+}
