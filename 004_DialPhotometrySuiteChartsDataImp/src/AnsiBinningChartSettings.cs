@@ -9,19 +9,8 @@ public sealed class AnsiBinningChartSettings : LinePlotSettings, IAnsiBinningCha
     /// Both axes step by 0.02 per major tick: the 0.28 span is split into 14 and the 0.18 span into
     /// 9.
     /// </summary>
-    public AnsiBinningChartSettings() : base(
-        horizontalAtPlaneAxis: Defaults.HorizontalAxisForViewSettings,
-        horizontalAtPlaneMin: 0.26d,
-        horizontalAtPlaneMax: 0.54d,
-        horizontalAtPlaneMajorTicks: 14,
-        horizontalAtPlaneMinorTicksPerMajorTick: 2,
-        horizontalAtPlaneSignificantDigits: 2,
-        verticalAxis: Defaults.VerticalAxisForViewSettings,
-        verticalMin: 0.28d,
-        verticalMax: 0.46d,
-        verticalMajorTicks: 9,
-        verticalMinorTicksPerMajorTick: 2,
-        verticalSignificantDigits: 2)
+    public AnsiBinningChartSettings() : base(Defaults.HorizontalAxisForViewSettings, 0.26, 0.54, 14, 2, 2,
+        Defaults.VerticalAxisForViewSettings, 0.28, 0.46, 9, 2, 2)
     {
         this.ShowMidPoints = true;
         this.HighlightCoords = true;

@@ -1,5 +1,6 @@
 namespace Dial.PhotometrySuite.Charts.DataImpl;
 
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
 
 public sealed class CartesianLdcSettings : LdcSettings, ICartesianLdcSettings

@@ -6,16 +6,11 @@ using Dial.PhotometrySuite.Core.DataInterface;
 public sealed class CieChromaticityChartSettings : LinePlotSettings, ICieChromaticityChartSettings
 {
     /// <summary>
-    /// Both axes step by 0.1 per major tick: 0.8 over 8 and 0.9 over 9. Five significant digits
-    /// keep small chromaticity differences readable on the tick labels.
+    /// Both axes step by 0.1 per major tick: 0.8 over 8 and 0.9 over 9, labelled with one digit
+    /// and split into five substeps.
     /// </summary>
-    public CieChromaticityChartSettings() : base(
-        horizontalAtPlaneAxis: Defaults.HorizontalAxisForViewSettings,
-        horizontalAtPlaneMin: 0, horizontalAtPlaneMax: 0.8,
-        horizontalAtPlaneMajorTicks: 8, horizontalAtPlaneMinorTicksPerMajorTick: 1, horizontalAtPlaneSignificantDigits: 5,
-        verticalAxis: Defaults.VerticalAxisForViewSettings,
-        verticalMin: 0, verticalMax: 0.9,
-        verticalMajorTicks: 9, verticalMinorTicksPerMajorTick: 1, verticalSignificantDigits: 5)
+    public CieChromaticityChartSettings() : base(Defaults.HorizontalAxisForViewSettings, 0, 0.8, 8, 1, 5,
+        Defaults.VerticalAxisForViewSettings, 0.0, 0.9, 9, 1, 5)
     {
         this.FillCurve = true;
         this.DrawBlackBody = true;

@@ -8,19 +8,8 @@ public sealed class ColourVectorChartSettings : LinePlotSettings, IColourVectorC
     /// <summary>
     /// Each ±40 axis is split into 8 major ticks, giving labels every 10 with no minor ticks.
     /// </summary>
-    public ColourVectorChartSettings() : base(
-        horizontalAtPlaneAxis: Defaults.HorizontalAxisForColourVectorChart,
-        horizontalAtPlaneMin: -40,
-        horizontalAtPlaneMax: 40,
-        horizontalAtPlaneMajorTicks: 8,
-        horizontalAtPlaneMinorTicksPerMajorTick: 0,
-        horizontalAtPlaneSignificantDigits: 1,
-        verticalAxis: Defaults.VerticalAxisForColourVectorChart,
-        verticalMin: -40,
-        verticalMax: 40,
-        verticalMajorTicks: 8,
-        verticalMinorTicksPerMajorTick: 0,
-        verticalSignificantDigits: 1)
+    public ColourVectorChartSettings() : base(Defaults.HorizontalAxisForColourVectorChart, -40, 40, 8, 0, 1,
+        Defaults.VerticalAxisForColourVectorChart, -40, 40, 8, 0, 1)
     {
         this.TestColour = DialColors.Red;
         this.ReferenceColour = DialColors.Black;

@@ -1,5 +1,7 @@
 namespace Dial.PhotometrySuite.Charts.DataImpl;
 
+using System;
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
 

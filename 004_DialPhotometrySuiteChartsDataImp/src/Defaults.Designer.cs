@@ -325,6 +325,18 @@ public class Defaults {
         }
     }
     
+    public static string UgrFooter1 {
+        get {
+            return ResourceManager.GetString("UgrFooter1", resourceCulture);
+        }
+    }
+    
+    public static string UgrFooter2 {
+        get {
+            return ResourceManager.GetString("UgrFooter2", resourceCulture);
+        }
+    }
+    
     public static string UgrFooterLuminousFlux {
         get {
             return ResourceManager.GetString("UgrFooterLuminousFlux", resourceCulture);

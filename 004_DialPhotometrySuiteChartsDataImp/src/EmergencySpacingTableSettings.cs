@@ -1,7 +1,10 @@
 namespace Dial.PhotometrySuite.Charts.DataImpl;
+using System.Collections.Generic;
+using System.Linq;
 using Dial.PhotometrySuite.Analytics.Public;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Gfx.Interface;
 
 public class EmergencySpacingTableSettings : DataTableSettings, IEmergencySpacingTableSettings
 {

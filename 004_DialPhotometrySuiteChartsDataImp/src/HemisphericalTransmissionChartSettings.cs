@@ -1,4 +1,6 @@
 namespace Dial.PhotometrySuite.Charts.DataImpl;
+using System;
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
 

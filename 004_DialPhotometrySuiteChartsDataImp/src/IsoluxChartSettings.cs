@@ -1,6 +1,5 @@
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
-using Dial.PhotometrySuite.Charts.DataImpl.IsolucChartsSettingsDefaultCalculator;
-using Dial.PhotometrySuite.Core.Public;
 
 namespace Dial.PhotometrySuite.Charts.DataImpl;
 
@@ -37,19 +36,6 @@ public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
         ShouldBeRotated = false;
 
         DefaultValuesAleradyCalculated = false;
-    }
-
-    /// <summary>
-    /// Chains to the parameterless constructor first, so the calculator overwrites its zero
-    /// defaults and not the other way round. The flag is set only if the calculation returns
-    /// without throwing.
-    /// </summary>
-    public IsoluxChartSettings(IPhotometryData data) : this()
-    {
-        IsoluxChartsSettingsDefaultCalculator.CalculateDefaultSettingsValues(
-            data, this);
-
-        DefaultValuesAleradyCalculated = true;
     }
 
     public string TextForAbcissa { get; set; }

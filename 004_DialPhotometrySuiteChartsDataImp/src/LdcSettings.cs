@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.Public;

@@ -1,6 +1,7 @@
 using System.Reflection;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Gfx.Interface;
 
 namespace Dial.PhotometrySuite.Charts.DataImpl;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Gfx.Interface;

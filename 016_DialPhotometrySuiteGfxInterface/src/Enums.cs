@@ -82,3 +82,30 @@ public enum BoxOrigin
     kBottomLeft = BottomLeft,
     BottomRight = Right | Bottom
 }
+
+public enum VerticalTextAlignment
+{
+    Center
+}
+
+/// <summary>
+/// The edges of a table cell that get a frame line.
+/// </summary>
+[Flags]
+public enum DrawCellFrame
+{
+    No = 0,
+    Top = 1,
+    Right = 2,
+    Bottom = 4,
+    Left = 8
+}
+
+/// <summary>
+/// Decimal places of a number in a table cell.
+/// </summary>
+public enum Digits
+{
+    None = 0,
+    One = 1
+}

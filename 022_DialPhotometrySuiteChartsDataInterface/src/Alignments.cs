@@ -1,21 +1,19 @@
-using Dial.PhotometrySuite.Gfx.Factory;
-using Dial.PhotometrySuite.Gfx.Interface;
-using SkiaSharp;
-
-namespace Dial.PhotometrySuite.Charts.Public
+namespace Dial.PhotometrySuite.Charts.DataInterface
 {
     /// <summary>
     /// Only the two alignments listed are available to callers.
     /// </summary>
     public enum HorizontalAlignment
     {
-        Left, Center
+        Left, Center,
+        kLeft = Left
     }
     /// <summary>
     /// Only the two alignments listed are available to callers.
     /// </summary>
     public enum VerticalAlignment
     {
-        Top, Center
+        Top, Center,
+        kTop = Top
     }
 }

@@ -1,4 +1,4 @@
-namespace Dial.PhotometrySuite.Charts.Public
+namespace Dial.PhotometrySuite.Charts.DataInterface
 {
     /// <summary>
     /// A struct for holding two coordinates for a canvas extension
@@ -25,6 +25,13 @@ namespace Dial.PhotometrySuite.Charts.Public
             // No range check is made, so zero or negative sizes are stored as given.
             Width = width;
             Height = height;
+        }
+
+        /// <summary>
+        /// A square canvas.
+        /// </summary>
+        public CanvasSize(int size) : this(size, size)
+        {
         }
     }
 }

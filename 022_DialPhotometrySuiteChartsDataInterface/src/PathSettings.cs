@@ -1,6 +1,6 @@
-using System.Drawing;
+using Dial.PhotometrySuite.Core.DataInterface;
 
-namespace Dial.PhotometrySuite.Charts.Public
+namespace Dial.PhotometrySuite.Charts.DataInterface
 {
     /// <summary>
     /// A struct for holding the path settings
@@ -20,12 +20,12 @@ namespace Dial.PhotometrySuite.Charts.Public
         /// <summary>
         /// The colour for drawing the path
         /// </summary>
-        public Color PathColor;
+        public DialColorWrapper PathColor;
 
         /// <summary>
         /// The colour for possibly filling the path
         /// </summary>
-        public Color FillColor;
+        public DialColorWrapper FillColor;
 
         /// <summary>
         /// Only read when LineType is Dashed.
@@ -41,7 +41,7 @@ namespace Dial.PhotometrySuite.Charts.Public
         /// <param name="width">The width for drawing the path.</param>
         /// <param name="pathColor">Color of the path.</param>
         /// <param name="fillColor">Color of the fill.</param>
-        public PathSettings(double angle, double width, Color pathColor, Color fillColor, DashStyle dashStyle = default(DashStyle), LineType lineType = LineType.Solid)
+        public PathSettings(double angle, double width, DialColorWrapper pathColor, DialColorWrapper fillColor, DashStyle dashStyle = default(DashStyle), LineType lineType = LineType.Solid)
         {
             Angle = angle;
             Width = width;

@@ -59,11 +59,13 @@ namespace Dial.PhotometrySuite.Core.Public
     }
 
     /// <summary>
-    /// Where a distribution sends its light: only below the horizon, only above, or both.
+    /// Where a distribution sends its light: only below the horizon, only above, or both. In chart
+    /// settings None (CCH, their default) lets the chart take it from the data.
     /// </summary>
     public enum LdcType
     {
         None = 0,
+        CCH = None,
         DirectHalfSpace = 1,
         Direct = DirectHalfSpace,
         Downwards = DirectHalfSpace,

@@ -16,9 +16,4 @@ namespace Dial.PhotometrySuite.Charts.Public
         BL = 0x0100,
         BR = 0x1000
     }
-
-    public enum LineType
-    {
-        Solid, Dashed
-    }
 }
