@@ -1,0 +1,16 @@
+using Dial.PhotometrySuite.Analytics.Public;
+using Dial.PhotometrySuite.Analytics.Ugr;
+
+namespace Dial.PhotometrySuite.Analytics
+{
+    /// <summary>
+    /// Factories of the analytics package.
+    /// </summary>
+    public static class Module
+    {
+        public static IUgrTableMethod CreateUgrTableCalculator()
+        {
+            return new UgrTableMethod();
+        }
+    }
+}
