@@ -10,10 +10,10 @@ namespace Dial.Tests.Foundation
 {
     public class DcfCommunicationTests
     {
-        /// <summary>Builds real messages; its communicator must never be reached.</summary>
+        /// <summary>Builds real messages; its communicator (this platform's, which refuses) must never be reached.</summary>
         private sealed class MessageOnlyFactory : ICommunicationFactory, IWrappedMessageFactory
         {
-            public ICommunicationFramework CreateCommunicator() => null!;
+            public ICommunicationFramework CreateCommunicator() => CommunicationFactory.DefaultInstance.CreateCommunicator();
             public IWrappedFramework CreateWrappedFramework(string clientName, string clientSecureKey, List<string> flags) => null!;
             public IWrappedMessageFactory CreateMessageFactory() => this;
             public IWrappedMessage ManufacturerValidRequest() => new WrappedMessage(new Message(MessageTypes.ManufValidRequest));
