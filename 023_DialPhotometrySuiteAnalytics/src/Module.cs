@@ -1,3 +1,4 @@
+using Dial.PhotometrySuite.Analytics.LiTG;
 using Dial.PhotometrySuite.Analytics.Public;
 using Dial.PhotometrySuite.Analytics.Ugr;
 
@@ -8,6 +9,11 @@ namespace Dial.PhotometrySuite.Analytics
     /// </summary>
     public static class Module
     {
+        public static ILiTGMethod CreateLiTGCalculator()
+        {
+            return new LiTGMethod();
+        }
+
         public static IUgrTableMethod CreateUgrTableCalculator()
         {
             return new UgrTableMethod();
