@@ -1,6 +1,10 @@
+using System;
 using System.Linq;
+using System.Text;
+using Dial.PhotometrySuite.Gfx.Factory;
 using LuminaireDataTools.Impl;
 using UnifiedLuminaireDataTools.Abstract;
+using UnifiedLuminaireDataTools.Impl.LightEmittingObj;
 using Xunit;
 
 namespace Dial.Tests.Uld
@@ -26,7 +30,24 @@ namespace Dial.Tests.Uld
             var (lamp, exportedLamp) = (source.Equipments.Single(), exported.Equipments.Single());
             Assert.Equal((lamp.Count, lamp.LampName, lamp.LuminousFlux, lamp.CCT, lamp.CRI, lamp.ConnectedLoad), (exportedLamp.Count, exportedLamp.LampName, exportedLamp.LuminousFlux, exportedLamp.CCT, exportedLamp.CRI, exportedLamp.ConnectedLoad));
             // The file has no direct ratios; the export carries those the LiTG method gave.
-            Assert.Equal(photometricObject.DirectRatios.Select(r => System.Math.Round(r, 2)), exported.DirectRatios);
+            Assert.Equal(photometricObject.DirectRatios.Select(r => Math.Round(r, 2)), exported.DirectRatios);
+        }
+
+        [Fact]
+        public void PolarDiagram_IsDrawnAsPngOrSvg()
+        {
+            var leo = Panel().DataItems[0].LightEmittingObjs[0];
+
+            var png = Exporter.DefaultInstance.CreatePolarDiagram(leo, 120, GfxFormat.PNG);
+            var svg = Encoding.UTF8.GetString(Exporter.DefaultInstance.CreatePolarDiagram(leo.PhotometricObject, 120, GfxFormat.SVG));
+
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+            // The PNG header holds width and height big-endian at bytes 16 to 23.
+            Assert.Equal(new byte[] { 0, 0, 0, 120, 0, 0, 0, 120 }, png.Skip(16).Take(8));
+            Assert.Contains("<svg", svg);
+            Assert.Contains("<path", svg);
+            Assert.Throws<ArgumentOutOfRangeException>(() => Exporter.DefaultInstance.CreatePolarDiagram(leo, 120, GfxFormat.Dynamic));
+            Assert.Throws<ArgumentException>(() => Exporter.DefaultInstance.CreatePolarDiagram(new UldLightEmittingObject(false, null!), 120, GfxFormat.PNG));
         }
     }
 }
