@@ -45,7 +45,7 @@ namespace Dial.Tests.Uld
             // The PNG header holds width and height big-endian at bytes 16 to 23.
             Assert.Equal(new byte[] { 0, 0, 0, 120, 0, 0, 0, 120 }, png.Skip(16).Take(8));
             Assert.Contains("<svg", svg);
-            Assert.Contains("<path", svg);
+            Assert.Contains("<polygon", svg);
             Assert.Throws<ArgumentOutOfRangeException>(() => Exporter.DefaultInstance.CreatePolarDiagram(leo, 120, GfxFormat.Dynamic));
             Assert.Throws<ArgumentException>(() => Exporter.DefaultInstance.CreatePolarDiagram(new UldLightEmittingObject(false, null!), 120, GfxFormat.PNG));
         }
