@@ -1,5 +1,6 @@
 using Dial.PhotometrySuite.Analytics.LiTG;
 using Dial.PhotometrySuite.Analytics.Public;
+using Dial.PhotometrySuite.Analytics.Ugr;
 
 namespace Dial.PhotometrySuite.Analytics
 {
@@ -11,6 +12,11 @@ namespace Dial.PhotometrySuite.Analytics
         public static ILiTGMethod CreateLiTGCalculator()
         {
             return new LiTGMethod();
+        }
+
+        public static IUgrTableMethod CreateUgrTableCalculator()
+        {
+            return new UgrTableMethod();
         }
     }
 }
