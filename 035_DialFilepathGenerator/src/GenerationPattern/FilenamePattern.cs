@@ -18,12 +18,19 @@ namespace Dial.FilepathGenerator.GenerationPattern
         public List<PatternFragment> PatternOptions { get; } = new List<PatternFragment>();
 
         /// <summary>
-        /// The fragments' values in their order, joined by the separator; a character that a file
-        /// name can't hold becomes an underscore. The extension is the caller's.
+        /// The fragments' values in their order, joined by the separator, with the characters that
+        /// a file name can't hold replaced. The extension is the caller's.
         /// </summary>
         public string GenerateFilename(IReadOnlyDictionary<DynamicPatternOptions, string> values)
         {
-            var filename = string.Join(((char)Separator).ToString(), PatternOptions.Select(f => values[f.Option]));
+            return ReplaceInvalidCharacters(string.Join(((char)Separator).ToString(), PatternOptions.Select(f => values[f.Option])));
+        }
+
+        /// <summary>
+        /// A character that a file name can't hold becomes an underscore.
+        /// </summary>
+        public static string ReplaceInvalidCharacters(string filename)
+        {
             return new string(filename.Select(c => c < ' ' || InvalidCharacters.Contains(c) ? '_' : c).ToArray());
         }
     }
