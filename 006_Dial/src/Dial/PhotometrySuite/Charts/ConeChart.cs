@@ -7,7 +7,7 @@ using Dial.PhotometrySuite.Charts.Public;
 using Dial.PhotometrySuite.Core;
 using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.MathFunctions;
-using Dial.PhotometrySuite.Core.Module;
+using static Dial.PhotometrySuite.Core.Module;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.ErrorHandling.Public;
 using Dial.PhotometrySuite.Gfx.Factory;
@@ -23,14 +23,14 @@ namespace Dial.PhotometrySuite.Charts
         public ConeChart(IPhotometryData data, IConeChartSettings settings)
             : base(data, settings)
         {
-            _settings = settings;
+            // A copy, so the conversion below leaves the caller's settings as they are.
+            _settings = Module.ChartSettings.CreateForConeChart(settings);
             if (_settings.UnitSystem == SystemOfUnits.Imperial)
             {
                 var heightInFeet = MathToolBox.MeterToFeet(_settings.Height);
                 // Rounds the converted height up to the next multiple of StepCount so every step
                 // is a whole number of feet. For example, 10 ft with 4 steps gives 10 + 4 - 2 =
-                // 12, while 12 ft gives 16 because a full step is still added. This writes back
-                // into the shared settings object.
+                // 12, while 12 ft gives 16 because a full step is still added.
                 _settings.Height = heightInFeet + _settings.StepCount - (heightInFeet % _settings.StepCount);
             }
 

@@ -1,7 +1,7 @@
 using System;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Signals that at least one beam angle reached 180 degrees or more.

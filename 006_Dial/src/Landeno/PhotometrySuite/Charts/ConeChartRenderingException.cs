@@ -1,7 +1,7 @@
 using System;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Wraps a failure while rendering the cone chart, keeping the parameter name and the

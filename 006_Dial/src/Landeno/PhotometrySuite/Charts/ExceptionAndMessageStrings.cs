@@ -1,6 +1,6 @@
-using Landeno.PhotometrySuite.Charts.DataImpl;
+using Dial.PhotometrySuite.Charts.DataImpl;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Exposes the shared default texts used both as user messages and as exception messages, so

@@ -1,7 +1,7 @@
 using System;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Signals that the luminaire flux is zero; it is passed as the inner cause of a rendering

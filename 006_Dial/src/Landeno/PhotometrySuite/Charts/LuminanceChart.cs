@@ -2,19 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Landeno.PhotometrySuite.Charts.DataInterface;
-using Landeno.PhotometrySuite.Charts.DataTable.Factory;
-using Landeno.PhotometrySuite.Core.DataInterface;
-using Landeno.PhotometrySuite.Core.MathFunctions;
-using Landeno.PhotometrySuite.Core.Public;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Charts.DataTable.Factory;
+using Dial.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Core.MathFunctions;
+using Dial.PhotometrySuite.Core.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 using Dial.PhotometrySuite.Gfx.Factory;
 using Dial.PhotometrySuite.Gfx.Interface;
 using SkiaSharp;
 using Point = Dial.PhotometrySuite.Gfx.Interface.Point2D;
 using Size = Dial.PhotometrySuite.Gfx.Interface.Size2D;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Polar luminance diagram with one closed curve per configured plane, drawn over concentric
@@ -368,8 +368,9 @@ namespace Landeno.PhotometrySuite.Charts
             var maxValuesForSetPlanes = new double[_settings.PlaneConfiguration.Count];
             for (var i = 0; i < _settings.PlaneConfiguration.Count; i++)
             {
+                // The ring labels sit along C0, so each plane's value there is what could cover them.
                 maxValuesForSetPlanes[i] = Data.Calculations.GetLuminance(firstLeo,
-                    InterpolationType.Quadratic, i, _settings.PlaneConfiguration[i].Angle, Data.ReadModel.Leos[0].Photometry.TotalFlux);
+                    InterpolationType.Quadratic, 0, _settings.PlaneConfiguration[i].Angle, Data.ReadModel.Leos[0].Photometry.TotalFlux);
             }
 
             // Each ring is labelled with its value, starting from ring 2 so the crowded centre

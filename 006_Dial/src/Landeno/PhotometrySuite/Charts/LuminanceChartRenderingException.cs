@@ -1,7 +1,7 @@
 using System;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 
-namespace Landeno.PhotometrySuite.Charts
+namespace Dial.PhotometrySuite.Charts
 {
     /// <summary>
     /// Thrown by the luminance chart; the specific cause, such as zero flux, travels as the inner

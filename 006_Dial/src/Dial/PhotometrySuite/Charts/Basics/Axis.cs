@@ -37,7 +37,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
             Description = description;
         }
 
-        public Axis(double minLimit, double maxLimit, int stepCount, int substeps, string description, int digits, ScaleMode mode = ScaleMode.Automatic)
+        public Axis(double minLimit, double maxLimit, int stepCount, int substeps, string description, int digits = 2, ScaleMode mode = ScaleMode.Automatic)
         {
             Digits = digits;
             ScaleMode = mode;

@@ -23,7 +23,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
         public SKColor Colour { get; }
         public SampleVisualisation SampleVisualisation { get; }
 
-        public LinePlotSample(double x, double y, SKColor color, SampleVisualisation visualisation)
+        public LinePlotSample(double x, double y, SKColor color, SampleVisualisation visualisation = SampleVisualisation.NoOption)
         {
             X = x;
             Y = y;

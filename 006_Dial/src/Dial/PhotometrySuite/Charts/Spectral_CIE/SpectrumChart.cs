@@ -158,7 +158,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE
                                                 ScaleMode.Automatic),
                                             abscissa);
 
-            IStrokeAndFillStyle strokeAndFill = Gfx.StrokeAndFillStyle(_settings.CoordSysWidth, _settings.FrameFillColor, SKColors.Transparent);
+            IStrokeAndFillStyle strokeAndFill = Gfx.StrokeAndFillStyle(_settings.CoordSysWidth, _settings.FrameColor, SKColors.Transparent);
 
             Curve curve = new Curve(emmisionValues, plot.MajorAxis, "Emissionen", strokeAndFill, true);
 

@@ -8,7 +8,7 @@ using Dial.PhotometrySuite.Gfx.Factory;
 using Dial.PhotometrySuite.Gfx.Interface;
 using Dial.PhotometrySuite.Charts.Spectral_CIE;
 using Dial.PhotometrySuite.Core.DataInterface;
-using Dial.PhotometrySuite.Core.Module;
+using static Dial.PhotometrySuite.Core.Module;
 using Dial.PhotometrySuite.Core.MathFunctions;
 using SkiaSharp;
 
@@ -37,16 +37,9 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             _settings = settings;
 
             (_settings as ISettings).Dimensions = new CanvasSize(600);
-            // The sky model is built before the loop below multiplies each entry by 100. The
-            // circle labels read _settings.TransmissionValues, while every colour lookup reads
-            // _skymodel.TransmissionValues.
-            _skymodel = TregenzaSkyModel.Create(settings.TransmissionValues);
-            for (var i = 0; i < _settings.TransmissionValues.Length; i++)
-            {
-                // This converts the values to percent, which matches the " %" appended to the unit
-                // text in DrawLegend.
-                _settings.TransmissionValues[i] *= 100.0;
-            }
+            // The sky model holds the values in percent, which matches the " %" appended to the
+            // unit text in DrawLegend; the caller's array stays as it is.
+            _skymodel = TregenzaSkyModel.Create(settings.TransmissionValues?.Select(v => v * 100.0).ToArray());
 
             _textStyle = new TextStyle
             {
@@ -282,7 +275,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                         Convert.ToInt32(AoI.Centre.Y + rad.Y));
                     Canvas.Childrens.Add(Gfx.Circle(pos, radius, brush));
 
-                    Canvas.Childrens.Add(Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F0}", _settings.TransmissionValues[count]), pos.X, pos.Y, radius, _textStyle));
+                    Canvas.Childrens.Add(Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F0}", _skymodel.TransmissionValues[count]), pos.X, pos.Y, radius, _textStyle));
 
                     count++;
                 }

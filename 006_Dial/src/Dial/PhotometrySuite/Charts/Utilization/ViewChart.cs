@@ -7,7 +7,7 @@ using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Charts.Public;
 using Dial.PhotometrySuite.Core.MathFunctions;
 using Dial.PhotometrySuite.ErrorHandling.Public;
-using Dial.PhotometrySuite.Core.Module;
+using static Dial.PhotometrySuite.Core.Module;
 using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.Calculation;
 using Dial.PhotometrySuite.Core.Public;

@@ -3,19 +3,19 @@
 using System;
 using System.Collections.Generic;
 using SkiaSharp;
-using Landeno.PhotometrySuite.Charts.DataInterface;
-using Landeno.PhotometrySuite.Charts.Public;
-using Landeno.PhotometrySuite.Core;
-using Landeno.PhotometrySuite.Core.DataInterface;
-using Landeno.PhotometrySuite.Core.Public;
-using Landeno.PhotometrySuite.Core.MathFunctions;
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Charts.Public;
+using Dial.PhotometrySuite.Core;
+using Dial.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Core.Public;
+using Dial.PhotometrySuite.Core.MathFunctions;
 using Dial.PhotometrySuite.Gfx.Factory;
 using Dial.PhotometrySuite.Gfx.Interface;
-using Landeno.PhotometrySuite.ErrorHandling.Public;
+using Dial.PhotometrySuite.ErrorHandling.Public;
 
 #endregion
 
-namespace Landeno.PhotometrySuite.Charts.Isolux
+namespace Dial.PhotometrySuite.Charts.Isolux
 {
     /// <summary>
     /// The isolux charts shows a top view of a LEO and displays where the light is.
@@ -90,18 +90,19 @@ namespace Landeno.PhotometrySuite.Charts.Isolux
             _legendStyleRight = new TextStyle { FontSize = _settings.FontSizeNormalInPt, FontName = _settings.FontName, Background = StdTransparent, FontColor = _settings.FontColor, FontWeight = FontWeight.Normal, TextAlignment = TextAlignment.Right, BoxOrigin = BoxOrigin.RightTop };
             // The grid is built from the final lengths and counts, so changing them later does not
             // resize it.
-            _grid = Module.CreateCalculationGrid(_settings.XLength, _settings.YLength, _settings.XCount, _settings.YCount);
+            _grid = Core.Module.CreateCalculationGrid(_settings.XLength, _settings.YLength, _settings.XCount, _settings.YCount);
             // IES files name their planes with H, and all others with C.
             _planeLabeling = settings.IsPhotometryFileIes ? "H" : "C";
 
+            _lightDistribution = Data.Calculations;
             if (settings.ShouldBeRotated)
             {
-                // The rotation is applied before Calculations is taken, so all later intensities
+                // A copy is turned, so the caller's data stays as it is; all later intensities
                 // and fluxes see the rotated distribution.
-                Data.ChangeLightDistribution.RotateZAxisBy(-90);
+                var rotated = Core.Module.CreatePhotometryData(Core.Module.CreateLightEmittingObject(Core.Module.CreateLightDistribution(Data.ReadModel.Leos[0])), LorReturnMode.Automatic);
+                rotated.ChangeLightDistribution.RotateZAxisBy(-90);
+                _lightDistribution = rotated.Calculations;
             }
-
-            _lightDistribution = Data.Calculations;
             // Intensities are read per reference flux, so this ratio scales them to the product's
             // total flux. A product with twice the reference flux doubles every grid value.
             _intensityFactor = _lightDistribution.IntegratedFluxes.Sum / Std.ReferenceFlux;
@@ -194,6 +195,16 @@ namespace Landeno.PhotometrySuite.Charts.Isolux
             Point2D testPoint = new Point2D(_settings.LeftScaleWidth, CanvasHeight - GetLegendHeight() / 4);
             DrawPlaneLegend(testPoint);
             DrawAxisLegend();
+        }
+
+        /// <summary>
+        /// Room below and right of the plot for the scale and direction labels and, in its last
+        /// quarter, the plane legend.
+        /// </summary>
+        /// <returns>The height in px</returns>
+        protected override int GetLegendHeight()
+        {
+            return 4 * (Canvas.PtToPx(_settings.FontSizeNormalInPt) + HalfLineSpacing) + FrameDistance;
         }
 
         /// <summary>
@@ -490,8 +501,8 @@ namespace Landeno.PhotometrySuite.Charts.Isolux
             }
 
             measure = MeasureText(string.Format("Light center height: {0}m", _settings.LightCenterHeight), _settings.FontName, _settings.FontSizeNormalInPt);
-            // The height text is right-aligned at an X taken from the canvas height.
-            Canvas.Childrens.Add(Gfx.Text(string.Format("Light center height: {0}m", _settings.LightCenterHeight), CanvasHeight - FrameDistance, p.Y, measure.Width, _legendStyleRight));
+            // The height text is right-aligned at the canvas's right edge.
+            Canvas.Childrens.Add(Gfx.Text(string.Format("Light center height: {0}m", _settings.LightCenterHeight), CanvasWidth - FrameDistance, p.Y, measure.Width, _legendStyleRight));
         }
 
         /// <summary>
