@@ -22,6 +22,9 @@ public sealed class HemisphericalTransmissionChartSettings : Settings, IHemisphe
             // nameof yields just "Length" as the parameter name.
             throw new ArgumentOutOfRangeException(nameof(transmissionValues.Length));
         }
+        // The size the chart's sky model scale is made for (the chart sets it too, but only
+        // after its canvas is sized).
+        this.Dimensions = new CanvasSize(600);
         this.ShowValueUnit = true;
         this.ShowColourTable = true;
         this.DrawInterpolated = drawInterpolated;

@@ -84,10 +84,11 @@ namespace Dial.PhotometrySuite.Core.MathFunctions
             Z *= factor;
         }
 
+        /// <summary>The vector of length 1 in the direction of v; the zero vector stays zero.</summary>
         public static Vector3D Normalize(Vector3D v)
         {
             var length = v.GetLength();
-            return new Vector3D(v.X / length, v.Y / length, v.Z / length);
+            return length.IsZero() ? v : new Vector3D(v.X / length, v.Y / length, v.Z / length);
         }
 
         public static Vector3D operator -(Vector3D a, Vector3D b) => new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
