@@ -1,3 +1,4 @@
+using Dial.PhotometrySuite.Analytics.LiTG;
 using Dial.PhotometrySuite.Analytics.Public;
 using Dial.PhotometrySuite.Analytics.Ugr;
 
@@ -11,6 +12,11 @@ namespace Dial.PhotometrySuite.Analytics
         public static IUgrTableMethod CreateUgrTableCalculator()
         {
             return new UgrTableMethod();
+        }
+
+        public static ILiTGMethod CreateLiTGCalculator()
+        {
+            return new LiTGMethod();
         }
     }
 }
