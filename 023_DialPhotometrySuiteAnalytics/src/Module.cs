@@ -9,14 +9,14 @@ namespace Dial.PhotometrySuite.Analytics
     /// </summary>
     public static class Module
     {
-        public static IUgrTableMethod CreateUgrTableCalculator()
-        {
-            return new UgrTableMethod();
-        }
-
         public static ILiTGMethod CreateLiTGCalculator()
         {
             return new LiTGMethod();
+        }
+
+        public static IUgrTableMethod CreateUgrTableCalculator()
+        {
+            return new UgrTableMethod();
         }
     }
 }
