@@ -86,10 +86,11 @@ namespace Dial.PlugIns.Standard.Offline
 
             _databaseAccess = DatabaseAccess.GetInstance();
             // Search table paths must be filled before InitializeDataAccess picks one and before
-            // the updater receives the full list.
+            // the updater receives the full list. The updater comes first: the articles are read
+            // on this thread, and ArticlesRead hands the updater to the main window.
             GetSearchTablePaths(_config.ManufacturerOpkName);
-            InitializeDataAccess();
             InitializeUpdater(_config.ManufacturerOpkName);
+            InitializeDataAccess();
         }
 
         private void App_OnExit(object sender, ExitEventArgs e)

@@ -126,7 +126,7 @@ namespace Dial.PlugIns.Standard.Offline.Updater
 
             var updateXmlBuilder = new UpdateXmlBuilder(new UpdateInformation
             {
-                CatalogueExecutablePath = Assembly.GetExecutingAssembly().Location,
+                CatalogueExecutablePath = Application.ExecutablePath,
                 CatalogueStartupArguments = startupArguments,
                 CatalogueUpdateInformationUrl = catalogueUpdateInformationUrl,
                 DatabaseUpdateInformation = databaseUpdateInformation,
