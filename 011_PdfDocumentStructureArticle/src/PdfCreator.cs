@@ -52,8 +52,7 @@ namespace PdfDocument.StructureArticle
         /// <param name="pdfFilePath"></param>
         public void CreatePdf(Article article, int langId, string pdfFilePath)
         {
-            // Shows both groups; each needs a matching group on the article, otherwise the group
-            // lookup throws and the article is logged instead.
+            // Shows both groups; a group that the article lacks stays empty.
             CreatePdf(article, langId, pdfFilePath, true, true);
         }
 
@@ -70,9 +69,8 @@ namespace PdfDocument.StructureArticle
         private PdfArticle CreatePdfArticle(Article article, int langId, bool showGroup1, bool showGroup2)
         {
             var pdfArticle = new PdfArticle();
-            // Any exception here (for example a missing manufacturer or partner group, or a null
-            // picture file) stops the remaining fields from being filled, and they keep their
-            // defaults.
+            // Any exception here (for example a null picture file) stops the remaining fields from
+            // being filled, and they keep their defaults.
             try
             {
                 // Language id 0 holds the default text and is used when the selected language's
@@ -93,18 +91,16 @@ namespace PdfDocument.StructureArticle
                 pdfArticle.Ldc = _pictureRepository.GetLdcAsBase64String(article.GetDefaultPhotometry());
                 if (showGroup1)
                 {
-                    // First throws when no group of this subtype exists; the catch below then logs
-                    // it and later fields, including equipment, stay unset.
-                    Group group1 = article.Groups.First(g => g.NodeSubType == (int) NodeSubType.eBT_MANUFACTURERGROUP);
+                    Group group1 = article.Groups.FirstOrDefault(g => g.NodeSubType == (int) NodeSubType.eBT_MANUFACTURERGROUP);
                     pdfArticle.Group1 =
-                        GetLdiName(() => group1.GetName(langId), () => group1.GetName(0));
+                        GetLdiName(() => group1?.GetName(langId), () => group1?.GetName(0));
                 }
 
                 if (showGroup2)
                 {
-                    Group group2 = article.Groups.First(g => g.NodeSubType == (int) NodeSubType.eBT_EXCLUSIVEPARTNERGROUP);
+                    Group group2 = article.Groups.FirstOrDefault(g => g.NodeSubType == (int) NodeSubType.eBT_EXCLUSIVEPARTNERGROUP);
                     pdfArticle.Group2 =
-                        GetLdiName(() => group2.GetName(langId), () => group2.GetName(0));
+                        GetLdiName(() => group2?.GetName(langId), () => group2?.GetName(0));
                 }
 
                 pdfArticle.Equipment = GetEquipment(article, langId);
@@ -184,11 +180,11 @@ namespace PdfDocument.StructureArticle
             {
                 // Diameter is written twice to fill the length x width x height pattern: 0.2 m
                 // wide, 0.05 m high gives "200x200x50 mm".
-                dimension = $"{diameter * 1000}x{diameter * 1000}x{height * 1000} {Translations.MillimeterUnit}";
+                dimension = $"{Math.Round(diameter * 1000)}x{Math.Round(diameter * 1000)}x{Math.Round(height * 1000)} {Translations.MillimeterUnit}";
             }
             else
             {
-                dimension = $"{length * 1000}x{width * 1000}x{height * 1000} {Translations.MillimeterUnit}";
+                dimension = $"{Math.Round(length * 1000)}x{Math.Round(width * 1000)}x{Math.Round(height * 1000)} {Translations.MillimeterUnit}";
             }
 
             return dimension;

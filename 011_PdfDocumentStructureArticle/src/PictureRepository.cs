@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Dial.PhotometrySuite.Charts.DataInterface;
-using Dial.PhotometrySuite.Charts.Module;
+using static Dial.PhotometrySuite.Charts.Module;
 using Dial.PhotometrySuite.Charts.Public;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.Gfx.Factory;

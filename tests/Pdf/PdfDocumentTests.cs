@@ -12,7 +12,7 @@ namespace Dial.Tests.Pdf
 {
     public class PdfDocumentTests
     {
-        private class NoLogger : ILogger
+        internal class NoLogger : ILogger
         {
             public void Log(LogLevel level, string? message, Exception? exception)
             {
@@ -44,7 +44,7 @@ namespace Dial.Tests.Pdf
                 Ldc = Png(SKColors.Blue), Group1 = "Indoor",
                 Equipment = new List<PdfEquipment> { new PdfEquipment { Name = "1x LED", TechnicalInfo = "12W \r\n1200lm" }, new PdfEquipment() }
             };
-            var maker = new PdfManufacturerInfo { ManufacturerName = "Lumen Works", ManufacturerMail = "info@example.org" };
+            var maker = new PdfManufacturerInfo { ManufacturerName = "Lumen Works", ManufacturerMail = "info@example.org", PdfLogo = Png(SKColors.Green) };
             string path = Path.GetTempFileName();
 
             new PdfDocument.PdfDocument(new NoLogger()).CreatePdfAndSaveToFile(article, maker, path, "DejaVu Sans");
@@ -58,7 +58,7 @@ namespace Dial.Tests.Pdf
                 Assert.Contains(expected, text);
             }
 
-            Assert.Equal(2, images);
+            Assert.Equal(3, images);
         }
     }
 }
