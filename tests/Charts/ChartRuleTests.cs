@@ -35,7 +35,7 @@ namespace Dial.Tests.Charts
             Assert.Equal(new[] { (0.5, 0.0, 0.5, 1.0), (0.5, 1.0, 0.5, 2.0) }, segments.Select(s => (s[0].X, s[0].Y, s[1].X, s[1].Y)));
         }
 
-        public static TheoryData<string> FluxCharts => new() { "polar", "cartesian", "cone", "luminance", "isolux" };
+        public static TheoryData<string> FluxCharts => new() { "polar", "cartesian", "cone", "luminance", "isolux", "ugr" };
 
         private static IChart Chart(string kind, IPhotometryData data) => kind switch
         {
@@ -43,6 +43,7 @@ namespace Dial.Tests.Charts
             "cartesian" => ChartModule.Charts.CreateCartesianLdcChart(data, ChartModule.ChartSettings.CreateForCartesianLdc()),
             "cone" => ChartModule.Charts.CreateConeChart(data, ChartModule.ChartSettings.CreateForConeChart()),
             "luminance" => ChartModule.Charts.CreateLuminanceChart(data, ChartModule.ChartSettings.CreateForLuminanceChart()),
+            "ugr" => ChartModule.Charts.CreateUgrTableChart(data, ChartModule.ChartSettings.CreateForUgrTableChart()),
             _ => ChartModule.Charts.CreateIsoluxChart(data, ChartModule.ChartSettings.CreateIsoluxChartSettings())
         };
 
