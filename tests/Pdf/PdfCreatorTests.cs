@@ -89,7 +89,7 @@ namespace Dial.Tests.Pdf
             string text = Datasheet(TestCatalogue.Cuboid).Text;
 
             Assert.Equal(10, text.Split("1x LED 24W 24W | 2000lm | 4000K").Length - 1);
-            Assert.Contains("The luminaire has more than one equipment.", text);
+            Assert.Contains("The luminaire has more equipment.", text);
         }
 
         [Fact]

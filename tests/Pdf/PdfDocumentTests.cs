@@ -52,7 +52,7 @@ namespace Dial.Tests.Pdf
             (string text, int images) = Read(path);
             File.Delete(path);
             foreach (string expected in new[] { "Datasheet", "Downlight", "DL-100", "Recessed", "IP44", "IK08", "200x200x50",
-                         "Indoor", "1x LED", "1200lm", "more than one equipment", "Lumen Works", "info@example.org",
+                         "Indoor", "1x LED", "1200lm", "has more equipment", "Lumen Works", "info@example.org",
                          "Light distribution", "subject to change." })
             {
                 Assert.Contains(expected, text);
