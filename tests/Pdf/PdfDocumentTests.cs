@@ -12,7 +12,7 @@ namespace Dial.Tests.Pdf
 {
     public class PdfDocumentTests
     {
-        private class NoLogger : ILogger
+        internal class NoLogger : ILogger
         {
             public void Log(LogLevel level, string? message, Exception? exception)
             {
@@ -44,7 +44,7 @@ namespace Dial.Tests.Pdf
                 Ldc = Png(SKColors.Blue), Group1 = "Indoor",
                 Equipment = new List<PdfEquipment> { new PdfEquipment { Name = "1x LED", TechnicalInfo = "12W \r\n1200lm" }, new PdfEquipment() }
             };
-            var maker = new PdfManufacturerInfo { ManufacturerName = "Lumen Works", ManufacturerMail = "info@example.org" };
+            var maker = new PdfManufacturerInfo { ManufacturerName = "Lumen Works", ManufacturerMail = "info@example.org", PdfLogo = Png(SKColors.Green) };
             string path = Path.GetTempFileName();
 
             new PdfDocument.PdfDocument(new NoLogger()).CreatePdfAndSaveToFile(article, maker, path, "DejaVu Sans");
@@ -52,13 +52,13 @@ namespace Dial.Tests.Pdf
             (string text, int images) = Read(path);
             File.Delete(path);
             foreach (string expected in new[] { "Datasheet", "Downlight", "DL-100", "Recessed", "IP44", "IK08", "200x200x50",
-                         "Indoor", "1x LED", "1200lm", "more than one equipment", "Lumen Works", "info@example.org",
+                         "Indoor", "1x LED", "1200lm", "has more equipment", "Lumen Works", "info@example.org",
                          "Light distribution", "subject to change." })
             {
                 Assert.Contains(expected, text);
             }
 
-            Assert.Equal(2, images);
+            Assert.Equal(3, images);
         }
     }
 }
