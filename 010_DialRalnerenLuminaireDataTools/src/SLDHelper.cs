@@ -143,7 +143,7 @@ namespace Dial.Ralneren.LuminaireDataTools
                 var uldProduct = _uldCreator.CreateFromFile(bstrURL);
                 // The created product must be a bundle; a single product file is rejected and the
                 // current bundle is kept.
-                if(!uldProduct.TryGetAsSldProduct(out var result))
+                if(!ProductConverter.TryGetAsSldProduct(uldProduct, out var result))
                 {
                     throw new InvalidDataException("File is an uld not a sld");
                 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Dial.Ralneren.UnifiedLuminaireData;
 using M3DToolBoxLegacy.Impl.Exceptions;
 using SldOperationType = UnifiedLuminaireDataTools.Abstract.Sld.SldOperationType;
@@ -34,9 +35,8 @@ namespace Dial.Ralneren.LuminaireDataTools
                 }
                 if (_sldOperation.Parent != null)
                 {
-                    // Returns the parent's first product whatever the operation's article id, and
-                    // throws if the parent holds no products.
-                    return new ProductClass(_sldOperation.Parent.Products[0]);
+                    // Throws if the parent holds no product with the operation's article id.
+                    return new ProductClass(_sldOperation.Parent.Products.First(x => x.ArticleId == _sldOperation.ArticleId));
                 }
                 throw new WrappedCOMException("Operation has no product", new System.NullReferenceException());
             }

@@ -1,5 +1,5 @@
 using Dial.Ralneren.UnifiedLuminaireData;
-using TagSldOperation = Dial.Ralneren.UnifiedLuminaireData.tagSLDOperation;
+using TagSldOperation = Dial.Ralneren.LuminaireDataTools.tagSLDOperation;
 using SldOperationType = UnifiedLuminaireDataTools.Abstract.Sld.SldOperationType;
 
 namespace Dial.Ralneren.LuminaireDataTools

@@ -256,7 +256,7 @@ namespace Dial.Ralneren.LuminaireDataTools
             }
 
             // Returns 0 when the send succeeds and 1 for any other status.
-            return _uldCreator.SendToProject(_product.UldProduct) == DispatchStatus.Ok ? 0 : 1;
+            return _uldCreator.SendToProject(_product.UldProduct) == DispatchStatus.Sent ? 0 : 1;
         }
 
         public void SendToASPResponse(object pResponse)
