@@ -2,10 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Dial.PhotometrySuite.Core.Public;
 using Dial.Ralneren.LuminaireDataTools;
-using static Dial.PhotometrySuite.Import.Module;
-using UldLampDataObj = Dial.Ralneren.UnifiedLuminaireData.LampData;
 using UldProductObj = Dial.Ralneren.UnifiedLuminaireData.Product;
 
 namespace Structure
@@ -49,7 +46,6 @@ namespace Structure
                         // The creator reads the photometry from a file; the extension tells its format.
                         var photometryPath = Path.Combine(folder.FullName, leo.Photometry.ID + Path.GetExtension(leo.Photometry.FileName));
                         System.IO.File.WriteAllBytes(photometryPath, leo.Photometry.BinaryContent);
-                        product.Manufacturer = CreatePhotometryParser(LorReturnMode.Automatic).Parse(photometryPath, default, false).Manufacturer;
 
                         creator.CreateDataItem();
                         creator.AddDataItem();
@@ -63,14 +59,19 @@ namespace Structure
                             creator.AddLightEmittingObj();
                         }
 
+                        // The object just added is the last of its list in the product's last data item.
+                        var uldDataItem = product.DataItems.Last();
+                        var uldLeo = (leo.LightEmittingSurface.Emergency ? uldDataItem.EmergencyLightEmittingObjs : uldDataItem.LightEmittingObjs).Last();
                         creator.CreatePhotometricObj();
                         creator.LoadPhotometricObjFromFile(photometryPath);
                         creator.AddPhotometricObj();
+                        product.Manufacturer = uldLeo.PhotometricObject.Manufacturer;
 
                         if (leo.LampData != null)
                         {
-                            FillLampData(((UldLampDataObj)creator.CreateLampData()).UldLampData, leo.LampData);
+                            creator.CreateLampData();
                             creator.AddLampData();
+                            FillLampData(uldLeo.LampDatas.Last(), leo.LampData);
                         }
                     }
 
