@@ -62,9 +62,10 @@ namespace Structure
                         // The object just added is the last of its list in the product's last data item.
                         var uldDataItem = product.DataItems.Last();
                         var uldLeo = (leo.LightEmittingSurface.Emergency ? uldDataItem.EmergencyLightEmittingObjs : uldDataItem.LightEmittingObjs).Last();
+                        // Added before it is loaded, so the load also sizes the object and its data item.
                         creator.CreatePhotometricObj();
-                        creator.LoadPhotometricObjFromFile(photometryPath);
                         creator.AddPhotometricObj();
+                        creator.LoadPhotometricObjFromFile(photometryPath);
                         product.Manufacturer = uldLeo.PhotometricObject.Manufacturer;
 
                         if (leo.LampData != null)
