@@ -14,12 +14,12 @@ namespace Dial.PhotometrySuite.Core
         /// </summary>
         public static IPhotometryData CreatePhotometryData(LorReturnMode lorReturnMode)
         {
-            return new PhotometryData(lorReturnMode);
+            return new PhotometryData();
         }
 
         public static IPhotometryData CreatePhotometryData(ILightEmittingObject leo, LorReturnMode lorReturnMode)
         {
-            var data = new PhotometryData(lorReturnMode);
+            var data = new PhotometryData();
             data.ChangeModel.Leos.Add(leo);
             return data;
         }

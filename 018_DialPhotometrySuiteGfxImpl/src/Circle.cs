@@ -6,10 +6,6 @@ namespace Dial.PhotometrySuite.Gfx.Impl;
 
 public class Circle : Interface.Base.Circle
 {
-    public Circle(Point2D p, double radius, IStrokeAndFillStyle strokeAndFill, IClipPath clipPath = null) : base(p, radius, strokeAndFill, clipPath)
-    {
-    }
-
     public Circle(double x, double y, double radius, IStrokeAndFillStyle strokeAndFill, IClipPath clipPath = null) : base(x, y, radius, strokeAndFill, clipPath)
     {
     }

@@ -6,10 +6,6 @@ namespace Dial.PhotometrySuite.Gfx.Impl;
 
 public class Rectangle : Interface.Base.Rectangle
 {
-    public Rectangle(Point2D p, double width, double height, IStrokeAndFillStyle strokeAndFillStyle, IClipPath clipPath = null) : base(p, width, height, strokeAndFillStyle, clipPath)
-    {
-    }
-
     public Rectangle(double x, double y, double width, double height, IStrokeAndFillStyle strokeAndFillStyle, IClipPath clipPath = null) : base(x, y, width, height, strokeAndFillStyle, clipPath)
     {
     }

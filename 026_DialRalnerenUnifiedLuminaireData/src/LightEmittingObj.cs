@@ -18,7 +18,6 @@ namespace Dial.Ralneren.UnifiedLuminaireData
 
         public void AddLampData(LampData lampData)
         {
-            lampData.UldLampData.Parent = UldLightEmittingObject;
             UldLightEmittingObject.LampDatas.Add(lampData.UldLampData);
         }
     }

@@ -21,7 +21,6 @@ namespace Dial.Ralneren.UnifiedLuminaireData
 
         public void AddDataItem(DataItem dataItem)
         {
-            dataItem.UldDataItem.Parent = UldProduct;
             UldProduct.DataItems.Add(dataItem.UldDataItem);
         }
     }

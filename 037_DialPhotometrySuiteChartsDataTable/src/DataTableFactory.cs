@@ -20,11 +20,8 @@ namespace Dial.PhotometrySuite.Charts.DataTable.Factory
     /// </summary>
     public class DataTableFactory
     {
-        private readonly DataTableFormat _format;
-
         public DataTableFactory(DataTableFormat format)
         {
-            _format = format;
         }
 
         /// <summary>

@@ -24,13 +24,7 @@ namespace Dial.Communication.Net
     {
         public Framework(string clientName, string secureKey, List<string> flags, MessageReceivedDelegate messageReceived, bool register)
         {
-            ClientName = clientName;
-            Flags = flags;
         }
-
-        public string ClientName { get; }
-
-        public List<string> Flags { get; }
 
         /// <summary>No host session runs here, so no client is found for any flag.</summary>
         public string[]? GetClientIDsForFlag(string flag) => null;
@@ -46,10 +40,6 @@ namespace Dial.Communication.Net
     /// <summary>Handed to a CommunicateDelegate inside a session; none is opened here.</summary>
     public sealed class Communicator
     {
-        internal Communicator()
-        {
-        }
-
         public bool Send(string destination, Message message, ref Message reply) => false;
 
         public bool Send(Message message, out Message reply)
@@ -67,7 +57,6 @@ namespace Dial.Communication.Net
         public void AddPart(string key, string value, int index) => AddPart(key, new MessagePart(DataType.String, value), index);
         public void AddPart(string key, int value, int index) => AddPart(key, new MessagePart(DataType.Integer, value), index);
         public void AddPart(string key, byte[] value, int index) => AddPart(key, new MessagePart(DataType.Binary, value), index);
-        public void AddPart(string key, bool value, int index) => AddPart(key, new MessagePart(DataType.Boolean, value), index);
 
         public void AddPart(string key, MessagePart part, int index)
         {
@@ -84,20 +73,12 @@ namespace Dial.Communication.Net
     {
         public Message(MessageTypes type)
         {
-            Type = type;
         }
-
-        public MessageTypes Type { get; }
     }
 
     public sealed class MessagePart : PartContainer
     {
         private readonly object? _value;
-
-        /// <summary>A group part, holding parts of its own.</summary>
-        public MessagePart() : this(DataType.Group, null)
-        {
-        }
 
         internal MessagePart(DataType dataType, object? value)
         {
@@ -109,8 +90,6 @@ namespace Dial.Communication.Net
 
         public string String() => (string)_value!;
         public bool Boolean() => (bool)_value!;
-        public int Integer() => (int)_value!;
-        public byte[] Binary() => (byte[])_value!;
     }
 }
 
@@ -121,7 +100,6 @@ namespace Dial.Communication.Net.Interfaces
         String,
         Boolean,
         Integer,
-        Binary,
-        Group
+        Binary
     }
 }

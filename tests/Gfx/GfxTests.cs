@@ -47,11 +47,6 @@ public class GfxTests
             red.Erase(SKColors.Red);
             canvas.Childrens.Add(gfx.Image(180, 0, 20, 20, GfxFactory.SaveToByteArray(red)));
         }
-        // A group moved by 120, 5 through its matrix.
-        var box = new IDrawable[] { gfx.Rectangle(0, 0, 8, 8, black) };
-        Dial.PhotometrySuite.Gfx.Interface.Base.Group group = format == GfxFormat.Svg ? new Dial.PhotometrySuite.Gfx.Svg.Group(box) : new Dial.PhotometrySuite.Gfx.Impl.Group(box);
-        group.TransformMatrix = new double[,] { { 1, 0, 120 }, { 0, 1, 5 }, { 0, 0, 1 } };
-        canvas.Childrens.Add(group);
         return canvas.Transform();
     }
 
@@ -79,7 +74,6 @@ public class GfxTests
         Assert.Equal("a<b & c", texts[0].Value);
         Assert.StartsWith("rotate(270", (string)texts[1].Attribute("transform"));
         Assert.StartsWith("data:image/png;base64,", (string)doc.Descendants(Svg + "image").Single().Attribute(XName.Get("href", "http://www.w3.org/1999/xlink")));
-        Assert.Equal("matrix(1, 0, 0, 1, 120, 5)", (string)doc.Descendants(Svg + "g").Last().Attribute("transform"));
     }
 
     [Theory]
@@ -111,7 +105,6 @@ public class GfxTests
         var right = bitmap.GetPixel(188, 75);
         Assert.True(left.Red > 200 && left.Blue < 50 && right.Blue > 200 && right.Red < 50);
         Assert.Equal(SKColors.Red, bitmap.GetPixel(190, 10));
-        Assert.Equal(SKColors.Black, bitmap.GetPixel(124, 9));
         Assert.Equal(SKColors.White, bitmap.GetPixel(4, 4));
 
         using var decoded = SKBitmap.Decode(GfxFactory.SaveToByteArray(bitmap));

@@ -59,11 +59,8 @@ namespace Dial.Tests.Uld
             Assert.Equal(product.Checksum, loaded.CalculateChecksum());
             var dataItem = loaded.DataItems.Single();
             var leo = dataItem.LightEmittingObjs.Single();
-            Assert.Same(loaded, dataItem.Parent);
             Assert.Same(dataItem, leo.Parent);
             Assert.Same(leo, leo.PhotometricObject.UldLightEmittingObject);
-            Assert.Same(leo, leo.LampDatas[0].Parent);
-            Assert.True(dataItem.EmergencyLightEmittingObjs.Single().IsEmergency);
             Assert.Equal(UldCreatorFlag.Ldt2Uld | UldCreatorFlag.EnrichMetadata, loaded.CreatorFlag);
             Assert.Equal(new[] { 0.1, 1.0 / 3 }, leo.LampDatas[0].SpectrumData);
             Assert.Equal(0.5, loaded.DefaultMountingParams[UldMountingTypes.PendantMounting].DefaultDistance);

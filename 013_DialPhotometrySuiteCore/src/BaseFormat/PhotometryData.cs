@@ -12,15 +12,9 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
     {
         private readonly Luminaire _luminaire = new Luminaire();
 
-        public PhotometryData(LorReturnMode lorReturnMode)
-        {
-            LorReturnMode = lorReturnMode;
-        }
-
         public ILuminaireImmutable ReadModel => _luminaire;
         public ILuminaire ChangeModel => _luminaire;
         public IMessageHandler MsgHandler { get; } = ErrorHandling.Module.CreateMessageHandler();
-        public LorReturnMode LorReturnMode { get; }
 
         private ILightEmittingObject Leo => _luminaire.Leos[0];
         private LightDistribution Distribution => (LightDistribution)Leo.Photometry.LightDistribution;

@@ -12,10 +12,7 @@ public static class DialColors
     public static DialColorWrapper Cyan => SKColors.Cyan;
     public static DialColorWrapper DarkGray => SKColors.DarkGray;
     public static DialColorWrapper Green => SKColors.Green;
-    public static DialColorWrapper GreenYellow => SKColors.GreenYellow;
-    public static DialColorWrapper Lavender => SKColors.Lavender;
     public static DialColorWrapper LightGray => SKColors.LightGray;
-    public static DialColorWrapper LightSteelBlue => SKColors.LightSteelBlue;
     public static DialColorWrapper Lime => SKColors.Lime;
     public static DialColorWrapper Red => SKColors.Red;
     public static DialColorWrapper RoyalBlue => SKColors.RoyalBlue;

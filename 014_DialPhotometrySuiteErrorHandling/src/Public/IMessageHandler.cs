@@ -69,14 +69,10 @@ namespace Dial.PhotometrySuite.ErrorHandling.Public
     {
         public PhotometrySuiteException(string paramName, string message) : base(message)
         {
-            ParamName = paramName;
         }
 
         public PhotometrySuiteException(string paramName, string message, Exception inner) : base(message, inner)
         {
-            ParamName = paramName;
         }
-
-        public string ParamName { get; }
     }
 }

@@ -12,7 +12,6 @@ public abstract class Text : IText
         Content = content;
         X = x;
         Y = y;
-        Width = width;
         Height = height;
         Rotate = rotate;
         ClipPath = clipPath;
@@ -29,8 +28,6 @@ public abstract class Text : IText
     public double X { get; set; }
 
     public double Y { get; set; }
-
-    public double Width { get; set; }
 
     public double Height { get; set; }
 

@@ -10,10 +10,7 @@ namespace Dial.PlugIns.Models.Exceptions
         public ConfigurationFieldMissingException(string fieldName)
             : base($"Field {fieldName} is missing in the configuration")
         {
-            FieldName = fieldName;
         }
-
-        public string FieldName { get; }
     }
 
     /// <summary>

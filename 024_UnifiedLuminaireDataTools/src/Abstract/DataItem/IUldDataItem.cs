@@ -11,7 +11,6 @@ namespace UnifiedLuminaireDataTools.Abstract.DataItem
     /// </summary>
     public interface IUldDataItem
     {
-        IUldProduct Parent { get; set; }
         int ArticleId { get; set; }
         string Manufacturer { get; set; }
         IList<UldArticleText> Texts { get; }

@@ -10,7 +10,6 @@ namespace UnifiedLuminaireDataTools.Abstract.LampData
     /// </summary>
     public interface IUldLampData
     {
-        IUldLightEmittingObject Parent { get; set; }
         IList<UldLampText> Texts { get; }
         int NoLamps { get; set; }
         double TotalFlux { get; set; }

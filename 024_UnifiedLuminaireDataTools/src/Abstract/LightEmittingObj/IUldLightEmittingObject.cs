@@ -14,7 +14,6 @@ namespace UnifiedLuminaireDataTools.Abstract.LightEmittingObj
     public interface IUldLightEmittingObject
     {
         IUldDataItem Parent { get; set; }
-        bool IsEmergency { get; }
         string Name { get; set; }
         LumDistType DistType { get; set; }
         LightEmittingPartShape Shape2D { get; set; }

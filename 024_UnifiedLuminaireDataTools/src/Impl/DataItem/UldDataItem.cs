@@ -11,10 +11,8 @@ namespace UnifiedLuminaireDataTools.Impl.DataItem
     {
         public UldDataItem(IUldProduct parent)
         {
-            Parent = parent;
         }
 
-        public IUldProduct Parent { get; set; }
         public int ArticleId { get; set; }
         public string Manufacturer { get; set; } = string.Empty;
         public IList<UldArticleText> Texts { get; } = new List<UldArticleText> { new UldArticleText() };

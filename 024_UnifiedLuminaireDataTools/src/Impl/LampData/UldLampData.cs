@@ -10,10 +10,8 @@ namespace UnifiedLuminaireDataTools.Impl.LampData
     {
         public UldLampData(IUldLightEmittingObject parent)
         {
-            Parent = parent;
         }
 
-        public IUldLightEmittingObject Parent { get; set; }
         public IList<UldLampText> Texts { get; } = new List<UldLampText> { new UldLampText() };
         public int NoLamps { get; set; }
         public double TotalFlux { get; set; }

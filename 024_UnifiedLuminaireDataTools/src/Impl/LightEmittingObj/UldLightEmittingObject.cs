@@ -15,12 +15,10 @@ namespace UnifiedLuminaireDataTools.Impl.LightEmittingObj
 
         public UldLightEmittingObject(bool isEmergency, IUldDataItem parent)
         {
-            IsEmergency = isEmergency;
             Parent = parent;
         }
 
         public IUldDataItem Parent { get; set; }
-        public bool IsEmergency { get; }
         public string Name { get; set; } = string.Empty;
         public LumDistType DistType { get; set; }
         public LightEmittingPartShape Shape2D { get; set; }
