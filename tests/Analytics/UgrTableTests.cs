@@ -12,7 +12,7 @@ namespace Dial.Tests.Analytics
         /// A 200 mm × 200 mm flat luminaire of 1000 lm lamp flux with the given relative
         /// intensities (cd/klm) for G 0..180.
         /// </summary>
-        internal static IPhotometryData Luminaire(double[] cAngles, double[] gAngles, double[] intensities, LdtSymmetry symmetry)
+        private static IPhotometryData Luminaire(double[] cAngles, double[] gAngles, double[] intensities, LdtSymmetry symmetry)
         {
             var leo = CoreModule.CreateLightEmittingObject(CoreModule.CreateLightDistribution(null, cAngles, gAngles, intensities, symmetry, 1000));
             leo.Length = 200;

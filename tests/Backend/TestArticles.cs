@@ -13,7 +13,7 @@ namespace Dial.Tests.Backend
         public static List<Article> Create()
         {
             var downlightLamp = new Lamp { DCLampType = "LED", Socket = "GU10", Color = "White", ColorTemperature = "3000K", ColorIndex = 80, Flux = 1000, Power = 10 };
-            var panelLamp = new Lamp { DCLampType = "LED", Socket = "G13", Color = "white", ColorTemperature = "4000", ColorIndex = 90, Flux = 4500, Power = 30 };
+            var panelLamp = new Lamp { DCLampType = "LED", Socket = "G13", Color = "white", ColorTemperature = "4000K", ColorIndex = 90, Flux = 4500, Power = 30 };
             return new List<Article>
             {
                 new Article

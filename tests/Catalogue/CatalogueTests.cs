@@ -169,5 +169,17 @@ namespace Dial.Tests.Catalogue
             Assert.False(ULDEngine.HasArticleInvalidPhotometries(dba.GetLuminaireUsingFileCache(TestCatalogue.Cuboid, 0)));
             Assert.True(ULDEngine.HasArticleInvalidPhotometries(dba.GetLuminaireUsingFileCache(TestCatalogue.Broken, 0)));
         }
+
+        /// <summary>
+        /// Every Create/Add step of the product from the article's photometry passes; here no host
+        /// program runs, and the host link refuses on this platform.
+        /// </summary>
+        [Fact]
+        public void SendingBuildsTheProductAndEndsAtTheHostLink()
+        {
+            var article = OpenDba().GetLuminaireUsingFileCache(TestCatalogue.Cylinder, 0);
+
+            Assert.Throws<PlatformNotSupportedException>(() => ULDEngine.CreateULDAndSendToProject(article, false));
+        }
     }
 }

@@ -85,6 +85,16 @@ namespace Dial.Tests.Charts
         }
 
         [Fact]
+        public void UgrTable_OfAnUplight_IsNotAvailable()
+        {
+            var chart = Chart("ugr", Rotational(1000, new[] { 0.0, 0, 100 }));
+
+            Assert.False(chart.IsAvailable());
+            var exception = Assert.Throws<UgrTableChartRenderingException>(chart.ValidateAndThrow);
+            Assert.IsType<IsIndirectOnlyException>(exception.InnerException);
+        }
+
+        [Fact]
         public void Luminance_OfAnUplight_ShowsItsHint()
         {
             var data = Rotational(1000, new[] { 0.0, 0, 100 });

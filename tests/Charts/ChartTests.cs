@@ -53,7 +53,7 @@ namespace Dial.Tests.Charts
             Regex.Matches(svg, $"<polygon points='([^']*)' stroke='{Regex.Escape(stroke)}")
                 .Select(m => m.Groups[1].Value.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(',')).Select(p => (int.Parse(p[0]), int.Parse(p[1]))).ToArray()).ToList();
 
-        private static List<string> Texts(string svg) => Regex.Matches(svg, "<text [^>]*>([^<]*)</text>").Select(m => m.Groups[1].Value).ToList();
+        private static List<string> Texts(string svg) => Regex.Matches(svg, "<text [^>]*>([^<]*)</text>").Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
 
         /// <summary>The given x, y as a share (0..1) of the plot's grid, which spans the axes' ranges.</summary>
         private static (double X, double Y) InGrid(string svg, double x, double y)
@@ -180,12 +180,15 @@ namespace Dial.Tests.Charts
             Assert.Contains("50", texts);
             var interpolated = Svg(ChartModule.Charts.CreateHemisphericalTransmissionChart(ChartModule.ChartSettings.CreateForHemisphericalTransmissionChart(values, true)));
             Assert.Matches("<image [^>]*clip-path='url\\(#tregenza\\)'", interpolated);
+            Assert.Throws<ArgumentOutOfRangeException>(() => ChartModule.ChartSettings.CreateForHemisphericalTransmissionChart(new double[144]));
         }
 
-        [Fact]
-        public void Spectrum_CurveStrokedAndFilledWithTheSpectrum()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)] // the curve alone, under the caller's axis titles
+        public void Spectrum_CurveStrokedAndFilledWithTheSpectrumWhenAsked(bool fill)
         {
-            var settings = ChartModule.ChartSettings.CreateForSpectrumChart();
+            var settings = fill ? ChartModule.ChartSettings.CreateForSpectrumChart() : ChartModule.ChartSettings.CreateForSpectrumChart("λ", "E", false);
             var svg = Svg(ChartModule.Charts.CreateSpectrumChart(LedSpectrum(), settings));
 
             SKColor frame = settings.FrameColor;
@@ -193,7 +196,8 @@ namespace Dial.Tests.Charts
             // The peak (580 nm) reaches the top of the relative scale.
             var peak = curve.OrderBy(p => p.Y).First();
             Assert.Equal((0, (580 - 380) / 400.0), (peak.Y, InGrid(svg, peak.X, peak.Y).X), new ToleranceComparer(0.005));
-            Assert.Contains("url(#Spectrum)", svg);
+            Assert.Equal(fill, svg.Contains("url(#Spectrum)"));
+            Assert.Contains(settings.TextForAbcissa, Texts(svg));
         }
 
         [Theory]
@@ -255,6 +259,33 @@ namespace Dial.Tests.Charts
             Assert.Equal(8, Polygons(svg, $"rgb({step4.Red}, {step4.Green}, {step4.Blue})").Count);
             Assert.Equal(8, Regex.Matches(svg, "<polygon points='(\\S+ ){4}' [^>]*fill-opacity='1'").Count);
             Assert.Contains(settings.Step7LegendText, Texts(svg));
+        }
+
+        [Fact]
+        public void UgrTable_ShowsTheSettingsTextsAndTheTableOfTheMethod()
+        {
+            var data = Parse("downlight.ldt");
+            var settings = ChartModule.ChartSettings.CreateForUgrTableChart();
+            var chart = ChartModule.Charts.CreateUgrTableChart(data, settings);
+
+            Assert.True(chart.IsAvailable());
+            var texts = Texts(Svg(chart));
+
+            var table = Dial.PhotometrySuite.Analytics.Module.CreateUgrTableCalculator().GetUgrTable(data, settings.Reflections, 0.25, 0);
+            string F(double v) => v.ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Subset(texts.ToHashSet(), new[]
+            {
+                settings.TextForHeader, settings.TextForCeiling, settings.TextForWalls, settings.TextForFloor, settings.TextForRoomSizeColumn, settings.TextForVariationOfPosition,
+                settings.TextForStandardTable, settings.TextForCorrectionSummand, table.Crosswise.StandardTable, F(table.Endwise.CorrectionSummand)
+            }.Concat(settings.TextForFooter.Split('\n')).ToHashSet());
+            // The column titles in two lines each, beside "Room size" and "X", "Y".
+            var head = texts.SkipWhile(t => t != settings.TextForRoomSizeColumn).Skip(1).Take(6).ToList();
+            Assert.Equal((settings.TextForCrosswiseColumn, settings.TextForEndwiseColumn), (head[0] + " " + head[4], head[1] + " " + head[5]));
+            // Reflections as percentages (ceiling 70 70 50 50 30), then the 4H x 8H row: crosswise,
+            // then endwise values.
+            Assert.Equal(new[] { "70", "70", "50", "50", "30", "70", "70", "50", "50", "30" }, texts.SkipWhile(t => t != settings.TextForCeiling).Skip(1).Take(10));
+            var at = Enumerable.Range(1, texts.Count - 1).First(i => texts[i - 1] == "4H" && texts[i] == "8H");
+            Assert.Equal(Enumerable.Range(0, 10).Select(i => F((i < 5 ? table.Crosswise : table.Endwise).Values[10, i % 5])), texts.Skip(at + 1).Take(10));
         }
 
         private sealed class Room : IRoom, IUtilizationGridResult, IFieldArrangement

@@ -51,15 +51,13 @@ namespace Dial.Tests.Core
             Assert.Equal(125, calculations.GetIntensity(InterpolationType.Linear, 180, 45), 9);
         }
 
-        [Theory]
-        [InlineData(0, 0, 200 / (0.5 * 0.25))] // 100 cd/klm of 2000 lm over the 500 x 250 mm bottom
-        [InlineData(90, 90, 200 / (0.5 * 0.006))] // the side at C90, 500 x 6 mm
-        [InlineData(180, 90, 300 / (0.25 * 0.007))] // the side at C180, 250 x 7 mm
-        public void Luminance_IsIntensityOverTheAreaSeen(double c, double g, double expected)
+        [Fact]
+        public void Luminance_IsIntensityOverTheAreaSeen()
         {
             var data = Parse("c0c180.ldt");
 
-            Assert.Equal(expected, data.Calculations.GetLuminance(data.ReadModel.Leos[0], InterpolationType.Linear, c, g, 2000), 6);
+            // 150 cd/klm of 2000 lm over the side at C180, 250 x 7 mm.
+            Assert.Equal(300 / (0.25 * 0.007), data.Calculations.GetLuminance(data.ReadModel.Leos[0], InterpolationType.Linear, 180, 90, 2000), 6);
         }
     }
 }

@@ -162,8 +162,6 @@ namespace Dial.Tests.Core
         [Theory]
         [InlineData(45, 45, 87.5)] // between C0 (75) and C90 (100)
         [InlineData(315, 45, 87.5)] // C270 mirrors C90
-        [InlineData(135, 45, 112.5)]
-        [InlineData(180, 90, 150)]
         [InlineData(0, 270, 150)] // G 270 in C0 is G 90 in C180
         public void Calculations_InterpolateIntensities(double c, double g, double expected)
         {

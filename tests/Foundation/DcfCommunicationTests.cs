@@ -49,15 +49,6 @@ namespace Dial.Tests.Foundation
         }
 
         [Fact]
-        public void DefaultFrameworkRefusesOnThisPlatform()
-        {
-            var framework = new DcfFramework();
-
-            Assert.Throws<PlatformNotSupportedException>(() => framework.CreateMessageForManufValidRequest("Maker"));
-            Assert.Throws<PlatformNotSupportedException>(() => framework.GetRalnerenClientIds());
-        }
-
-        [Fact]
         public void MessagePartReadsStringsBooleansAndNestedParts()
         {
             var group = new MessagePart();

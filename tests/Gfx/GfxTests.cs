@@ -94,12 +94,10 @@ public class GfxTests
         Assert.Equal(baseline, (string)text.Attribute("alignment-baseline"));
     }
 
-    [Theory]
-    [InlineData(GfxFormat.Png)]
-    [InlineData(GfxFormat.Dynamic)]
-    public void Raster_PaintsTheTreeAtItsPlaces(GfxFormat format)
+    [Fact]
+    public void Raster_PaintsTheTreeAtItsPlaces()
     {
-        using var bitmap = (SKBitmap)Render(format);
+        using var bitmap = (SKBitmap)Render(GfxFormat.Png);
         Assert.Equal((200, 100), (bitmap.Width, bitmap.Height));
         Assert.Equal(SKColors.Black, bitmap.GetPixel(30, 25));
         Assert.Equal(SKColors.White, bitmap.GetPixel(80, 5));

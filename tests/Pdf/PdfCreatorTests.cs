@@ -1,11 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using Dial.Infrastructure.Logging;
 using Dial.Tests.Catalogue;
 using Microsoft.Data.Sqlite;
 using PdfDocument.Model;
 using PdfDocument.StructureArticle;
+using SkiaSharp;
 using Structure;
+using PigDocument = UglyToad.PdfPig.PdfDocument;
 using Xunit;
 
 namespace Dial.Tests.Pdf
@@ -17,6 +20,13 @@ namespace Dial.Tests.Pdf
         public void Dispose()
         {
             _catalogue.Dispose();
+        }
+
+        private class NoLogger : ILogger
+        {
+            public void Log(LogLevel level, string? message, Exception? exception)
+            {
+            }
         }
 
         private void Change(string sql)
@@ -42,15 +52,29 @@ namespace Dial.Tests.Pdf
             var maker = new PdfManufacturerInfo
             {
                 ManufacturerName = "Lumen Works", ManufacturerAddress = "1 Light Street", ManufacturerMail = "info@example.org",
-                ManufacturerPhone = "+49 30 1234", ManufacturerUrl = "www.example.org"
+                ManufacturerPhone = "+49 30 1234", ManufacturerUrl = "www.example.org", PdfLogo = Logo()
             };
             var article = dba.GetLuminaireUsingFileCache(nodeId, TestCatalogue.Lcid).Clone() as Article;
             string path = Path.GetTempFileName();
-            new PdfCreator(dba, maker, new PdfDocumentTests.NoLogger()) { Font = "DejaVu Sans" }.CreatePdf(article, TestCatalogue.Lcid, path);
+            new PdfCreator(dba, maker, new NoLogger()) { Font = "DejaVu Sans" }.CreatePdf(article, TestCatalogue.Lcid, path);
             dba.CloseDBConnection();
-            var datasheet = PdfDocumentTests.Read(path);
+            (string Text, int Images) datasheet;
+            using (PigDocument pdf = PigDocument.Open(path))
+            {
+                var page = pdf.GetPage(1);
+                datasheet = (string.Join(" ", page.GetWords().Select(w => w.Text)), page.GetImages().Count());
+            }
+
             System.IO.File.Delete(path);
             return datasheet;
+        }
+
+        private static string Logo()
+        {
+            using var bitmap = new SKBitmap(4, 3);
+            bitmap.Erase(SKColors.Green);
+            using SKData data = bitmap.Encode(SKEncodedImageFormat.Png, 100);
+            return Convert.ToBase64String(data.ToArray(), Base64FormattingOptions.InsertLineBreaks);
         }
 
         [Fact]
@@ -60,14 +84,15 @@ namespace Dial.Tests.Pdf
             Change("INSERT INTO Texts VALUES (13, 'Name', 1031, '44')");
             (string text, int images) = Datasheet(TestCatalogue.Cuboid);
 
-            foreach (string expected in new[] { "Würfelleuchte", "CP-600", "Quaderleuchte", "Decke", "IP44", "08", "600x300x60 mm",
-                         "Paneele", "Partner line", "1x LED 24W", "24W 2000lm 4000K", "Lumen Works", "1 Light Street",
-                         "info@example.org", "+49 30 1234", "www.example.org" })
+            foreach (string expected in new[] { "Datasheet", "Würfelleuchte", "CP-600", "Quaderleuchte", "Decke", "IP44", "08", "600x300x60 mm",
+                         "Paneele", "Partner line", "1x LED 24W", "24W 2000lm 4000K", "Light distribution", "Lumen Works", "1 Light Street",
+                         "info@example.org", "+49 30 1234", "www.example.org", "subject to change." })
             {
                 Assert.Contains(expected, text);
             }
 
-            Assert.Equal(2, images);
+            // The logo, the article picture and the chart.
+            Assert.Equal(3, images);
         }
 
         [Fact]
@@ -99,7 +124,7 @@ namespace Dial.Tests.Pdf
 
             Assert.Contains("Paneele", text);
             Assert.Contains("1x LED 24W (Emergency lighting only)", text);
-            Assert.Equal(1, images);
+            Assert.Equal(2, images);
         }
     }
 }

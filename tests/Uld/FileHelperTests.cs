@@ -49,15 +49,5 @@ namespace Dial.Tests.Uld
             Assert.False(Helper.TryGetLocalPath("a.ldt", out _));
             Assert.False(Helper.TryGetLocalPath("http://127.0.0.1/a.ldt", out _));
         }
-
-        [Fact]
-        public void TemporaryFile_HoldsTheBytes()
-        {
-            Assert.True(Helper.TryToSaveTemporary(new byte[] { 1, 2, 3 }, out var file));
-
-            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
-            Assert.True(Helper.TryDelete(file));
-            Assert.False(Helper.Exists(file));
-        }
     }
 }

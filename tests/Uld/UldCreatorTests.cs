@@ -95,6 +95,12 @@ namespace Dial.Tests.Uld
             File.Delete(uldFile);
 
             Assert.Equal(uld.SaveToArray(), fromFile.SaveToArray());
+            // The loaded tree links each object to its parent, as the exporter reads them.
+            var loadedDataItem = ((IUldProduct)fromFile).DataItems.Single();
+            var loadedLeo = loadedDataItem.LightEmittingObjs.Single();
+            Assert.Same(fromFile, loadedDataItem.Parent);
+            Assert.Same(loadedDataItem, loadedLeo.Parent);
+            Assert.Same(loadedLeo, loadedLeo.PhotometricObject.UldLightEmittingObject);
             Assert.True(ProductConverter.TryGetAsSldProduct(fromBytes, out var sldProduct));
             Assert.False(ProductConverter.TryGetAsUldProduct(fromBytes, out _));
             Assert.Equal(uld.SaveToArray(), sldProduct.Products.Single().SaveToArray());
