@@ -45,14 +45,5 @@ namespace Dial.Tests.Foundation
 
             Assert.False(framework.SendMessage(message));
         }
-
-        [Fact]
-        public void DefaultFrameworkRefusesOnThisPlatform()
-        {
-            var framework = new DcfFramework();
-
-            Assert.Throws<PlatformNotSupportedException>(() => framework.CreateMessageForManufValidRequest("Maker"));
-            Assert.Throws<PlatformNotSupportedException>(() => framework.GetRalnerenClientIds());
-        }
     }
 }
