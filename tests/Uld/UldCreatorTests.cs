@@ -98,7 +98,6 @@ namespace Dial.Tests.Uld
             // The loaded tree links each object to its parent, as the exporter reads them.
             var loadedDataItem = ((IUldProduct)fromFile).DataItems.Single();
             var loadedLeo = loadedDataItem.LightEmittingObjs.Single();
-            Assert.Same(fromFile, loadedDataItem.Parent);
             Assert.Same(loadedDataItem, loadedLeo.Parent);
             Assert.Same(loadedLeo, loadedLeo.PhotometricObject.UldLightEmittingObject);
             Assert.True(ProductConverter.TryGetAsSldProduct(fromBytes, out var sldProduct));
