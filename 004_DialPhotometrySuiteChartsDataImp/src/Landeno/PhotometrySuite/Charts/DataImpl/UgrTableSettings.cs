@@ -1,9 +1,9 @@
 using System;
-using Landeno.PhotometrySuite.Analytics.DataInterface;
-using Landeno.PhotometrySuite.Charts.DataInterface;
-using Landeno.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Analytics.DataInterface;
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Core.DataInterface;
 
-namespace Landeno.PhotometrySuite.Charts.DataImpl
+namespace Dial.PhotometrySuite.Charts.DataImpl
 {
     /// <summary>
     /// Settings class for the Ugr table drawing

@@ -1,7 +1,7 @@
-using Landeno.PhotometrySuite.Charts.DataInterface;
-using Landeno.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Core.DataInterface;
 
-namespace Landeno.PhotometrySuite.Charts.DataImpl
+namespace Dial.PhotometrySuite.Charts.DataImpl
 {
     /// <summary>
     /// Settings class for the View drawing

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Landeno.PhotometrySuite.Charts.DataInterface.GlareRatingChart;
+using Dial.PhotometrySuite.Charts.DataInterface.GlareRatingChart;
 
-namespace Landeno.PhotometrySuite.Charts.DataImpl.GlareRatingChart
+namespace Dial.PhotometrySuite.Charts.DataImpl.GlareRatingChart
 {
     /// <summary>
     /// OutputClass containing the calculation result for the glare rating 

@@ -1,11 +1,11 @@
-using Landeno.PhotometrySuite.Charts.DataInterface;
-using Landeno.PhotometrySuite.Core.DataInterface;
-using Landeno.PhotometrySuite.Core.MathFunctions;
-using Landeno.PhotometrySuite.Core.Public;
-using Landeno.PhotometrySuite.Gfx.Interface;
+using Dial.PhotometrySuite.Charts.DataInterface;
+using Dial.PhotometrySuite.Core.DataInterface;
+using Dial.PhotometrySuite.Core.MathFunctions;
+using Dial.PhotometrySuite.Core.Public;
+using Dial.PhotometrySuite.Gfx.Interface;
 using System;
 
-namespace Landeno.PhotometrySuite.Charts.DataImpl.IsolucChartsSettingsDefaultCalculator
+namespace Dial.PhotometrySuite.Charts.DataImpl.IsolucChartsSettingsDefaultCalculator
 {
     /// <summary>
     /// Provides methods for calculating default settings for Isolux chart rendering.
