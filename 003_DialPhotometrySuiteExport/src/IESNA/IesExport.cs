@@ -518,7 +518,7 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
     /// then appends one 0 per padded G-angle so every row has as many values as the header
     /// announces.
     /// </summary>
-    private string GetIntensityValues(ILightEmittingObjectImmutable leo, double[] missingGAngles, int offset, ILightDistribution values = null)
+    private string GetIntensityValues(ILightEmittingObjectImmutable leo, double[] missingGAngles, int offset, ILightDistribution values)
     {
         if (leo is null)
         {
@@ -532,7 +532,7 @@ internal class IesExport(ReferenceSystem refSystem = ReferenceSystem.Common) : B
 
         var bldr = new StringBuilder();
 
-        var iValues = (values ?? leo).IValues;
+        var iValues = values.IValues;
         // Divided by ConversionFactor, the same value written as the candela multiplier in the
         // header.
         var totalFlux = leo.TotalFlux / leo.Photometry.ConversionFactor;
