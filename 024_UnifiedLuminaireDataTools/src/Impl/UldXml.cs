@@ -150,23 +150,19 @@ namespace UnifiedLuminaireDataTools.Impl
             var lampData = Read(element, new UldLampData(parent));
             ReadTexts(element, lampData.Texts);
             lampData.PhotometricObject = ReadPhotometry(element.Element("Photometry"));
+            lampData.PhotometricObject?.CalculateIntensitiesDependentParameters();
             return lampData;
         }
 
         private static XElement WritePhotometry(IUldPhotometricObject photometricObject) =>
             photometricObject == null ? null : Write("Photometry", photometricObject);
 
-        private static IUldPhotometricObject ReadPhotometry(XElement element)
-        {
-            if (element == null)
-            {
-                return null;
-            }
-
-            var photometricObject = Read(element, new UldPhotometricObject());
-            photometricObject.CalculateIntensitiesDependentParameters();
-            return photometricObject;
-        }
+        /// <summary>
+        /// The dependent values are calculated by the holder: a light emitting object does so when
+        /// the photometry is set on it.
+        /// </summary>
+        private static IUldPhotometricObject ReadPhotometry(XElement element) =>
+            element == null ? null : Read(element, new UldPhotometricObject());
 
         private static void ReadTexts<T>(XElement element, IList<T> texts) where T : new()
         {
