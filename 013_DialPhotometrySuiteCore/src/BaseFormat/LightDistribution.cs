@@ -78,7 +78,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
                 (c, g) = (c + Std.C180Degree, 360 - g);
             }
 
-            var value = InterpolateC(Normalize(c), g, interpolation == InterpolationType.Quadratic);
+            var value = InterpolateC(c.CheckAngleRangeForC(), g, interpolation == InterpolationType.Quadratic);
             return absolute && !IsAbsolutePhotometry ? value.ToAbsoluteCandela(TotalFlux) : value;
         }
 
@@ -92,7 +92,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         {
             var profile = PlaneProfile(c);
             var k = Array.IndexOf(profile, profile.Max());
-            direction = profile[k].IsPositive() ? new CgDirection(Normalize(c), GAngles[k]) : default;
+            direction = profile[k].IsPositive() ? new CgDirection(c.CheckAngleRangeForC(), GAngles[k]) : default;
             return profile[k].IsPositive();
         }
 
@@ -131,15 +131,13 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             {
                 for (var k = 0; k < GAngles.Length; k++)
                 {
-                    rotated[j * GAngles.Length + k] = InterpolateC(Normalize(CAngles[j] - angle), GAngles[k], false);
+                    rotated[j * GAngles.Length + k] = InterpolateC((CAngles[j] - angle).CheckAngleRangeForC(), GAngles[k], false);
                 }
             }
 
             IValues = rotated;
             LdtSymmetry = LdtSymmetry.None;
         }
-
-        private static double Normalize(double c) => ((c % 360) + 360) % 360;
 
         private static double Increment(double[] angles)
         {
@@ -155,7 +153,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
         /// <summary>
         /// The intensities of the half plane C at the measured G angles (linear between the planes).
         /// </summary>
-        private double[] PlaneProfile(double c) => GAngles.Select(g => InterpolateC(Normalize(c), g, false)).ToArray();
+        private double[] PlaneProfile(double c) => GAngles.Select(g => InterpolateC(c.CheckAngleRangeForC(), g, false)).ToArray();
 
         /// <summary>
         /// The outermost angle from nadir (from zenith) at which the profile still reaches half,
@@ -200,17 +198,17 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             var upper = Array.FindIndex(CAngles, a => a > c + Std.Epsilon);
             var lower = (upper <= 0 ? n : upper) - 1;
             upper = Math.Max(upper, 0);
-            var span = Normalize(CAngles[upper] - CAngles[lower]);
+            var span = (CAngles[upper] - CAngles[lower]).CheckAngleRangeForC();
             if (span.IsZero())
             {
                 return PlaneValue(lower, g, quadratic);
             }
 
-            var t = Normalize(c - CAngles[lower]);
+            var t = (c - CAngles[lower]).CheckAngleRangeForC();
             if (quadratic && n > 2)
             {
                 var next = (upper + 1) % n;
-                return Quadratic(0, span, span + Normalize(CAngles[next] - CAngles[upper]), PlaneValue(lower, g, true), PlaneValue(upper, g, true), PlaneValue(next, g, true), t);
+                return Quadratic(0, span, span + (CAngles[next] - CAngles[upper]).CheckAngleRangeForC(), PlaneValue(lower, g, true), PlaneValue(upper, g, true), PlaneValue(next, g, true), t);
             }
 
             t /= span;
@@ -289,7 +287,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
 
         private static double Gap(double from, double to)
         {
-            var gap = Normalize(to - from);
+            var gap = (to - from).CheckAngleRangeForC();
             return gap.IsZero() ? 360 : gap;
         }
     }
