@@ -163,12 +163,13 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
         /// </summary>
         private Curve Ellipse(double x, double y, int steps, SKColor colour, Axis axis)
         {
-            var d = -2 * x + 12 * y + 3;
-            double u = 4 * x / d, v = 9 * y / d, r = steps * StepRadius;
+            var cie = Data.Cie15SpectralCalculations;
+            var centre = cie.GetCie1976UcsLuvCoordinates(cie.GetCie1960UcsCoordinates(new CieXYZ(x, y, 1)));
+            var r = steps * StepRadius;
             var samples = new ObservableCollection<LinePlotSample>();
-            for (var a = 0; a <= 360; a += 10)
+            for (var a = 0.0; a <= 360; a += 10)
             {
-                double ua = u + r * Math.Cos(a * Math.PI / 180), va = v + r * Math.Sin(a * Math.PI / 180), e = 6 * ua - 16 * va + 12;
+                double ua = centre.U + r * Math.Cos(a.ToRadian()), va = centre.V + r * Math.Sin(a.ToRadian()), e = 6 * ua - 16 * va + 12;
                 samples.Add(new LinePlotSample(9 * ua / e, 4 * va / e, colour));
             }
 
