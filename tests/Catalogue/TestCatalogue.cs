@@ -35,7 +35,7 @@ namespace Dial.Tests.Catalogue
             Directory.Delete(Root, true);
         }
 
-        private static byte[] Png(int size)
+        public static byte[] Png(int size)
         {
             using (var bitmap = new SKBitmap(size, size))
             {
@@ -137,6 +137,18 @@ namespace Dial.Tests.Catalogue
                 Insert("LS_AttributeValues", Cuboid, 3, "0.06");
                 Insert("LS_AttributeValues", Cylinder, 3, "0.05");
                 Insert("LS_AttributeValues", Cylinder, 4, "0.2");
+            }
+        }
+
+        /// <summary>
+        /// Runs SQL on the written database, as a test's change to the catalogue.
+        /// </summary>
+        public void Change(string sql)
+        {
+            using (var connection = new SqliteConnection($"Data Source={DatabasePath};Pooling=False"))
+            {
+                connection.Open();
+                Run(connection, sql);
             }
         }
 

@@ -3,10 +3,8 @@ using System.IO;
 using System.Linq;
 using Dial.Infrastructure.Logging;
 using Dial.Tests.Catalogue;
-using Microsoft.Data.Sqlite;
 using PdfDocument.Model;
 using PdfDocument.StructureArticle;
-using SkiaSharp;
 using Structure;
 using PigDocument = UglyToad.PdfPig.PdfDocument;
 using Xunit;
@@ -29,19 +27,6 @@ namespace Dial.Tests.Pdf
             }
         }
 
-        private void Change(string sql)
-        {
-            using (var connection = new SqliteConnection($"Data Source={_catalogue.DatabasePath};Pooling=False"))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    command.ExecuteNonQuery();
-                }
-            }
-        }
-
         /// <summary>
         /// As 008's Exporter.ExportDatasheet writes it, with the font set as on Linux.
         /// </summary>
@@ -52,7 +37,7 @@ namespace Dial.Tests.Pdf
             var maker = new PdfManufacturerInfo
             {
                 ManufacturerName = "Lumen Works", ManufacturerAddress = "1 Light Street", ManufacturerMail = "info@example.org",
-                ManufacturerPhone = "+49 30 1234", ManufacturerUrl = "www.example.org", PdfLogo = Logo()
+                ManufacturerPhone = "+49 30 1234", ManufacturerUrl = "www.example.org", PdfLogo = Convert.ToBase64String(TestCatalogue.Png(4))
             };
             var article = dba.GetLuminaireUsingFileCache(nodeId, TestCatalogue.Lcid).Clone() as Article;
             string path = Path.GetTempFileName();
@@ -69,19 +54,11 @@ namespace Dial.Tests.Pdf
             return datasheet;
         }
 
-        private static string Logo()
-        {
-            using var bitmap = new SKBitmap(4, 3);
-            bitmap.Erase(SKColors.Green);
-            using SKData data = bitmap.Encode(SKEncodedImageFormat.Png, 100);
-            return Convert.ToBase64String(data.ToArray(), Base64FormattingOptions.InsertLineBreaks);
-        }
-
         [Fact]
         public void DatasheetOfACatalogueArticleHoldsItsFieldsAndChart()
         {
             // The design category's name is read in the selected language only.
-            Change("INSERT INTO Texts VALUES (13, 'Name', 1031, '44')");
+            _catalogue.Change("INSERT INTO Texts VALUES (13, 'Name', 1031, '44')");
             (string text, int images) = Datasheet(TestCatalogue.Cuboid);
 
             foreach (string expected in new[] { "Datasheet", "Würfelleuchte", "CP-600", "Quaderleuchte", "Decke", "IP44", "08", "600x300x60 mm",
@@ -98,7 +75,7 @@ namespace Dial.Tests.Pdf
         [Fact]
         public void CylinderGivesDiameterTwiceInWholeMillimetresAndModulePower()
         {
-            Change("UPDATE LS_AttributeValues SET SingleValue = '1.001' WHERE ArticleNodeID = 102 AND AttributeID = 3");
+            _catalogue.Change("UPDATE LS_AttributeValues SET SingleValue = '1.001' WHERE ArticleNodeID = 102 AND AttributeID = 3");
 
             string text = Datasheet(TestCatalogue.Cylinder).Text;
 
@@ -109,7 +86,7 @@ namespace Dial.Tests.Pdf
         [Fact]
         public void MoreThanTenLampEntriesShowTenOnOneLineEachAndTheMarker()
         {
-            Change(string.Concat(Enumerable.Repeat("INSERT INTO LampData VALUES (301, 1, 401, 501, NULL);", 11)));
+            _catalogue.Change(string.Concat(Enumerable.Repeat("INSERT INTO LampData VALUES (301, 1, 401, 501, NULL);", 11)));
 
             string text = Datasheet(TestCatalogue.Cuboid).Text;
 
