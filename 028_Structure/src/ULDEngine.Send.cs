@@ -99,7 +99,7 @@ namespace Structure
             {
                 uldLampData.Texts[0].Name = lampData.Lamp.GetName(0) ?? string.Empty;
                 uldLampData.TotalFlux = lampData.Equip.NoLamps * lampData.Lamp.LampData.Flux;
-                uldLampData.ColorTemperature = int.TryParse(lampData.Lamp.LampData.ColorTemperature, out var cct) ? cct : 0;
+                uldLampData.ColorTemperature = int.TryParse(lampData.Lamp.LampData.ColorTemperature?.TrimEnd('k', 'K'), out var cct) ? cct : 0;
             }
             else if (lampData.Module != null)
             {
