@@ -23,16 +23,21 @@ namespace Dial.Tests.Charts
         [Fact]
         public void MarchingSquares_FindsAKnownLevelLine()
         {
-            // Values equal to X on a 2 m x 2 m grid of 3 x 3 points: level 0.5 is the line X = 0.5.
+            // Values X² on a 2 m x 2 m grid of 3 x 3 points, interpolated linearly between the
+            // points: level 0.5 is the line X = 0.5, level 2.5 the line X = 1.5.
             var grid = CoreModule.CreateCalculationGrid(2, 2, 3, 3);
             for (var i = 0; i < grid.Values.Length; i++)
             {
-                grid.Values[i] = grid.Points[i].X;
+                grid.Values[i] = grid.Points[i].X * grid.Points[i].X;
             }
 
-            var segments = ChartModule.InterfacesForTests.CreateMarchingSquares(grid).CalculateLineElements(0.5);
+            var marchingSquares = ChartModule.InterfacesForTests.CreateMarchingSquares(grid);
+            var segments = marchingSquares.CalculateLineElements(0.5);
+            // A second level on the same grid keeps nothing of the first.
+            var higher = marchingSquares.CalculateLineElements(2.5);
 
             Assert.Equal(new[] { (0.5, 0.0, 0.5, 1.0), (0.5, 1.0, 0.5, 2.0) }, segments.Select(s => (s[0].X, s[0].Y, s[1].X, s[1].Y)));
+            Assert.Equal(new[] { (1.5, 0.0, 1.5, 1.0), (1.5, 1.0, 1.5, 2.0) }, higher.Select(s => (s[0].X, s[0].Y, s[1].X, s[1].Y)));
         }
 
         public static TheoryData<string> FluxCharts => new() { "polar", "cartesian", "cone", "luminance", "isolux", "ugr" };

@@ -144,8 +144,8 @@ namespace Dial.Tests.Charts
             var data = Parse("downlight.ldt");
             var settings = ChartModule.ChartSettings.CreateIsoluxChartSettings();
             (settings.XLength, settings.YLength, settings.XCount, settings.YCount, settings.LightCenterHeight) = (2, 2, 41, 41, 1.5);
-            // At G 30° (500 cd/klm): r = 1.5 m · tan 30°; E = I cos³G / h², scaled by the luminaire's flux.
-            var level = 500 * Math.Pow(Math.Cos(Math.PI / 6), 3) / 2.25 * data.Calculations.IntegratedFluxes.Sum / 1000;
+            // At G 30° (500 cd/klm of the 1000 lm lamp): r = 1.5 m · tan 30°; E = I cos³G / h².
+            var level = 500 * Math.Pow(Math.Cos(Math.PI / 6), 3) / 2.25;
             settings.IlluminanceThresholdValues.Add(level);
             settings.PlaneConfiguration.Add(new PathSettings(level, 1, DialColors.Red, DialColors.Transparent));
             settings.ShouldBeRotated = true;

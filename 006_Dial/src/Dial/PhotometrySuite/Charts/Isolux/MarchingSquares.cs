@@ -41,14 +41,10 @@ namespace Dial.PhotometrySuite.Charts.Isolux
             var lineElements = new List<Vector3D[]>();
 
             var values = CalculationGrid.Values;
-            // Flags are only ever set to true here, never cleared, so flags from an earlier call
-            // with a lower isolux stay set on a later call.
+            // Every flag is set from this call's level, so an earlier call leaves none behind.
             for (var i = 0; i < values.Length; i++)
             {
-                if (values[i] >= isolux)
-                {
-                    BinaryGridValues[i] = true;
-                }
+                BinaryGridValues[i] = values[i] >= isolux;
             }
 
             // Stops one short in each direction because each cell reads the next column and the

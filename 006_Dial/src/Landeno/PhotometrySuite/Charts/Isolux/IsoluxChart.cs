@@ -103,9 +103,9 @@ namespace Dial.PhotometrySuite.Charts.Isolux
                 rotated.ChangeLightDistribution.RotateZAxisBy(-90);
                 _lightDistribution = rotated.Calculations;
             }
-            // Intensities are read per reference flux, so this ratio scales them to the product's
-            // total flux. A product with twice the reference flux doubles every grid value.
-            _intensityFactor = _lightDistribution.IntegratedFluxes.Sum / Std.ReferenceFlux;
+            // Intensities are read per reference flux, so this ratio scales them to the lamps'
+            // total flux. Lamps of twice the reference flux double every grid value.
+            _intensityFactor = Data.ReadModel.Leos[0].Photometry.TotalFlux / Std.ReferenceFlux;
         }
 
         /// <summary>
