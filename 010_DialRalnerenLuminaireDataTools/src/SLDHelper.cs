@@ -164,7 +164,7 @@ namespace Dial.Ralneren.LuminaireDataTools
         private void AddProduct(UnifiedLuminaireDataTools.Abstract.IUldProduct product)
         {
             var productManufacturer = _plugInHelper.GetCorrectManufacturerName(product.Manufacturer);
-            var sldManufacturer = Manufacturer;
+            var sldManufacturer = _plugInHelper.GetCorrectManufacturerName(Manufacturer);
             if (sldManufacturer.Length > 0 && productManufacturer != sldManufacturer)
             {
                 throw new WrappedCOMException("A sld may only contains ULD from one manufacturer", new System.ArgumentException(nameof(product)));

@@ -21,6 +21,7 @@ namespace Dial.PhotometrySuite.Core
         {
             var data = new PhotometryData();
             data.ChangeModel.Leos.Add(leo);
+            data.ChangeModel.LightOutputRatio = data.Calculations.GetLightOutputRatio();
             return data;
         }
 

@@ -4,8 +4,10 @@ using System.Linq;
 using Dial.Ralneren.LuminaireDataTools;
 using Dial.Ralneren.UnifiedLuminaireData;
 using Dial.Tests.Uld;
+using LuminaireDataTools.Impl;
 using M3DToolBoxLegacy.Impl.Exceptions;
 using UnifiedLuminaireDataTools.Abstract;
+using UnifiedLuminaireDataTools.Abstract.Photometry;
 using UnifiedLuminaireDataTools.Impl;
 using Xunit;
 
@@ -45,9 +47,13 @@ namespace Dial.Tests.Ralneren
                 creator.AddLampData();
                 creator.CreateLightEmittingObj();
                 creator.AddEmergencyLightEmittingObj();
+                // Added before it is loaded, as the catalogue does: the load sizes the object first.
                 creator.CreatePhotometricObj();
-                creator.LoadPhotometricObjFromSafearray(File.ReadAllBytes(UldData.File("downlight.ldt")));
                 creator.AddPhotometricObj();
+                creator.LoadPhotometricObjFromSafearray(File.ReadAllBytes(UldData.File("downlight.ldt")));
+                // 0.3 cd/lm over a disc of 0.15 m.
+                var emergency = ((Product)creator.Product).UldProduct.DataItems[0].EmergencyLightEmittingObjs[0].PhotometricObject;
+                Assert.Equal(0.3 / (Math.PI * 0.15 * 0.15 / 4), CalculatorFactory.DefaultInstance.CreatePhotometryCalculator(emergency).GetLuminanceDegree(0, 0, InterpolationType.Linear), 9);
                 creator.CreateFilterController();
                 creator.AddFilterController();
                 creator.CreateFilterObj();
@@ -121,6 +127,10 @@ namespace Dial.Tests.Ralneren
             Assert.Equal(new[] { 1001, 1002 }, ((StaticCollection)helper.Products).Cast<Product>().Select(p => p.UldProduct.ArticleId));
             Assert.Same(replacement.UldProduct, ((Product)((StaticCollection)helper.Products)[(object)0]).UldProduct);
             Assert.Throws<WrappedCOMException>(() => helper.AddProduct(Uld1001(1003, "Other Maker")));
+            // A maker that a script set is compared as the added product's is, normalised.
+            var scripted = new SLDHelperClass { Manufacturer = "Test Maker" };
+            scripted.AddProduct(Uld1001());
+            Assert.Equal("TEST MAKER", scripted.Manufacturer);
             helper.RemoveProduct(1001);
             Assert.Equal(1002, ((Product)((StaticCollection)helper.Products)[(object)0]).UldProduct.ArticleId);
             helper.Clear();

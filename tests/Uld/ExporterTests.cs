@@ -26,6 +26,8 @@ namespace Dial.Tests.Uld
             Assert.Equal(source.GAngles, exported.GAngles);
             Assert.Equal(source.Intensities, exported.Intensities);
             Assert.Equal((source.Manufacturer, source.ArticleDescription, source.ArticleNumber, source.ReportNumber), (exported.Manufacturer, exported.ArticleDescription, exported.ArticleNumber, exported.ReportNumber));
+            // The light output ratio is the distribution's, as the file holds it to two decimals.
+            Assert.Equal(Math.Round(source.Calculations.GetLightOutputRatio() * 100, 2), exported.LightOutputRatio * 100, 9);
             Assert.Equal((source.LuminaireLength, source.LuminaireWidth, source.LuminaireHeight, source.LeoLength, source.LeoWidth), (exported.LuminaireLength, exported.LuminaireWidth, exported.LuminaireHeight, exported.LeoLength, exported.LeoWidth));
             var (lamp, exportedLamp) = (source.Equipments.Single(), exported.Equipments.Single());
             Assert.Equal((lamp.Count, lamp.LampName, lamp.LuminousFlux, lamp.CCT, lamp.CRI, lamp.ConnectedLoad), (exportedLamp.Count, exportedLamp.LampName, exportedLamp.LuminousFlux, exportedLamp.CCT, exportedLamp.CRI, exportedLamp.ConnectedLoad));

@@ -45,10 +45,11 @@ namespace Dial.Tests.Uld
             Assert.Equal(new[] { 280.0, 245, 140, 0, 0, 0, 0 }, photometry.IntensityValues.Take(7));
             Assert.Equal(new[] { 280.0, 210, 105, 0, 0, 0, 0 }, photometry.IntensityValues.Skip(21));
             var lamp = leo.LampDatas.Single();
-            Assert.Equal((1, 3000.0, "LED 30W", "80", 3000, "3000K"), (lamp.NoLamps, lamp.TotalFlux, lamp.Texts[0].Name, lamp.ColorIndex, lamp.ColorTemperature, lamp.SpectrumName));
-            // Planck at 3000 K: (560/380)^5·(e^(c2/(560 nm·3000 K)) - 1)/(e^(c2/(380 nm·3000 K)) - 1) = 0.120 at 380 nm.
+            // The lamp's CCT text "4000K" gives the colour temperature and the spectrum.
+            Assert.Equal((1, 3000.0, "LED 30W", "80", 4000, "4000K"), (lamp.NoLamps, lamp.TotalFlux, lamp.Texts[0].Name, lamp.ColorIndex, lamp.ColorTemperature, lamp.SpectrumName));
+            // Planck at 4000 K: (560/380)^5·(e^(c2/(560 nm·4000 K)) - 1)/(e^(c2/(380 nm·4000 K)) - 1) = 0.331 at 380 nm.
             Assert.Equal(81, lamp.SpectrumData.Length);
-            Assert.Equal(0.1200, lamp.SpectrumData[0], 3);
+            Assert.Equal(0.3311, lamp.SpectrumData[0], 3);
             Assert.Equal(1.0, lamp.SpectrumData[36], 12);
         }
 

@@ -143,10 +143,11 @@ namespace LuminaireDataTools.Impl
         public void Enrich(IUldPhotometricObject photometricObject, Dial.PhotometrySuite.Core.Public.IPhotometryData photometryData, bool setShape)
         {
             photometricObject.Manufacturer = photometryData.ReadModel.Manufacturer;
-            EnrichPhotometricObjBase(photometricObject, photometryData);
             // The emitting object and its parent may be null. Both helpers return early in that
-            // case. The parent's manufacturer is left unchanged.
+            // case. The parent's manufacturer is left unchanged. The object is sized first, as the
+            // intensity-dependent values need its size.
             EnrichLeoBase(photometricObject.UldLightEmittingObject, photometryData);
+            EnrichPhotometricObjBase(photometricObject, photometryData);
             EnrichDataItemBase(photometricObject.UldLightEmittingObject?.Parent, photometryData, false, setShape);
         }
         public void Enrich(IUldDataItem dataItem, M3DToolBox.Abstract.IM3dDescr m3d)
@@ -299,9 +300,9 @@ namespace LuminaireDataTools.Impl
             {
                 var lampData = new UnifiedLuminaireDataTools.Impl.LampData.UldLampData(leo);
                 Enrich(lampData, equipment);
-                // Every lamp gets a fixed 3000 K black-body spectrum, whatever CCT text the
-                // equipment carries. The spectrum name follows, for example "3000K".
-                lampData.ColorTemperature = 3000;
+                // Each lamp gets a black-body spectrum of the CCT its equipment carries ("4000K" is
+                // 4000), or of 3000 K where it holds none. The spectrum name follows, e.g. "4000K".
+                lampData.ColorTemperature = int.TryParse(equipment.CCT?.TrimEnd('k', 'K'), out var cct) ? cct : 3000;
                 lampData.SpectrumData = UnifiedLuminaireDataTools.Impl.Spectrum.SpectrumGenerator.CreateBlackBodySpectrum(lampData.ColorTemperature).Data;
                 lampData.SpectrumName = lampData.ColorTemperature + "K";
                 leo.LampDatas.Add(lampData);
