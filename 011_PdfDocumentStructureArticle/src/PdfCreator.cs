@@ -69,7 +69,7 @@ namespace PdfDocument.StructureArticle
         private PdfArticle CreatePdfArticle(Article article, int langId, bool showGroup1, bool showGroup2)
         {
             var pdfArticle = new PdfArticle();
-            // Any exception here (for example a null picture file) stops the remaining fields from
+            // Any exception here (for example an unreadable mounting) stops the remaining fields from
             // being filled, and they keep their defaults.
             try
             {

@@ -28,8 +28,8 @@ namespace PdfDocument.StructureArticle
 
         public string GetImageAsBase64String(File file)
         {
-            // The picture file must not be null; a failure here escapes to the caller's catch.
-            return Convert.ToBase64String(file.BinaryContent, Base64FormattingOptions.InsertLineBreaks);
+            // An article without a picture gets none, as a missing chart gets no LDC.
+            return file == null ? null : Convert.ToBase64String(file.BinaryContent, Base64FormattingOptions.InsertLineBreaks);
         }
 
         public string GetLdcAsBase64String(File file)

@@ -35,47 +35,7 @@ namespace Structure
             {
                 using (var creator = new ULDCreatorClass())
                 {
-                    var product = ((UldProductObj)creator.CreateProduct()).UldProduct;
-                    product.ArticleId = article.ID;
-                    product.Texts[0].ArticleName = article.GetName(0) ?? string.Empty;
-                    product.Texts[0].ArticleNo = product.Texts[0].OrderNo = article.GetNumber(0) ?? string.Empty;
-
-                    foreach (var dataItem in GetDataItems(article))
-                    {
-                        var leo = GetLEO(dataItem);
-                        // The creator reads the photometry from a file; the extension tells its format.
-                        var photometryPath = Path.Combine(folder.FullName, leo.Photometry.ID + Path.GetExtension(leo.Photometry.FileName));
-                        System.IO.File.WriteAllBytes(photometryPath, leo.Photometry.BinaryContent);
-
-                        creator.CreateDataItem();
-                        creator.AddDataItem();
-                        creator.CreateLightEmittingObj();
-                        if (leo.LightEmittingSurface.Emergency)
-                        {
-                            creator.AddEmergencyLightEmittingObj();
-                        }
-                        else
-                        {
-                            creator.AddLightEmittingObj();
-                        }
-
-                        // The object just added is the last of its list in the product's last data item.
-                        var uldDataItem = product.DataItems.Last();
-                        var uldLeo = (leo.LightEmittingSurface.Emergency ? uldDataItem.EmergencyLightEmittingObjs : uldDataItem.LightEmittingObjs).Last();
-                        // Added before it is loaded, so the load also sizes the object and its data item.
-                        creator.CreatePhotometricObj();
-                        creator.AddPhotometricObj();
-                        creator.LoadPhotometricObjFromFile(photometryPath);
-                        product.Manufacturer = uldLeo.PhotometricObject.Manufacturer;
-
-                        if (leo.LampData != null)
-                        {
-                            creator.CreateLampData();
-                            creator.AddLampData();
-                            FillLampData(uldLeo.LampDatas.Last(), leo.LampData);
-                        }
-                    }
-
+                    CreateProduct(creator, article, folder.FullName);
                     if (creator.SendToProject() != 0)
                     {
                         throw new InvalidOperationException("The host program did not take the luminaire.");
@@ -86,6 +46,58 @@ namespace Structure
             {
                 folder.Delete(true);
             }
+        }
+
+        /// <summary>
+        /// The product that SendToProject hands to the host, built through the creator; the
+        /// photometry files are written to folder.
+        /// </summary>
+        internal static UnifiedLuminaireDataTools.Abstract.IUldProduct CreateProduct(ULDCreatorClass creator, Article article, string folder)
+        {
+            var product = ((UldProductObj)creator.CreateProduct()).UldProduct;
+            product.ArticleId = article.ID;
+            product.Texts[0].ArticleName = article.GetName(0) ?? string.Empty;
+            product.Texts[0].ArticleNo = product.Texts[0].OrderNo = article.GetNumber(0) ?? string.Empty;
+
+            foreach (var dataItem in GetDataItems(article))
+            {
+                var leo = GetLEO(dataItem);
+                // The creator reads the photometry from a file; the extension tells its format.
+                var photometryPath = Path.Combine(folder, leo.Photometry.ID + Path.GetExtension(leo.Photometry.FileName));
+                System.IO.File.WriteAllBytes(photometryPath, leo.Photometry.BinaryContent);
+
+                creator.CreateDataItem();
+                creator.AddDataItem();
+                creator.CreateLightEmittingObj();
+                if (leo.LightEmittingSurface.Emergency)
+                {
+                    creator.AddEmergencyLightEmittingObj();
+                }
+                else
+                {
+                    creator.AddLightEmittingObj();
+                }
+
+                // The object just added is the last of its list in the product's last data item.
+                var uldDataItem = product.DataItems.Last();
+                var uldLeo = (leo.LightEmittingSurface.Emergency ? uldDataItem.EmergencyLightEmittingObjs : uldDataItem.LightEmittingObjs).Last();
+                // Added before it is loaded, so the load also sizes the object and its data item.
+                creator.CreatePhotometricObj();
+                creator.AddPhotometricObj();
+                creator.LoadPhotometricObjFromFile(photometryPath);
+                product.Manufacturer = uldLeo.PhotometricObject.Manufacturer;
+
+                if (leo.LampData != null)
+                {
+                    // The catalogue's lamp data replaces the photometry file's.
+                    uldLeo.LampDatas.Clear();
+                    creator.CreateLampData();
+                    creator.AddLampData();
+                    FillLampData(uldLeo.LampDatas.Last(), leo.LampData);
+                }
+            }
+
+            return product;
         }
 
         /// <summary>

@@ -177,9 +177,16 @@ namespace Dial.Tests.Catalogue
         [Fact]
         public void SendingBuildsTheProductAndEndsAtTheHostLink()
         {
-            var article = OpenDba().GetLuminaireUsingFileCache(TestCatalogue.Cylinder, 0);
+            var dba = OpenDba();
+            var article = dba.GetLuminaireUsingFileCache(TestCatalogue.Cylinder, 0);
 
             Assert.Throws<PlatformNotSupportedException>(() => ULDEngine.CreateULDAndSendToProject(article, false));
+
+            // The product up to the host link: the catalogue's lamp replaces the file's "LED 2x10W".
+            using var creator = new Dial.Ralneren.LuminaireDataTools.ULDCreatorClass();
+            var product = ULDEngine.CreateProduct(creator, dba.GetLuminaireUsingFileCache(TestCatalogue.Cuboid, 0), _catalogue.Root);
+            var lamp = product.DataItems.Single().LightEmittingObjs.Single().LampDatas.Single();
+            Assert.Equal(("LED 24W", 1, 2000.0, 4000), (lamp.Texts[0].Name, lamp.NoLamps, lamp.TotalFlux, lamp.ColorTemperature));
         }
     }
 }

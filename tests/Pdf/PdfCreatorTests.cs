@@ -102,6 +102,13 @@ namespace Dial.Tests.Pdf
             Assert.Contains("Paneele", text);
             Assert.Contains("1x LED 24W (Emergency lighting only)", text);
             Assert.Equal(2, images);
+
+            // Without a picture too, only the logo is left.
+            _catalogue.Change("UPDATE Luminaires SET PictureFileID = NULL WHERE ArticleNodeID = 103");
+            (text, images) = Datasheet(TestCatalogue.Broken);
+            Assert.Contains("Paneele", text);
+            Assert.Contains("1x LED 24W (Emergency lighting only)", text);
+            Assert.Equal(1, images);
         }
     }
 }
