@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dial.PlugIns.Backend.ArticleSearch.Filter;
+using Dial.PlugIns.Backend.ArticleSearch.Queries;
 using Dial.PlugIns.Models.Enums;
 using Dial.PlugIns.Models.Filter;
 using Xunit;
@@ -13,9 +14,15 @@ namespace Dial.Tests.Backend
         [Fact]
         public void NoCriteriaKeepsEveryArticle()
         {
-            var result = new FilterService().FilterArticles(TestArticles.Create(), new SearchCriteria());
+            var articles = TestArticles.Create();
+            articles[1].TotalFlux = 5000;
+            // The flux slider's range as 008 sends it untouched.
+            var untouched = new SearchCriteria { TotalFlux = new StandardProductInformationProvider().GetProductInformation(articles).TotalFlux };
+
+            var result = new FilterService().FilterArticles(articles, new SearchCriteria());
 
             Assert.Equal(new[] { "D-100", "P-200", "E-300" }, result.Select(a => a.Number));
+            Assert.Equal(new[] { "D-100", "P-200", "E-300" }, new FilterService().FilterArticles(articles, untouched).Select(a => a.Number));
         }
 
         [Theory]

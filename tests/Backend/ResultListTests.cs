@@ -43,7 +43,10 @@ namespace Dial.Tests.Backend
         {
             var config = new LocalizedConfiguration { Group1DisplayName = "Family", Group2DisplayName = "Series" };
 
-            var details = new ArticleDetailsGenerator().GetArticleDetails(TestArticles.Create()[1], config);
+            var panel = TestArticles.Create()[1];
+            panel.TotalFlux = 5400;
+
+            var details = new ArticleDetailsGenerator().GetArticleDetails(panel, config);
 
             Assert.Equal("Panels", details["Family"]);
             Assert.False(details.ContainsKey("Series"));
@@ -51,6 +54,8 @@ namespace Dial.Tests.Backend
             Assert.Equal("600x600x10 " + Translations.MillimeterUnit, details[Translations.Dimensions]);
             Assert.Equal("4000 " + Translations.KelvinUnit, details[Translations.ColourTemperature]);
             Assert.Equal("90", details[Translations.ColourRenderingIndex]);
+            // The efficacy of the flux shown.
+            Assert.Equal(("5400 " + Translations.LuminousFluxUnit, "180 " + Translations.LumenPerWattsUnit), (details[Translations.LuminousFlux], details[Translations.LuminousEfficacy]));
             Assert.Equal("G13", details[Translations.Socket]);
             Assert.Equal(Translations.Ip + "20", details[Translations.IpCode]);
             Assert.Equal(Translations.EmergencyLightingCombined, details[Translations.EmergencyLighting]);

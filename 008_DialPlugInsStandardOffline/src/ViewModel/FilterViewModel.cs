@@ -1042,19 +1042,13 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
 			ProductTypesVisibility = _searchPossibilities.ProductTypes.Any() ? Visibility.Visible : Visibility.Collapsed;
 			ApplicationsVisibility = _searchPossibilities.Applications.Any() ? Visibility.Visible : Visibility.Collapsed;
-			// The expander collapses only when both inner lists are empty. It is never set back to
-			// Visible here, so once collapsed it stays collapsed after a later region change.
-			if (ProductTypesVisibility == Visibility.Collapsed && ApplicationsVisibility == Visibility.Collapsed)
-			{
-				ApplicationAreaExpanderVisibility = Visibility.Collapsed;
-			}
+			// The expander collapses only when both inner lists are empty, and shows again after a
+			// later region change that fills either.
+			ApplicationAreaExpanderVisibility = ProductTypesVisibility == Visibility.Collapsed && ApplicationsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
 			MountingTypesVisibility = _searchPossibilities.MountingTypes.Any() ? Visibility.Visible : Visibility.Collapsed;
 			InstallationDimensionsVisibility = InstallationDimensionsFilled() ? Visibility.Visible : Visibility.Collapsed;
-			if (MountingTypesVisibility == Visibility.Collapsed && InstallationDimensionsVisibility == Visibility.Collapsed)
-			{
-				MountingExpanderVisibility = Visibility.Collapsed;
-			}
+			MountingExpanderVisibility = MountingTypesVisibility == Visibility.Collapsed && InstallationDimensionsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
 			LampTypeExpanderVisibility = _searchPossibilities.LampTypes.Any() ? Visibility.Visible : Visibility.Collapsed;
 
@@ -1064,35 +1058,23 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
 			LightDistributionsVisibility = _searchPossibilities.LightDistributions.Any() ? Visibility.Visible : Visibility.Collapsed;
 			LightDistributionTypesVisibility = _searchPossibilities.LightDistributionTypes.Any() ? Visibility.Visible : Visibility.Collapsed;
-			if (LightDistributionsVisibility == Visibility.Collapsed && LightDistributionTypesVisibility == Visibility.Collapsed)
-			{
-				LightDistributionExpanderVisibility = Visibility.Collapsed;
-			}
+			LightDistributionExpanderVisibility = LightDistributionsVisibility == Visibility.Collapsed && LightDistributionTypesVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
 			ShapesVisibility = _searchPossibilities.Shapes.Any() ? Visibility.Visible : Visibility.Collapsed;
 			DimensionsVisibility = DimensionsFilled() ? Visibility.Visible : Visibility.Collapsed;
 
-			if (ShapesVisibility == Visibility.Collapsed && DimensionsVisibility == Visibility.Collapsed)
-			{
-				ShapeAndDimensionsExpanderVisibility = Visibility.Collapsed;
-			}
+			ShapeAndDimensionsExpanderVisibility = ShapesVisibility == Visibility.Collapsed && DimensionsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
 			IpVisibility = _searchPossibilities.Ip.Any() ? Visibility.Visible : Visibility.Collapsed;
 			IkVisibility = _searchPossibilities.Ik.Any() ? Visibility.Visible : Visibility.Collapsed;
 			LabelsVisibility = _searchPossibilities.Labels.Any() ? Visibility.Visible : Visibility.Collapsed;
-			if (IpVisibility == Visibility.Collapsed && IkVisibility == Visibility.Collapsed && LabelsVisibility == Visibility.Collapsed)
-			{
-				SafetyExpanderVisibility = Visibility.Collapsed;
-			}
+			SafetyExpanderVisibility = IpVisibility == Visibility.Collapsed && IkVisibility == Visibility.Collapsed && LabelsVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 
 			// Same rule as the groups: a single emergency option filters nothing, so two or more
 			// are needed to show it.
 			EmergencyLightingVisibility = _searchPossibilities.EmergencyLighting.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
 			EmergencyPowerSupplyVisibility = _searchPossibilities.EmergencyPowerSupplies.Count() > 1 ? Visibility.Visible : Visibility.Collapsed;
-			if (EmergencyLightingVisibility == Visibility.Collapsed && EmergencyPowerSupplyVisibility == Visibility.Collapsed)
-			{
-				EmergencyExpanderVisibility = Visibility.Collapsed;
-			}
+			EmergencyExpanderVisibility = EmergencyLightingVisibility == Visibility.Collapsed && EmergencyPowerSupplyVisibility == Visibility.Collapsed ? Visibility.Collapsed : Visibility.Visible;
 		}
 
 		private bool InstallationDimensionsFilled()

@@ -17,12 +17,12 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries.Article
         public HashSet<double> Fetch(IEnumerable<PlugInComponents.Model.Article> dataContext)
         {
             // Only articles with flux above zero contribute, so missing or zero flux never appears
-            // as a filter option.
+            // as a filter option. It is the total flux, the value that TotalFluxFilter tests.
             return new HashSet<double>(
                 from article in dataContext
-                where article.Flux > 0
-                orderby article.Flux
-                select article.Flux);
+                where article.TotalFlux > 0
+                orderby article.TotalFlux
+                select article.TotalFlux);
         }
     }
 }

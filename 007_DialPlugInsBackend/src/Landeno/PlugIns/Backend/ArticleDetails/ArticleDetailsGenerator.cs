@@ -118,10 +118,9 @@ namespace Dial.PlugIns.Backend.ArticleDetails
                 AddDetail(details, Translations.LuminousFlux, string.Format("{0:F0} {1}", article.TotalFlux, Translations.LuminousFluxUnit));
             if (article.Power > 0)
                 AddDetail(details, Translations.Power, string.Format("{0:0.##} {1}", article.Power, Translations.WattsUnit));
-            // Guarded by Power alone; the efficacy uses Flux, not TotalFlux, so the shown flux and
-            // efficacy can come from different values.
+            // Guarded by Power alone; the efficacy uses the flux shown above.
             if (article.Power > 0)
-                AddDetail(details, Translations.LuminousEfficacy, CalculateEfficacy(article.Flux, article.Power) + " " + Translations.LumenPerWattsUnit);
+                AddDetail(details, Translations.LuminousEfficacy, CalculateEfficacy(article.TotalFlux, article.Power) + " " + Translations.LumenPerWattsUnit);
             // Strips every "v" after lower-casing, so "230V" and "230 v" both become "230"; a
             // value that reduces to "0" is skipped.
             if (!string.IsNullOrWhiteSpace(article.NominalVoltage) && !article.NominalVoltage.ToLower().Replace("v", "").Trim().Equals("0"))
