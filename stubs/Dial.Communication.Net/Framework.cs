@@ -58,7 +58,7 @@ namespace Dial.Communication.Net
         public void AddPart(string key, int value, int index) => AddPart(key, new MessagePart(DataType.Integer, value), index);
         public void AddPart(string key, byte[] value, int index) => AddPart(key, new MessagePart(DataType.Binary, value), index);
 
-        public void AddPart(string key, MessagePart part, int index)
+        private void AddPart(string key, MessagePart part, int index)
         {
             if (!_parts.TryGetValue(key, out var parts))
                 _parts[key] = parts = new List<MessagePart>();

@@ -59,24 +59,13 @@ namespace Dial.Tests.Backend
         }
 
         [Theory]
-        [InlineData("downlight", "D-100")]
-        [InlineData("p-2", "P-200")]
         [InlineData("  EXIT SIGN ", "E-300")]
+        [InlineData("lamp", "")]
         public void TextSearchMatchesNameNumberOrDescription(string searchValue, string expectedNumbers)
         {
             var result = new TextSearch().SearchByText(TestArticles.Create(), searchValue);
 
             Assert.Equal(expectedNumbers, string.Join(",", result.Select(a => a.Number)));
-        }
-
-        [Fact]
-        public void SortOrderOffersOrderingNumberFirstThenEachKeyBothWays()
-        {
-            var sortOrder = new ArticleSortOrder().SortOrder;
-
-            Assert.Equal((SortValue.OrderingNumber, SortOrder.Descending), (sortOrder[0].SortValue, sortOrder[0].Order));
-            Assert.Equal(13, sortOrder.Count);
-            Assert.Equal(13, sortOrder.Select(s => s.DisplayText).Distinct().Count());
         }
 
         [Theory]

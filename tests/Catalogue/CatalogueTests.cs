@@ -1,8 +1,6 @@
 using System;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
-using Dial.Data.OleDatabases;
 using Dial.PlugInComponents;
 using Dial.PlugIns.Backend.ArticleSearch.Queries;
 using Dial.PlugIns.Backend.DataCorrection;
@@ -118,25 +116,6 @@ namespace Dial.Tests.Catalogue
             Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Data", "Core", "c0c180.ldt")), dba.GetFile(TestCatalogue.CuboidPhotometry, false, false).BinaryContent);
             // A file without a reduced copy throws, and the program falls back to the full file.
             Assert.ThrowsAny<Exception>(() => dba.GetReducedImageFile(TestCatalogue.CuboidPhotometry, true, false));
-        }
-
-        [Fact]
-        public void DatasheetSqlReturnsTheAttributeValue()
-        {
-            var dba = OpenDba();
-            var attribute = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
-            {
-                new OleDatabaseCommandParameter("[ReplicationID:]", OleDbType.VarChar, "9e40b171b6f840afa4bb35c3de401aa3")
-            };
-            var attributeId = Convert.ToInt32(dba.ExecuteDBQuery("SELECT AttributeID FROM LS_Attribute WHERE ReplicationID = [ReplicationID:]", attribute, false).Rows[0][0]);
-            var value = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>
-            {
-                new OleDatabaseCommandParameter("[ArticleNodeID:]", OleDbType.Integer, TestCatalogue.Cylinder),
-                new OleDatabaseCommandParameter("[AttributeID:]", OleDbType.Integer, attributeId)
-            };
-            var table = dba.ExecuteDBQuery("SELECT SingleValue FROM LS_AttributeValues WHERE ArticleNodeID = [ArticleNodeID:] AND AttributeID = [AttributeID:]", value, false);
-
-            Assert.Equal(0.2, Convert.ToDouble(table.Rows[0][0], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         [Fact]

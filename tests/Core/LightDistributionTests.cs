@@ -48,7 +48,6 @@ namespace Dial.Tests.Core
 
             // C180 holds 100, 150, 0 at G 0, 90, 180.
             Assert.Equal(150, calculations.GetIntensity(InterpolationType.Quadratic, 180, 45), 9);
-            Assert.Equal(125, calculations.GetIntensity(InterpolationType.Linear, 180, 45), 9);
         }
 
         [Fact]

@@ -55,11 +55,14 @@ namespace Dial.Tests.Core
         [Theory]
         [InlineData("rotational.ldt")]
         [InlineData("c0c180.ldt")]
+        [InlineData("c90c270.ldt")] // C270 to C90 stored
+        [InlineData("quadrant.ldt")] // C0 to C90 stored
         public void Ldt_ExportedAndReadBack_IsEqual(string name)
         {
             var data = Parse(name);
             var text = Dial.PhotometrySuite.Export.Module.CreateLdtExport().ExportAsText(data, new UTF8Encoding(false));
-            var back = ParseText(text);
+            // Strict: the file holds the planes of its symmetry and no more.
+            var back = ParseText(text, strict: true);
 
             AssertSameDistribution(data, back);
             Assert.Equal((data.Manufacturer, data.ArticleDescription, data.Filename, data.Operator), (back.Manufacturer, back.ArticleDescription, back.Filename, back.Operator));

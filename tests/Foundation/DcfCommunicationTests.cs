@@ -3,22 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using DcfCommunication;
 using DcfCommunication.Abstracts;
-using Dial.Communication.Net;
 using Xunit;
 
 namespace Dial.Tests.Foundation
 {
     public class DcfCommunicationTests
     {
-        /// <summary>Builds real messages; its communicator (this platform's, which refuses) must never be reached.</summary>
-        private sealed class MessageOnlyFactory : ICommunicationFactory, IWrappedMessageFactory
+        /// <summary>The project's messages; its communicator (this platform's, which refuses) must never be reached.</summary>
+        private sealed class MessageOnlyFactory : ICommunicationFactory
         {
             public ICommunicationFramework CreateCommunicator() => CommunicationFactory.DefaultInstance.CreateCommunicator();
             public IWrappedFramework CreateWrappedFramework(string clientName, string clientSecureKey, List<string> flags) => null!;
-            public IWrappedMessageFactory CreateMessageFactory() => this;
-            public IWrappedMessage ManufacturerValidRequest() => new WrappedMessage(new Message(MessageTypes.ManufValidRequest));
-            public IWrappedMessage ManufacturerFeaturesRequest() => new WrappedMessage(new Message(MessageTypes.ManufFeaturesRequest));
-            public IWrappedMessage UldData() => new WrappedMessage(new Message(MessageTypes.ULDData));
+            public IWrappedMessageFactory CreateMessageFactory() => WrappedMessageFactoryWindows.DefaultInstance;
         }
 
         [Fact]

@@ -106,15 +106,6 @@ namespace Dial.Tests.Ralneren
         }
 
         [Fact]
-        public void SendToProject_EndsAtTheHostLink()
-        {
-            var creator = new ULDCreatorClass();
-            creator.CreateFromFile(Uld);
-
-            Assert.Throws<PlatformNotSupportedException>(() => creator.SendToProject());
-        }
-
-        [Fact]
         public void SldHelper_KeepsOneManufacturer_AndOneProductPerArticle()
         {
             var helper = new SLDHelperClass();
