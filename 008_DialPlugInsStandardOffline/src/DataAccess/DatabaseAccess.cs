@@ -56,7 +56,8 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
 
         /// <summary>
         /// IsBusy stays true until LoadProducts has finished. If building the article structure
-        /// fails, the error is only logged and IsBusy is never cleared.
+        /// fails, the error is only logged and IsBusy is cleared, so that another database can be
+        /// chosen.
         /// </summary>
         public void InitializeDatabaseAccess(SearchTableLocationInformation searchTableLocationInformation, LoggingController loggingController, LanguageController languageController)
         {
@@ -108,6 +109,7 @@ namespace Dial.PlugIns.Standard.Offline.DataAccess
             catch (Exception exception)
             {
                 _logger.Error(exception, "Can't generate article structure.");
+                IsBusy = false;
             }
         }
         
