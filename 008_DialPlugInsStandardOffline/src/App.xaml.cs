@@ -126,16 +126,28 @@ namespace Dial.PlugIns.Standard.Offline
 
         /// <summary>
         /// Opens the Catalogue.dxb beside the search table just to count luminaire rows, then
-        /// closes the connection again.
+        /// closes the connection again. A catalogue that can't be read is logged and counts as one
+        /// without articles, so that the others can still be browsed.
         /// </summary>
         private bool DatabaseHasArticles(SearchTableLocationInformation searchTableLocationInformation)
         {
             var databaseFilePath = Path.Combine(Path.GetDirectoryName(searchTableLocationInformation.SearchTablePath), "Catalogue.dxb");
             var dba = _databaseAccess.InitializeDba(databaseFilePath);
-            dba.OpenDBConnection();
-            var articles = dba.GetLuminaireTable(false);
-            dba.CloseDBConnection();
-            return articles.Rows.Count > 0;
+            try
+            {
+                dba.OpenDBConnection();
+                var articles = dba.GetLuminaireTable(false);
+                return articles.Rows.Count > 0;
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "Can't read " + databaseFilePath);
+                return false;
+            }
+            finally
+            {
+                dba.CloseDBConnection();
+            }
         }
 
         private void InitializeDataAccess()
