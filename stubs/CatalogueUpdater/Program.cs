@@ -16,11 +16,7 @@ namespace CatalogueUpdater
             var information = XDocument.Load(args[Array.IndexOf(args, "-xml") + 1]).Root!;
             try
             {
-                // The startup arguments begin with the catalogue's own path, unquoted; each argument
-                // after it stands in quotes, and only those are handed on.
-                var startupArguments = (string)information.Element("CatalogueStartupArguments")!;
-                var firstArgument = startupArguments.IndexOf(" \"", StringComparison.Ordinal);
-                Process.Start(new ProcessStartInfo((string)information.Element("CatalogueExecutablePath")!, firstArgument < 0 ? string.Empty : startupArguments.Substring(firstArgument + 1)));
+                Process.Start(new ProcessStartInfo((string)information.Element("CatalogueExecutablePath")!, (string)information.Element("CatalogueStartupArguments")!));
                 return 0;
             }
             catch (Exception ex)

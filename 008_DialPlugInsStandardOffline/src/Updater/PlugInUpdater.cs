@@ -109,10 +109,10 @@ namespace Dial.PlugIns.Standard.Offline.Updater
 
         public void UpdateAll()
         {
-            var commandLineArguments = Environment.GetCommandLineArgs();
-            var startupArguments = commandLineArguments.Any()
-                ? commandLineArguments.Aggregate((cur, nxt) => cur + " \"" + nxt + "\"")
-                : string.Empty;
+            // The first command-line argument is the program's own path, which the updater already
+            // has as the executable; only the arguments after it are handed on, each in quotes.
+            var commandLineArguments = Environment.GetCommandLineArgs().Skip(1);
+            var startupArguments = string.Join(" ", commandLineArguments.Select(argument => "\"" + argument + "\""));
 
             const string catalogueUpdateInformationUrl = "http://www.catalogue-updates.example/BeldeRio/CatalogueUpdateInformation.bin";
 
