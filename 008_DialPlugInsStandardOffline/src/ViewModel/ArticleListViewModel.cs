@@ -22,6 +22,8 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         private bool _loaded;
 
+        private int _showCount;
+
         private Visibility _notificationVisibility;
 
         private IEnumerable<ResultListArticle> _articles;
@@ -76,13 +78,18 @@ namespace Dial.PlugIns.Standard.Offline.ViewModel
 
         /// <summary>
         /// Async void, so callers cannot await it and an exception from the conversion is not
-        /// passed back to them.
+        /// passed back to them. A result that a later call has overtaken is dropped.
         /// </summary>
         public async void ShowArticles(List<Article> articles)
         {
+            var show = ++_showCount;
             // Converting runs on a worker thread; the Articles property is set after the await,
             // back on the calling context.
             var result = await System.Threading.Tasks.Task.Run(() => articles.Select(article => _articleConverter.ConvertArticle(article)).ToList());
+            if (show != _showCount)
+            {
+                return;
+            }
 
             Articles = result;
             if (Articles.Any())
