@@ -55,7 +55,11 @@ namespace Dial.PlugIns.Standard.Offline.Controls
             var controlTemplate = Template;
             _lowerSlider = controlTemplate.FindName("LowerSlider", this) as Slider;
             _upperSlider = controlTemplate.FindName("UpperSlider", this) as Slider;
+            // Loaded comes again after each unload, so a handler from an earlier load is removed
+            // first.
+            _lowerSlider.ValueChanged -= LowerSlider_ValueChanged;
             _lowerSlider.ValueChanged += LowerSlider_ValueChanged;
+            _upperSlider.ValueChanged -= UpperSlider_ValueChanged;
             _upperSlider.ValueChanged += UpperSlider_ValueChanged;
             SetSelectedRangeMargin();
             // Runs after the sliders are wired. ValidateRangeValues may rewrite RangeMin and
@@ -120,8 +124,9 @@ namespace Dial.PlugIns.Standard.Offline.Controls
         private void ValueValidation()
         {
             // As with the range ends, a zero value counts as unset and is replaced by the matching
-            // bound before clamping.
-            UpperValue = UpperValue == 0 ? Maximum : UpperValue;
+            // bound before clamping; only where Minimum is 0 or below is an upper value of 0 a
+            // value the user chose.
+            UpperValue = UpperValue == 0 && Minimum > 0 ? Maximum : UpperValue;
             LowerValue = LowerValue == 0 ? Minimum : LowerValue;
             LowerValue = LowerValue < Minimum ? Minimum : LowerValue;
             LowerValue = LowerValue > Maximum ? Maximum : LowerValue;
