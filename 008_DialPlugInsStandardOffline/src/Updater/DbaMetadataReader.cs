@@ -19,9 +19,14 @@ namespace Dial.PlugIns.Standard.Offline.Updater
                 _dba.OpenDBConnection();
             }
 
-            var catalogueTimestamp = Convert.ToInt64(_dba.GetDatabaseStatus("DBTimestamp", false));
-            _dba.CloseDBConnection();
-            return catalogueTimestamp;
+            try
+            {
+                return Convert.ToInt64(_dba.GetDatabaseStatus("DBTimestamp", false));
+            }
+            finally
+            {
+                _dba.CloseDBConnection();
+            }
         }
     }
 }
