@@ -48,8 +48,10 @@ namespace Dial.PlugIns.Standard.Offline.Converter
                     polarLdcChart = Charts.CreatePolarLdcChart(importer.Parse(memoryStream, false), settings);
                 }
 
-                var imageBytes = GfxFactory.SaveToByteArray((SKBitmap)polarLdcChart.Create(GfxFormat.Dynamic));
-                return (ImageSource)_converter.ConvertFrom(imageBytes);
+                using (var bitmap = (SKBitmap)polarLdcChart.Create(GfxFormat.Dynamic))
+                {
+                    return (ImageSource)_converter.ConvertFrom(GfxFactory.SaveToByteArray(bitmap));
+                }
             }
             catch (Exception)
             {
