@@ -59,6 +59,8 @@ public class LdcSettings : Settings, ILdcSettings
         ShowAngles = settings.ShowAngles;
         ShowIntensities = settings.ShowIntensities;
         ShowIntensitiesInBold = settings.ShowIntensitiesInBold;
+        ShowPlaneIMax = settings.ShowPlaneIMax;
+        OtherIMaxForScale = settings.OtherIMaxForScale;
         OtherFlux = settings.OtherFlux;
         UserDefinedHeader = settings.UserDefinedHeader;
         FontSizeProductDescriptionInPt = settings.FontSizeProductDescriptionInPt;

@@ -38,6 +38,7 @@ public sealed class LuminanceChartSettings : Settings, ILuminanceChartSettings
         ShowLuminance = settings.ShowLuminance;
         ShowValueUnit = settings.ShowValueUnit;
         ShowPlanesLegend = settings.ShowPlanesLegend;
+        CustomLuminance = settings.CustomLuminance;
         HintTextForIndirectOnly = settings.HintTextForIndirectOnly;
 
         // A new list, so the copy's plane list can change without affecting the source. The

@@ -27,11 +27,13 @@ public class ChartSettingsTests
     [Fact]
     public void CopyKeepsChangedValuesInListsOfItsOwn()
     {
-        var source = new PolarLdcSettings { GammaStepSize = 30, ShowEfficacy = true, FontSizeHugeInPt = 20 };
+        var source = new PolarLdcSettings { GammaStepSize = 30, ShowEfficacy = true, FontSizeHugeInPt = 20, ShowPlaneIMax = true, OtherIMaxForScale = 1200 };
         source.Layerorder[0] = Legend;
 
         var copy = new PolarLdcSettings(source);
         Assert.Equal((30d, true, 20d, Legend), (copy.GammaStepSize, copy.ShowEfficacy, copy.FontSizeHugeInPt, copy.Layerorder[0]));
+        Assert.Equal((true, 1200d), (copy.ShowPlaneIMax, copy.OtherIMaxForScale));
+        Assert.Equal(300, new LuminanceChartSettings(new LuminanceChartSettings { CustomLuminance = 300 }).CustomLuminance);
 
         copy.PlaneConfiguration.Clear();
         copy.Layerorder[0] = Curve;
