@@ -110,6 +110,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.GlareRatingChart
             XElement elem = new XElement(nameof(GlareRatingPointChartSettings));
             elem.Add(base.ToXml());
             elem.Add(Observer.ToXml());
+            elem.Add(new XElement(nameof(TargetSize), TargetSize));
             return elem;
         }
     }
