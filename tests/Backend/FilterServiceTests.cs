@@ -29,6 +29,7 @@ namespace Dial.Tests.Backend
         [InlineData("cct 2700-3500", "D-100")]
         [InlineData("lamp flux 500-1000", "D-100")]
         [InlineData("lamp flux 20-90", "")]
+        [InlineData("lamp flux from 100", "D-100,P-200,E-300")] // lamps and the module total, no upper bound
         [InlineData("length 500-700", "P-200")]
         [InlineData("width up to 150", "D-100,E-300")]
         [InlineData("total power 5-40", "D-100,P-200")]
@@ -58,6 +59,7 @@ namespace Dial.Tests.Backend
                 case "cct 2700-3500": return new SearchCriteria { ColourTemperature = new Range(2700, 3500) };
                 case "lamp flux 500-1000": return new SearchCriteria { LampFlux = new Range<double>(500, 1000) };
                 case "lamp flux 20-90": return new SearchCriteria { LampFlux = new Range<double>(20, 90) };
+                case "lamp flux from 100": return new SearchCriteria { LampFlux = new Range<double>(100, null) };
                 case "length 500-700": return new SearchCriteria { Length = new Range(500, 700) };
                 case "width up to 150": return new SearchCriteria { Width = new Range(null, 150) };
                 case "total power 5-40": return new SearchCriteria { TotalPower = new Range<double>(5, 40) };

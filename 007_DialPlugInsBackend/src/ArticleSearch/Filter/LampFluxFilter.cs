@@ -20,8 +20,10 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
                 return true;
             }
 
+            RangeFilter rangeFilter = new RangeFilter(_selectedRange);
+
             // A single lamp whose flux lies within the range, bounds included, is enough.
-            if (article.Lamps.Any(l => l.Flux >= _selectedRange.Min && l.Flux <= _selectedRange.Max))
+            if (article.Lamps.Any(l => rangeFilter.IsMatch(l.Flux)))
             {
                 return true;
             }
@@ -30,7 +32,7 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
 			if (article.Modules.Any())
 			{
 				double maxFlux = GetMaxFluxOfModules(article);
-				if (maxFlux >= _selectedRange.Min && maxFlux <= _selectedRange.Max)
+				if (rangeFilter.IsMatch(maxFlux))
 				{
 					return true;
 				}
