@@ -68,6 +68,8 @@ namespace Dial.Tests.Backend
 
             var details = new ArticleDetailsGenerator().GetArticleDetails(article, new LocalizedConfiguration { Group1DisplayName = "Family" });
             var moduleWithoutLamps = new ArticleDetailsGenerator().GetArticleDetails(TestArticles.Create()[2], new LocalizedConfiguration());
+            // The first equipment has a lamp, the SortNo 0 equipment has none.
+            var defaultWithoutLamps = new Article { Equipments = { new Equipment { SortNo = 1, Lamps = { new Lamp { ColorTemperature = "3000" } } }, new Equipment() } };
 
             Assert.Equal(new Dictionary<string, string>
             {
@@ -77,6 +79,7 @@ namespace Dial.Tests.Backend
                 [Translations.EmergencyLighting] = Translations.NoEmergencyLighting
             }, details);
             Assert.Equal(Translations.ColourAdjustable, moduleWithoutLamps[Translations.ColourTemperature]);
+            Assert.False(new ArticleDetailsGenerator().GetArticleDetails(defaultWithoutLamps, new LocalizedConfiguration()).ContainsKey(Translations.ColourTemperature));
         }
     }
 }

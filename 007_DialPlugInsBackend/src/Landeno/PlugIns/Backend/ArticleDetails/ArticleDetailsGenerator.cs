@@ -324,10 +324,10 @@ namespace Dial.PlugIns.Backend.ArticleDetails
                 return Translations.ColourAdjustable;
 
             // The check looks at the first equipment's lamps, while the value comes from the
-            // SortNo 0 equipment, which may be a different one and may return null.
+            // SortNo 0 equipment, which may be a different one without lamps and then gives none.
             if (article?.Equipments?.FirstOrDefault()?.Lamps?.Any() == true)
             {
-                var colorTemperature = GetDefaultEquipmentLamp(article).ColorTemperature;
+                var colorTemperature = GetDefaultEquipmentLamp(article)?.ColorTemperature;
                 // A trailing k or K is dropped, as the colour temperature query does; non-numeric
                 // or non-positive temperatures yield an empty string so no Kelvin entry is written.
                 if (int.TryParse(colorTemperature?.TrimEnd('k', 'K'),out int colorTemperatureInt)&& colorTemperatureInt > 0)
