@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text;
 using Dial.PlugIns.Backend.Configuration;
 using Dial.PlugIns.Models.Exceptions;
@@ -12,22 +11,16 @@ namespace Dial.Tests.Backend
     public class ConfigurationReaderTests
     {
         /// <summary>
-        /// A configuration with every text field present (the reader needs them all), English and
-        /// German names, a group name under key 0 only and an empty website link.
+        /// A configuration with English and German names, a group name under key 0 only, an empty
+        /// website link and the other optional text fields left out.
         /// </summary>
         private static JObject Configuration()
         {
-            var json = JObject.Parse(@"{
+            return JObject.Parse(@"{
                 ""ManufacturerOpkName"": ""EXAMPLE"", ""SetupGuid"": ""6f1c2a9e-0b7d-4a53-9d1e-3c2f8e5b7a10"",
                 ""SupportedLanguages"": [2057, 1031], ""HeaderHeight"": 80, ""HeaderColor"": ""#FF336699"",
                 ""ManufacturerDisplayName"": { ""2057"": ""Example Lighting"", ""1031"": ""Beispiel Leuchten"" },
-                ""Group1Names"": { ""0"": ""Family"" }, ""Group2Names"": { ""2057"": ""Series"" } }");
-            foreach (var field in new[] { "WebsiteLinks", "AboutPageLinks", "ManufacturerNamePdf", "ManufacturerAddress", "ManufacturerMail", "ManufacturerPhone" }
-                .Concat(Enumerable.Range(3, 18).Select(i => $"Group{i}Names")))
-            {
-                json[field] = new JObject();
-            }
-            return json;
+                ""Group1Names"": { ""0"": ""Family"" }, ""Group2Names"": { ""2057"": ""Series"" }, ""WebsiteLinks"": { } }");
         }
 
         private static byte[] Bytes(JObject json) => Encoding.UTF8.GetBytes(json.ToString());
@@ -45,7 +38,7 @@ namespace Dial.Tests.Backend
             Assert.Equal(expectedName, config.ManufacturerDisplayName);
             Assert.Equal("Family", config.Group1DisplayName);
             Assert.Equal("Series", config.Group2DisplayName);
-            Assert.Equal(string.Empty, config.WebsiteLink);
+            Assert.Equal((string.Empty, string.Empty, string.Empty), (config.WebsiteLink, config.ManufacturerMail, config.Group20DisplayName));
             Assert.Equal(new[] { 2057, 1031 }, config.SupportedLanguages);
             Assert.Equal(80, config.HeaderHeight);
             Assert.Equal("#FF336699", config.HeaderColor);

@@ -156,13 +156,13 @@ namespace Dial.PlugIns.Backend.Configuration
         }
 
         /// <summary>
-        /// Missing translations become string.Empty, never null, so callers can bind the value
-        /// directly.
+        /// Missing translations and missing fields become string.Empty, never null, so callers can
+        /// bind the value directly.
         /// </summary>
         internal string GetOptionalLocalizedValue(System.Collections.Generic.Dictionary<int, string> values,
             int lcid)
         {
-            if (!TryGetLocalizedValue(values, lcid, out string value))
+            if (values == null || !TryGetLocalizedValue(values, lcid, out string value))
             {
                 return string.Empty;
             }
@@ -181,7 +181,7 @@ namespace Dial.PlugIns.Backend.Configuration
 
         /// <summary>
         /// Same fallback order as the database label lookup: requested LCID, then 2057, then 0. A
-        /// null dictionary throws, so even optional fields must be present in the configuration.
+        /// null dictionary throws, so the optional getter tests for it first.
         /// </summary>
         internal bool TryGetLocalizedValue(System.Collections.Generic.Dictionary<int, string> values,
             int lcid, out string value)
