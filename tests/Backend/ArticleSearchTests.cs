@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Dial.PlugInComponents.Model;
 using Dial.PlugInComponents.Translations;
@@ -17,15 +18,25 @@ namespace Dial.Tests.Backend
         [Fact]
         public void CorrectorMendsSocketsAndTakesSizeFromDataItem()
         {
-            var sized = new Article { NrDataItems = 1, FirstDataItemWithLeoSizeInMillimeter = "600x300x50" };
+            var sized = new Article { NrDataItems = 1, FirstDataItemWithLeoSizeInMillimeter = "600x300x50.5" };
             var measured = new Article { Length = 1.2, NrDataItems = 1, FirstDataItemWithLeoSizeInMillimeter = "600x300x50" };
             var lamps = new[] { "LED", "---", "", "E27" }.Select(s => new Lamp { Socket = s }).ToList();
             sized.Lamps.AddRange(lamps);
 
-            new DataCorrector().CorrectArticleInfos(new List<Article> { sized, measured });
+            // On a machine whose decimal separator is a comma.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                new DataCorrector().CorrectArticleInfos(new List<Article> { sized, measured });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Assert.Equal(new[] { Translations.NoSocket, Translations.NoSocket, Translations.NoSocket, "E27" }, lamps.Select(l => l.Socket));
-            Assert.Equal(new[] { 0.6, 0.3, 0.05 }, new[] { sized.Length, sized.Width, sized.Height });
+            Assert.Equal(new[] { 0.6, 0.3, 0.0505 }, new[] { sized.Length, sized.Width, sized.Height });
             Assert.Equal(new[] { 1.2, 0, 0 }, new[] { measured.Length, measured.Width, measured.Height });
         }
 

@@ -2,6 +2,7 @@ using Dial.PlugInComponents.Model;
 using Dial.PlugInComponents.Translations;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Dial.PlugIns.Backend.DataCorrection
 {
@@ -46,12 +47,12 @@ namespace Dial.PlugIns.Backend.DataCorrection
                 && article.Diameter == 0 && article.NrDataItems == 1
                 && !string.IsNullOrEmpty(article.FirstDataItemWithLeoSizeInMillimeter))
             {
-                // Expects "LxWxH" in millimetres, e.g. "600x300x50" becomes 0.6, 0.3 and 0.05;
-                // diameter stays zero.
+                // Expects "LxWxH" in millimetres with a dot for decimals, e.g. "600x300x50" becomes
+                // 0.6, 0.3 and 0.05; diameter stays zero.
                 var splitted = article.FirstDataItemWithLeoSizeInMillimeter.Split('x');
-                article.Length = Convert.ToDouble(splitted[0]) / 1_000;
-                article.Width = Convert.ToDouble(splitted[1]) / 1_000;
-                article.Height = Convert.ToDouble(splitted[2]) / 1_000;
+                article.Length = Convert.ToDouble(splitted[0], CultureInfo.InvariantCulture) / 1_000;
+                article.Width = Convert.ToDouble(splitted[1], CultureInfo.InvariantCulture) / 1_000;
+                article.Height = Convert.ToDouble(splitted[2], CultureInfo.InvariantCulture) / 1_000;
             }
         }
     }
