@@ -9,11 +9,11 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries.Article
     {
         public HashSet<string> Fetch(IEnumerable<Dial.PlugInComponents.Model.Article> dataContext)
         {
-            // An article qualifies if any entry is non-blank, but then all of its values are
-            // taken, blank ones included.
+            // An article qualifies if any entry is non-blank, and only its non-blank values are
+            // taken.
             return new HashSet<string>(dataContext
                 .Where(article => article.DCProtection.Any(x => !string.IsNullOrWhiteSpace(x.Value)))
-                .SelectMany(article => article.DCProtection.Select(dc => dc.Value)).OrderBy(x => x));
+                .SelectMany(article => article.DCProtection.Select(dc => dc.Value).Where(v => !string.IsNullOrWhiteSpace(v))).OrderBy(x => x));
         }
     }
 }

@@ -194,9 +194,9 @@ namespace Dial.PlugIns.Backend.ArticleDetails
 
         private void LoadAdditionalDcs(Dictionary<string, string> details, Article article)
         {
-            // Tests for any non-null entry, but the join then reads Value from every entry.
+            // Null entries are skipped, both in the test and in the join.
             if (article.DCLightDistribution.Any(l => l != null))
-                AddDetail(details, Translations.LightDistribution, string.Join(", ", article.DCLightDistribution.Select(x => x.Value)));
+                AddDetail(details, Translations.LightDistribution, string.Join(", ", article.DCLightDistribution.Where(x => x != null).Select(x => x.Value)));
             if (article.DCControlable.Any())
                 AddDetail(details, Translations.Controllability, string.Join(", ", article.DCControlable.Select(x => x.Value)));
         }
