@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using Dial.PhotometrySuite.Charts;
+using Dial.PhotometrySuite.Charts.DataInterface;
 using Dial.PhotometrySuite.Charts.Public;
+using Dial.PhotometrySuite.Core.DataInterface;
 using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.ErrorHandling.Public;
 using Dial.PhotometrySuite.Gfx.Factory;
@@ -87,6 +89,23 @@ namespace Dial.Tests.Charts
             Assert.False(chart.IsAvailable());
             var exception = Assert.Throws<ConeChartRenderingException>(chart.ValidateAndThrow);
             Assert.IsType(inner, exception.InnerException);
+        }
+
+        [Fact]
+        public void Cone_EachPlaneKeepsItsBeam_AnUplightReadsItsBeamFromAbove()
+        {
+            // C0, C90 and their opposites halve at G 45° (a 90° beam), the planes between at G 61.875°.
+            var ld = CoreModule.CreateLightDistribution(null, Enumerable.Range(0, 8).Select(i => i * 45.0).ToArray(), new[] { 0.0, 45, 90, 180 },
+                Enumerable.Range(0, 8).SelectMany(i => new[] { 100.0, i % 2 == 0 ? 50 : 80, 0, 0 }).ToArray(), LdtSymmetry.MirrorCPlane0_90, 1000);
+            var settings = ChartModule.ChartSettings.CreateForConeChart();
+            settings.PlaneConfiguration.Add(new PathSettings(45, 1, DialColors.Green, DialColors.Transparent));
+            var svg = (string)ChartModule.Charts.CreateConeChart(CoreModule.CreatePhotometryData(CoreModule.CreateLightEmittingObject(ld), LorReturnMode.Automatic), settings).Create(GfxFormat.Svg);
+
+            Assert.Contains(">C45/C225 (Beam angle: 123.8°)</text>", svg);
+            Assert.DoesNotContain(">C90/C270", svg);
+
+            // Half of 100 cd/klm at G 135° from a 1000 lm lamp: 50 cd · cos³45° / (0.5 m)².
+            Assert.Contains(">71</text>", (string)Chart("cone", Rotational(1000, new[] { 0.0, 0, 100 })).Create(GfxFormat.Svg));
         }
 
         [Fact]

@@ -88,8 +88,8 @@ namespace Dial.PhotometrySuite.Charts
             }
 
             // ConfigurePlanes has side effects. It rebuilds _beamAngles and removes unusable
-            // planes from the settings. It runs again in IsAvailable and Create, so the plane list
-            // can shrink on the first call.
+            // planes, and planes repeating a beam angle, from the settings. It runs again in
+            // IsAvailable and Create, so the plane list can shrink on the first call.
             if (Data.Symmetry == LdtSymmetry.None || !ConfigurePlanes())
             {
                 var e = new SymmetryIsMissingException(nameof(Data.Symmetry), ExceptionAndMessageStrings.SymmetryIsMissingString);
@@ -330,11 +330,11 @@ namespace Dial.PhotometrySuite.Charts
                 }
 
                 // Each beam angle is turned into a half angle, because the cone edges lie at ±
-                // that angle from the axis.
+                // that angle from the axis; for indirect light it is the gamma angle from 180°.
                 var angle = GetGAngleForHalfBeam(_beamAngles[i]).ToRadian();
                 // Wide cones need six points, because their edges hit the side walls and the
                 // polygon must wrap the lower corners. Narrow cones form a plain triangle.
-                if (angle >= areaTangent)
+                if ((_isIndirect ? Math.PI - angle : angle) >= areaTangent)
                 {
                     DrawConeWith6Points(strokeAndFill, apexPos, bottomYInPx, angle);
                 }
@@ -379,15 +379,9 @@ namespace Dial.PhotometrySuite.Charts
                 return gAngle;
             }
 
-            // For indirect light, gamma is measured from 180°. A beam wider than 90° maps to 180°
-            // minus the half angle, so a 120° beam gives 120°. A narrower beam keeps its plain
-            // half angle.
-            if (beamAngle > 90)
-            {
-                return Std.G180Degree - gAngle;
-            }
-
-            return gAngle;
+            // For indirect light, gamma is measured from 180°, so every beam maps to 180° minus the
+            // half angle: a 120° beam gives 120°, a 60° beam 150°.
+            return Std.G180Degree - gAngle;
         }
 
         private void DrawConeWith4Points(IStrokeAndFillStyle strokeAndFill, Point2D apex, int coneBottomY, double beamAngleInRad)
@@ -759,7 +753,16 @@ namespace Dial.PhotometrySuite.Charts
 
             if (_beamAngles.Count > 1)
             {
-                // Duplicate beam angles are dropped, but only when more than one plane remains.
+                // Duplicate beam angles are dropped, but only when more than one plane remains. A
+                // dropped angle's plane goes with it, so the rest still pair by index.
+                for (var i = _beamAngles.Count - 1; i > 0; i--)
+                {
+                    if (_beamAngles.IndexOf(_beamAngles[i]) < i)
+                    {
+                        _settings.PlaneConfiguration.RemoveAt(i);
+                    }
+                }
+
                 _beamAngles = _beamAngles.Distinct().ToList();
             }
 
