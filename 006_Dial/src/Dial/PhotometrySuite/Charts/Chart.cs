@@ -104,7 +104,7 @@ namespace Dial.PhotometrySuite.Charts
             var width = SKFontStyleWidth.Normal;
             var slant = fontType == FontType.Regular ? SKFontStyleSlant.Upright : SKFontStyleSlant.Italic;
 
-            SKPaint t = new SKPaint();
+            using SKPaint t = new SKPaint();
             t.TextSize = (float)fontSize;
             // Only Regular maps to Normal weight and Upright slant; every other enum value becomes
             // Bold or Italic.

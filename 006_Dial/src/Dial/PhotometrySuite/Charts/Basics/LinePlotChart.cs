@@ -169,8 +169,8 @@ namespace Dial.PhotometrySuite.Charts.Basics
                 {
                     // Any other visualisation draws guide lines from the point towards the axes.
                     // They stop 8 px short of the point and extend 8 px past the area corners.
-                    _canvas.Childrens.Add(_gfx.Line(x + 8, y, Aoi.LeftCorner.X - 8, y, standardPen));
-                    _canvas.Childrens.Add(_gfx.Line(x, y - 8, x, Aoi.RightCorner.Y + 8, standardPen));
+                    _canvas.Childrens.Add(_gfx.Line(x - 8, y, Aoi.LeftCorner.X - 8, y, standardPen));
+                    _canvas.Childrens.Add(_gfx.Line(x, y + 8, x, Aoi.RightCorner.Y + 8, standardPen));
                 }
             }
         }

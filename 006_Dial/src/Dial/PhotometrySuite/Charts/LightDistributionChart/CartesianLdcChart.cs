@@ -223,11 +223,11 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
                 }
                 else if (i == SegmentCount)
                 {
-                    this.Canvas.Childrens.Add(this.Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F1}°", curAngle), this.AoI.Extension.Width, p.Y, pos, textStyleMiddle));
+                    this.Canvas.Childrens.Add(this.Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F1}°", curAngle), this.AoI.Extension.Width, p.Y, pos, textStyleRight));
                 }
                 else
                 {
-                    this.Canvas.Childrens.Add(this.Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F1}°", curAngle), p.X, p.Y, pos, textStyleRight));
+                    this.Canvas.Childrens.Add(this.Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F1}°", curAngle), p.X, p.Y, pos, textStyleMiddle));
                 }
             }
         }

@@ -29,12 +29,12 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         {
             _settings = settings;
 
-            if (!_settings.OtherFlux.Equals(0.0) && data.IsAbsolutePhotometry)
+            if (!_settings.OtherFlux.Equals(0.0) && data.IsAbsolutePhotometry && !data.Calculations.IntegratedFluxes.Sum.Equals(0.0))
             {
                 // Scales intensities so the curves match OtherFlux instead of the measured flux,
                 // e.g. OtherFlux 3000 lm over an integrated sum of 1500 lm gives 2.0. This applies
-                // only with absolute photometry and a nonzero OtherFlux; otherwise the factor
-                // stays 1.0.
+                // only with absolute photometry, a nonzero OtherFlux and a nonzero measured flux;
+                // otherwise the factor stays 1.0.
                 IntensityFactor = settings.OtherFlux / data.Calculations.IntegratedFluxes.Sum;
             }
 

@@ -956,9 +956,9 @@ namespace Dial.PhotometrySuite.Charts.Isolux
             var dstYValue = 1;
 
             // Grid points are stored row by row, so row index times XCount gives the flat index of
-            // the middle row's first point. YCount 41 gives row 21, and YCount 40 gives row 20.
+            // the middle row's first point. YCount 41 gives row 20, and YCount 40 gives row 20.
             var pointerY = (_settings.YCount % 2 == 1)
-                ? (_settings.YCount - 1) / 2 + 1
+                ? (_settings.YCount - 1) / 2
                 : _settings.YCount / 2;
 
             pointerY *= _settings.XCount;
