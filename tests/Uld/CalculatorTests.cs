@@ -22,6 +22,9 @@ namespace Dial.Tests.Uld
             Assert.Equal(0.25375, calculator.GetIntensityDegree(45, 15, InterpolationType.Linear), 9);
             Assert.Equal(0.25375, calculator.GetIntensityDegreeLegacy(45, 15, InterpolationType.Linear), 9);
             Assert.Equal(0.25375, calculator.GetIntensityRadian(Math.PI / 4, Math.PI / 12, InterpolationType.Linear), 9);
+            // The other type is quadratic; past the last plane through C180, C270 and C0 taken as
+            // C360, at G30: -0.125 x 245 + 0.75 x 210 + 0.375 x 245 = 218.75 cd/klm.
+            Assert.Equal(0.21875, calculator.GetIntensityDegreeLegacy(315, 30, InterpolationType.CubicSpline), 9);
         }
 
         [Fact]

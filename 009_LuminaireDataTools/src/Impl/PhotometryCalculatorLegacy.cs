@@ -249,6 +249,8 @@ namespace LuminaireDataTools.Impl
 
             var (cIndex1, cIndex2, cIndex3) = CalculateFieldIndexesForPlanes(calculationData);
             var (gIndex1, gIndex2, gIndex3) = CalculateFieldIndexesForAngles(calculationData);
+            // A stencil that wraps past the last plane takes plane 0 as 360°.
+            var cAngle3 = calculationData.CAngles[cIndex3] + (cIndex3 < cIndex2 ? 360 : 0);
 
             double c1, c2;
 
@@ -256,17 +258,17 @@ namespace LuminaireDataTools.Impl
             // and 2h². Otherwise the full uneven-grid formula is used.
             if (calculationData.Ld.CIncrement > 0)
             {
-                c1 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (calculationData.CAngles[cIndex3] - calculationData.CAngle) / calculationData.CIncrement2;
+                c1 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (cAngle3 - calculationData.CAngle) / calculationData.CIncrement2;
                 c2 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (calculationData.CAngle - calculationData.CAngles[cIndex2]) / (2 * calculationData.CIncrement2);
             }
             else
             {
                 c1 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) *
-                     (calculationData.CAngle - calculationData.CAngles[cIndex3]) /
-                    ((calculationData.CAngles[cIndex2] - calculationData.CAngles[cIndex3]) * (calculationData.CAngles[cIndex2] - calculationData.CAngles[cIndex1]));
+                     (calculationData.CAngle - cAngle3) /
+                    ((calculationData.CAngles[cIndex2] - cAngle3) * (calculationData.CAngles[cIndex2] - calculationData.CAngles[cIndex1]));
                 c2 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) *
                      (calculationData.CAngle - calculationData.CAngles[cIndex2]) /
-                    ((calculationData.CAngles[cIndex3] - calculationData.CAngles[cIndex2]) * (calculationData.CAngles[cIndex3] - calculationData.CAngles[cIndex1]));
+                    ((cAngle3 - calculationData.CAngles[cIndex2]) * (cAngle3 - calculationData.CAngles[cIndex1]));
             }
 
             // The three weights add up to 1, so c3 is the weight for the first point.
