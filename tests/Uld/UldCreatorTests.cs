@@ -4,12 +4,20 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using System.Collections.Generic;
 using Dial.PhotometrySuite.Core.Public;
 using LuminaireDataTools.Extensions;
 using LuminaireDataTools.Impl;
+using M3DToolBox.Abstract;
+using M3DToolBox.Abstract.DataItem;
+using M3DToolBox.Abstract.Enums;
+using ILightEmittingObject = M3DToolBox.Abstract.LEO.ILightEmittingObject;
+using M3DToolBox.Impl.MathTypes;
 using UnifiedLuminaireDataTools.Abstract;
 using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
 using UnifiedLuminaireDataTools.Impl;
+using UnifiedLuminaireDataTools.Impl.DataItem;
+using UnifiedLuminaireDataTools.Impl.LightEmittingObj;
 using UnifiedLuminaireDataTools.Impl.Sld;
 using Xunit;
 
@@ -17,6 +25,10 @@ namespace Dial.Tests.Uld
 {
     public class UldCreatorTests
     {
+        private sealed record Model3D(IRotateParams RotateParams, ITransformation Transformation, IDataItem DataItem) : IM3dDescr;
+        private sealed record Model3DItem(Vector3D Size, IList<ILightEmittingObject> Leos) : IDataItem;
+        private sealed record Model3DLeo(string Name, ITransformation Transformation, bool UseRotationInM3D, Shape2D Shape2D) : ILightEmittingObject;
+
         private static IUldProduct CreateFromFile(string name)
         {
             Assert.True(ProductConverter.TryGetAsUldProduct(UldCreator.DefaultInstance.CreateFromFile(UldData.File(name)), out var product));
@@ -72,6 +84,21 @@ namespace Dial.Tests.Uld
 
             Assert.Equal(LightEmittingPartShape.Circular, leo.Shape2D);
             Assert.Equal((0.15, 0.15), (leo.Size.X, leo.Size.Y));
+        }
+
+        [Fact]
+        public void Model3D_WithoutEmittingObjectsOrTheirTransformation_SizesTheDataItemOnly()
+        {
+            var dataItem = new UldDataItem(null!);
+            var leo = new UldLightEmittingObject(false, dataItem);
+            dataItem.LightEmittingObjs.Add(leo);
+            var size = new Vector3D(0.6, 0.3, 0.05);
+
+            UldObjectEnricher.DefaultInstance.Enrich(dataItem, new Model3D(null!, null!, new Model3DItem(size, null!)));
+            UldObjectEnricher.DefaultInstance.Enrich(dataItem, new Model3D(null!, null!, new Model3DItem(size, new List<ILightEmittingObject> { new Model3DLeo("", null!, false, Shape2D.Circular) })));
+
+            Assert.Equal((0.6, 0.3, 0.05), (dataItem.Size.X, dataItem.Size.Y, dataItem.Size.Z));
+            Assert.Equal((0.0, 0.0, LightEmittingPartShape.Circular), (leo.Size.X, leo.Size.Y, leo.Shape2D));
         }
 
         [Fact]

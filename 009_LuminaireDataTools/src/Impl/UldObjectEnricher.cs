@@ -186,7 +186,7 @@ namespace LuminaireDataTools.Impl
         }
         private static void Enrich(UnifiedLuminaireDataTools.Abstract.LightEmittingObj.IUldLightEmittingObject leo, UnifiedLuminaireDataTools.Abstract.DataItem.IUldDataItem parent, M3DToolBox.Abstract.DataItem.IDataItem m3dDataItem, bool isSingleLeo)
         {
-            foreach (M3DToolBox.Abstract.LEO.ILightEmittingObject m3dLeo in m3dDataItem.Leos)
+            foreach (M3DToolBox.Abstract.LEO.ILightEmittingObject m3dLeo in m3dDataItem.Leos ?? Enumerable.Empty<M3DToolBox.Abstract.LEO.ILightEmittingObject>())
             {
                 Enrich(leo, m3dLeo, parent, isSingleLeo);
             }
@@ -199,9 +199,9 @@ namespace LuminaireDataTools.Impl
             {
                 return;
             }
-            // The 3D size is used only when the photometric width and length are both zero. Any
-            // measured size takes precedence.
-            if (leo.Size.X.ApproxZero() && leo.Size.Y.ApproxZero())
+            // The 3D size is used only when the photometric width and length are both zero and the
+            // 3D object has a transformation. Any measured size takes precedence.
+            if (leo.Size.X.ApproxZero() && leo.Size.Y.ApproxZero() && m3dLeo.Transformation != null)
             {
                 leo.Size = new Vector3D(m3dLeo.Transformation.Size);
             }
