@@ -187,8 +187,8 @@ namespace LuminaireDataTools.Impl
 
         private static byte[] CreatePolarChartAsBitmap(IPolarLdcChart polarChart, Dial.PhotometrySuite.Gfx.Factory.GfxFormat format)
         {
-            return Dial.PhotometrySuite.Gfx.Factory.GfxFactory.SaveToByteArray(
-                (SkiaSharp.SKBitmap) polarChart.Create(format));
+            using var bitmap = (SkiaSharp.SKBitmap) polarChart.Create(format);
+            return Dial.PhotometrySuite.Gfx.Factory.GfxFactory.SaveToByteArray(bitmap);
         }
 
         private static byte[] CreatePolarChartAsString(IPolarLdcChart polarChart, Dial.PhotometrySuite.Gfx.Factory.GfxFormat format)
