@@ -415,8 +415,9 @@ namespace LuminaireDataTools.Impl
             sb.Append(string.Join(",", PrimitiveConverterExtensions.ToString(photometryData.ReadModel.Leos[0].Photometry.GAngles)));
             sb.Append(string.Join(",", PrimitiveConverterExtensions.ToString(photometryData.ReadModel.Leos[0].Photometry.CAngles)));
             sb.Append(string.Join(",", PrimitiveConverterExtensions.ToString(photometryData.ReadModel.Leos[0].Photometry.IValues)));
-            // The CRC32 is cast to int and made non-negative so that the id fits a signed field.
-            return Math.Abs((int)sb.ToString().CreateCrc32());
+            // The CRC32 is cast to int and made non-negative so that the id fits a signed field;
+            // int.MinValue (0x80000000), whose opposite is no int, becomes int.MaxValue.
+            return (int)Math.Min(Math.Abs((long)(int)sb.ToString().CreateCrc32()), int.MaxValue);
         }
         private static UnifiedLuminaireDataTools.Abstract.UldCreatorFlag ToUldCreatorFlag(FileType fileType)
         {
