@@ -214,8 +214,8 @@ namespace LuminaireDataTools.Impl
         {
             using (var memoryStream = new MemoryStream(data))
             {
-                // Detection by content may move the stream position; the parser below is given the
-                // same stream without rewinding it.
+                // Detection by content puts the stream back where it started, so the parser below
+                // reads the same stream from its start.
                 var type = _photometrySuiteFactory.CreateFileTypeDetector().GetPhotometryTypeByContent(memoryStream);
 
                 if (type != PhotometryFileType.Unknown)
