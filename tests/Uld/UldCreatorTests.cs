@@ -1,17 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
-using System.Collections.Generic;
 using Dial.PhotometrySuite.Core.Public;
 using LuminaireDataTools.Extensions;
 using LuminaireDataTools.Impl;
 using M3DToolBox.Abstract;
 using M3DToolBox.Abstract.DataItem;
 using M3DToolBox.Abstract.Enums;
-using ILightEmittingObject = M3DToolBox.Abstract.LEO.ILightEmittingObject;
 using M3DToolBox.Impl.MathTypes;
 using UnifiedLuminaireDataTools.Abstract;
 using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
@@ -20,6 +19,7 @@ using UnifiedLuminaireDataTools.Impl.DataItem;
 using UnifiedLuminaireDataTools.Impl.LightEmittingObj;
 using UnifiedLuminaireDataTools.Impl.Sld;
 using Xunit;
+using ILightEmittingObject = M3DToolBox.Abstract.LEO.ILightEmittingObject;
 
 namespace Dial.Tests.Uld
 {
