@@ -72,11 +72,11 @@ namespace DcfCommunication
 
         /// <summary>
         /// The finalizer also disposes the wrapped framework, for instances never explicitly
-        /// disposed.
+        /// disposed; it is null there when its creation threw in the constructor.
         /// </summary>
         ~CommunicationFramework()
         {
-            _framework.Dispose();
+            _framework?.Dispose();
         }
     }
 }

@@ -85,7 +85,8 @@ namespace DcfCommunication
 
         ~DcfFramework()
         {
-            _framework.Dispose();
+            // Null when the communicator's creation threw in the constructor.
+            _framework?.Dispose();
         }
     }
 }

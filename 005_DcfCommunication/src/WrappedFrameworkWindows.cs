@@ -32,11 +32,12 @@ namespace DcfCommunication
             _framework.Communicate(communicateDelegate);
         
         /// <summary>
-        /// The framework is disposed on both paths, including from the finalizer.
+        /// The framework is disposed on both paths, including from the finalizer; it is null there
+        /// when its constructor threw.
         /// </summary>
         private void Dispose(bool disposing)
         {
-            _framework.Dispose();
+            _framework?.Dispose();
         }
         
         public void Dispose()

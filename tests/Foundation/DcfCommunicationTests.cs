@@ -17,6 +17,14 @@ namespace Dial.Tests.Foundation
             public IWrappedMessageFactory CreateMessageFactory() => WrappedMessageFactoryWindows.DefaultInstance;
         }
 
+        /// <summary>A host link whose framework can't be created, as when the communication server is unavailable.</summary>
+        private sealed class UnavailableFactory : ICommunicationFactory
+        {
+            public ICommunicationFramework CreateCommunicator() => new CommunicationFramework(this);
+            public IWrappedFramework CreateWrappedFramework(string clientName, string clientSecureKey, List<string> flags) => throw new InvalidOperationException("No communication server");
+            public IWrappedMessageFactory CreateMessageFactory() => WrappedMessageFactoryWindows.DefaultInstance;
+        }
+
         [Fact]
         public void UldMessageHoldsEntityVersionPayloadAndTarget()
         {
@@ -40,6 +48,16 @@ namespace Dial.Tests.Foundation
             var message = framework.CreateMessageForManufValidRequest("Maker");
 
             Assert.False(framework.SendMessage(message));
+        }
+
+        [Fact]
+        public void FrameworkWhoseCreationFailsIsFinalizedWithoutFault()
+        {
+            Assert.Throws<InvalidOperationException>(() => new DcfFramework(new UnavailableFactory()));
+
+            // A finalizer's exception would end the whole test process here.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 }
