@@ -101,7 +101,7 @@ namespace Dial.Ralneren.LuminaireDataTools
             // Unreadable files or other extensions return silently, leaving the current bundle
             // loaded.
             if (!_sldProduct.IsFileReadable(bstrFilename)
-                || Path.GetExtension(bstrFilename) != ".sld")
+                || !string.Equals(Path.GetExtension(bstrFilename), ".sld", System.StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -145,6 +145,7 @@ namespace Dial.Ralneren.LuminaireDataTools
                 // current bundle is kept.
                 if(!ProductConverter.TryGetAsSldProduct(uldProduct, out var result))
                 {
+                    uldProduct?.Dispose();
                     throw new InvalidDataException("File is an uld not a sld");
                 }
                 _sldProduct.Dispose();
@@ -213,7 +214,19 @@ namespace Dial.Ralneren.LuminaireDataTools
                 throw new WrappedCOMException("Failed to load uld", ex);
             }
 
-            AddProduct(uldProduct);
+            try
+            {
+                AddProduct(uldProduct);
+            }
+            catch
+            {
+                // A product that the bundle refused is still this method's to dispose.
+                if (!_sldProduct.Products.Contains(uldProduct))
+                {
+                    uldProduct.Dispose();
+                }
+                throw;
+            }
         }
 
         public void RemoveProduct(int lArticleID)
