@@ -59,8 +59,8 @@ namespace PdfDocument.StructureArticle
         public void CreatePdf(Article article, int langId, string pdfFilePath, bool showGroup1,
             bool showGroup2)
         {
-            // A failure while filling the article is only logged, so the PDF is still written with
-            // whatever fields were set before the exception.
+            // A failure while filling the article is logged and passed on, so no PDF is written
+            // with only the fields set before the exception.
             PdfArticle pdfArticle = CreatePdfArticle(article, langId, showGroup1, showGroup2);
             string font = GetFont(langId, article);
             _pdfDocument.CreatePdfAndSaveToFile(pdfArticle, _pdfManufacturerInfo, pdfFilePath, font);
@@ -69,8 +69,8 @@ namespace PdfDocument.StructureArticle
         private PdfArticle CreatePdfArticle(Article article, int langId, bool showGroup1, bool showGroup2)
         {
             var pdfArticle = new PdfArticle();
-            // Any exception here (for example an unreadable mounting) stops the remaining fields from
-            // being filled, and they keep their defaults.
+            // Any exception here (for example an unreadable mounting) is logged and thrown again,
+            // as the remaining fields are not filled.
             try
             {
                 // Language id 0 holds the default text and is used when the selected language's
@@ -108,6 +108,7 @@ namespace PdfDocument.StructureArticle
             catch (Exception ex)
             {
                 _logger.Error($"Can't create PdfArticle for article {article.ID}. {ex.Message}");
+                throw;
             }
 
             return pdfArticle;

@@ -60,7 +60,10 @@ namespace PdfDocument.StructureArticle
                     settings.DoAutoscaleFontSizeAndLineThickness = true;
                     polarLdcChart = Charts.CreatePolarLdcChart(photometryParser.Parse(ms, false), settings);
                 }
-                return GfxFactory.SaveToByteArray((SKBitmap)polarLdcChart.Create(GfxFormat.Png));
+                using (SKBitmap bitmap = (SKBitmap)polarLdcChart.Create(GfxFormat.Png))
+                {
+                    return GfxFactory.SaveToByteArray(bitmap);
+                }
             }
             catch (OverflowException ex)
             {

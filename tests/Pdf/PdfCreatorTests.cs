@@ -81,6 +81,10 @@ namespace Dial.Tests.Pdf
 
             Assert.Contains("200x200x1001 mm", text);
             Assert.Contains("1x Tunable module 7.5W 900lm", text);
+
+            // A height that reads as no number stops the datasheet rather than writing it without its later fields.
+            _catalogue.Change("UPDATE LS_AttributeValues SET SingleValue = '' WHERE ArticleNodeID = 102 AND AttributeID = 3");
+            Assert.Throws<FormatException>(() => Datasheet(TestCatalogue.Cylinder));
         }
 
         [Fact]
