@@ -309,10 +309,10 @@ namespace PdfDocument.StructureArticle
                 }
             }
 
-            if (equipmentCount > maxEquipmentCount)
+            if (ldtInfos.Count(l => l.Lamp != null || l.Module != null) > maxEquipmentCount)
             {
-                // An empty entry is appended when more than ten exist, presumably so the layout
-                // can show that the list was cut off.
+                // An empty entry is appended when more than ten lines exist, presumably so the
+                // layout can show that the list was cut off.
                 listPdfEquipment.Add(new PdfEquipment());
             }
 
