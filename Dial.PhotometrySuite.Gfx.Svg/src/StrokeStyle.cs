@@ -44,7 +44,7 @@ public class StrokeStyle : IStrokeStyle, INonDrawable
         // Dash attributes are added only when a dash array is set. Only the three-argument
         // constructor sets one, so the others give a solid line.
         if (DashArray != null)
-            sb.Append(CultureInfo.InvariantCulture, $" {((INonDrawable)DashArray).Transform()}");
+            sb.Append(CultureInfo.InvariantCulture, $" {DashArray.Transform()}");
         sb.Append(" fill='none'");
         return sb.ToString();
     }

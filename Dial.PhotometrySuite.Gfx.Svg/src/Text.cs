@@ -23,7 +23,7 @@ public class Text : Dial.PhotometrySuite.Gfx.Interface.Base.Text
     public override void Draw(IGfxDevice gfx)
     {
         // The device must hold a StringBuilder; any other device type makes this cast throw.
-        StringBuilder sb = (StringBuilder)(object)gfx.Device;
+        StringBuilder sb = (StringBuilder)gfx.Device;
 
         double fontHeightInPixels = TransformFontHeightToPixels(FontSize);
         // Example: 12 pt gives 19 px, so the offset is about 6.33 units below Y.

@@ -28,7 +28,7 @@ public class Viewport : IViewport, INonDrawable
 
         // write definitions
         sb.AppendLine("<defs>");
-        foreach (INonDrawable nonDrawable in (IEnumerable<INonDrawable>)Definitions)
+        foreach (INonDrawable nonDrawable in Definitions)
             sb.AppendLine(nonDrawable.Transform().ToString());
 
         // Text elements point to this id through ClippingAreaReference, so it must be written once
@@ -46,12 +46,12 @@ public class Viewport : IViewport, INonDrawable
         sb.AppendLine(CultureInfo.InvariantCulture, $"<rect x='{ViewBoxX}' y='{ViewBoxY}' width='{ViewBoxWidth}' height='{ViewBoxHeight}' fill='rgb(255, 255, 255)' />");
         // SVG paints in document order, so children drawn after the background rect appear on top
         // of it.
-        foreach (IDrawable children in (IEnumerable<IDrawable>)Childrens)
-            children.Draw((IGfxDevice)gfxDevice);
+        foreach (IDrawable child in Childrens)
+            child.Draw(gfxDevice);
 
         sb.AppendLine("</g>");
         sb.Append("</svg>");
-        return (object)sb.ToString();
+        return sb.ToString();
     }
 
     /// <summary>
@@ -77,8 +77,8 @@ public class Viewport : IViewport, INonDrawable
         RenderWidth = 500.0;
         RenderHeight = 500.0;
         UnitForRendering = RenderingUnit.Px;
-        Childrens = (ICollection<IDrawable>)new List<IDrawable>();
-        Definitions = (ICollection<INonDrawable>)new List<INonDrawable>();
+        Childrens = new List<IDrawable>();
+        Definitions = new List<INonDrawable>();
     }
 
     public Viewport(
@@ -97,8 +97,8 @@ public class Viewport : IViewport, INonDrawable
         RenderWidth = renderWidth;
         RenderHeight = renderHeight;
         UnitForRendering = unit;
-        Childrens = (ICollection<IDrawable>)new List<IDrawable>();
-        Definitions = (ICollection<INonDrawable>)new List<INonDrawable>();
+        Childrens = new List<IDrawable>();
+        Definitions = new List<INonDrawable>();
     }
 
     public double ViewBoxX { get; set; }
