@@ -28,8 +28,7 @@ namespace DcfCommunication
 
             // On Windows a new framework is built per call; the caller owns it and must dispose
             // it.
-            var result = new WrappedFrameworkWindows(clientName, clientSecureKey, flags);
-            return result;
+            return new WrappedFrameworkWindows(clientName, clientSecureKey, flags);
         }
 
         public IWrappedMessageFactory CreateMessageFactory()
