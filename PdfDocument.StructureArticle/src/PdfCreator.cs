@@ -286,11 +286,11 @@ namespace PdfDocument.StructureArticle
             // The limit keeps the equipment list within the page space of the datasheet.
             const int maxEquipmentCount = 10;
             List<PdfEquipment> listPdfEquipment = new List<PdfEquipment>();
-            List<LampData> ldtInfos = article.GetLampData();
+            List<LampData> lampDataEntries = article.GetLampData();
             // This counts all lamp data, including entries with neither lamp nor module that add
             // no line, so it can exceed the number of lines shown.
-            int equipmentCount = ldtInfos.Count;
-            foreach (LampData lampData in ldtInfos)
+            int equipmentCount = lampDataEntries.Count;
+            foreach (LampData lampData in lampDataEntries)
             {
                 // Stops after ten added lines; entries without a lamp or module do not count
                 // toward the limit.
@@ -309,7 +309,7 @@ namespace PdfDocument.StructureArticle
                 }
             }
 
-            if (ldtInfos.Count(l => l.Lamp != null || l.Module != null) > maxEquipmentCount)
+            if (lampDataEntries.Count(l => l.Lamp != null || l.Module != null) > maxEquipmentCount)
             {
                 // An empty entry is appended when more than ten lines exist, presumably so the
                 // layout can show that the list was cut off.
