@@ -5,7 +5,7 @@ using Dial.PhotometrySuite.Core.Public;
 using Dial.PhotometrySuite.Gfx.Interface;
 using System;
 
-namespace Dial.PhotometrySuite.Charts.DataImpl.IsolucChartsSettingsDefaultCalculator
+namespace Dial.PhotometrySuite.Charts.DataImpl.IsoluxChartsSettingsDefaultCalculator
 {
     /// <summary>
     /// Provides methods for calculating default settings for Isolux chart rendering.
