@@ -160,7 +160,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
         public CanvasSize Dimensions
         {
             get => _canvasSize;
-            set => RecaluclateFontSizesAndLineThickness(value);
+            set => RecalculateFontSizesAndLineThickness(value);
         }
 
         public bool DoAutoscaleFontSizeAndLineThickness
@@ -172,7 +172,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
             set
             {
                 _doAutoScale = value;
-                RecaluclateFontSizesAndLineThickness(_canvasSize);
+                RecalculateFontSizesAndLineThickness(_canvasSize);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
         /// 1.5, so the huge font becomes 22.5 pt, the frame width 1.5 and the coordinate-system
         /// width 1.2.
         /// </summary>
-        private void RecaluclateFontSizesAndLineThickness(CanvasSize size)
+        private void RecalculateFontSizesAndLineThickness(CanvasSize size)
         {
             _canvasSize = size;
             if (!_doAutoScale)

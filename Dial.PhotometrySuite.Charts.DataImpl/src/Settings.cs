@@ -175,7 +175,7 @@ public class Settings : ISettings
     {
         get => _canvasSize;
         // Stores the size and, with autoscaling on, rescales right away.
-        set => RecaluclateFontSizesAndLineThickness(value);
+        set => RecalculateFontSizesAndLineThickness(value);
     }
 
     public bool DoAutoscaleFontSizeAndLineThickness
@@ -186,7 +186,7 @@ public class Settings : ISettings
             // Turning autoscaling on rescales from the stored canvas immediately. Turning it off
             // keeps the last scaled values.
             _doAutoScale = value;
-            RecaluclateFontSizesAndLineThickness(_canvasSize);
+            RecalculateFontSizesAndLineThickness(_canvasSize);
         }
     }
 
@@ -196,7 +196,7 @@ public class Settings : ISettings
     * private methods
     ****************************************************************************/
 
-    private void RecaluclateFontSizesAndLineThickness(CanvasSize size)
+    private void RecalculateFontSizesAndLineThickness(CanvasSize size)
     {
         // Stored first, so the size is kept even when scaling is off or the size is zero.
         _canvasSize = size;
