@@ -37,7 +37,7 @@ public class Settings : ISettings
     protected Settings()
     {
         DrawFrame = true;
-        FrameWidth = 1;
+        FrameWidth = DefaultFrameWidth;
         FrameColor = DialColors.Black;
         FrameColor.Alpha = 196;
         FrameFillColor = DialColors.White;
