@@ -90,14 +90,13 @@ public sealed class LightDistributionDataTableSettings : DataTableSettings, ILig
     public LightDistributionDataTableSettings(ILightDistributionDataTableSettings settings) : base(settings)
     {
         //  Get all properties from the given settings
-        var theType = settings.GetType();
-        var properties = theType.GetProperties();
+        var properties = settings.GetType().GetProperties();
 
         foreach (var propertyInfo in properties)
         {
             var value = propertyInfo.GetValue(settings);
-            var properyThis = GetType().GetProperty(propertyInfo.Name);
-            properyThis?.SetValue(this, value);
+            var thisProperty = GetType().GetProperty(propertyInfo.Name);
+            thisProperty?.SetValue(this, value);
         }
     }
 
