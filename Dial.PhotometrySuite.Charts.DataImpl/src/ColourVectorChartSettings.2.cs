@@ -29,7 +29,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
 			ColourVectorStyle = ColourVectorStyle.Dot;
 
 			TextForTestSpectrum = Defaults.TestSpectrum;
-			TextForRefernceSpectrum = Defaults.ReferenceSpectrum;
+			TextForReferenceSpectrum = Defaults.ReferenceSpectrum;
 		}
 
 
@@ -39,6 +39,6 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
 		public double StrokeWidthReference { get; set; }
 		public ColourVectorStyle ColourVectorStyle { get; set; }
 		public string TextForTestSpectrum { get; set; }
-		public string TextForRefernceSpectrum { get; set; }
+		public string TextForReferenceSpectrum { get; set; }
 	}
 }

@@ -21,7 +21,7 @@ public sealed class ColourVectorChartSettings : LinePlotSettings, IColourVectorC
         this.StrokeWidthReference = this.StrokeWidthTest;
         this.ColourVectorStyle = ColourVectorStyle.FiveSteps;
         this.TextForTestSpectrum = Defaults.TestSpectrum;
-        this.TextForRefernceSpectrum = Defaults.ReferenceSpectrum;
+        this.TextForReferenceSpectrum = Defaults.ReferenceSpectrum;
     }
 
     public DialColorWrapper TestColour { get; set; }
@@ -30,5 +30,5 @@ public sealed class ColourVectorChartSettings : LinePlotSettings, IColourVectorC
     public double StrokeWidthReference { get; set; }
     public ColourVectorStyle ColourVectorStyle { get; set; }
     public string TextForTestSpectrum { get; set; }
-    public string TextForRefernceSpectrum { get; set; }
+    public string TextForReferenceSpectrum { get; set; }
 }

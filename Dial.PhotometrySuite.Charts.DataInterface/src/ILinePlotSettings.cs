@@ -47,7 +47,7 @@ namespace Dial.PhotometrySuite.Charts.DataInterface
         double StrokeWidthReference { get; set; }
         ColourVectorStyle ColourVectorStyle { get; set; }
         string TextForTestSpectrum { get; set; }
-        string TextForRefernceSpectrum { get; set; }
+        string TextForReferenceSpectrum { get; set; }
     }
 
     /// <summary>

@@ -228,7 +228,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
                          styleRef));
             p.X = p.X + lineLenght + FrameDistance;
 
-            Canvas.Childrens.Add(Gfx.Text(_settings.TextForRefernceSpectrum,
+            Canvas.Childrens.Add(Gfx.Text(_settings.TextForReferenceSpectrum,
                 p.X,
                 p.Y,
                 scale,
