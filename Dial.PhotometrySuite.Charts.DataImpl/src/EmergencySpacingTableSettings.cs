@@ -28,7 +28,7 @@ public class EmergencySpacingTableSettings : DataTableSettings, IEmergencySpacin
         };
         this.HeaderSubHeader = new TextStyle();
         this.TextStyleTabelle = new TextStyle();
-        this.CollumHeaderTable = new TextStyle();
+        this.ColumnHeaderTable = new TextStyle();
     }
     /// <summary>
     /// Texts, DrawTable and IsEscapeRoute are not copied and keep their defaults.
@@ -52,14 +52,14 @@ public class EmergencySpacingTableSettings : DataTableSettings, IEmergencySpacin
         };
         this.HeaderSubHeader = settings.HeaderSubHeader;
         this.TextStyleTabelle = settings.TextStyleTabelle;
-        this.CollumHeaderTable = settings.CollumHeaderTable;
+        this.ColumnHeaderTable = settings.ColumnHeaderTable;
     }
     public SpacingTableInputParams SpacingTableInputParams { get; set; }
     public double TableWidth { get; set; }
     public DialColorWrapper TableColor { get; set; }
     public List<double> LuminaireMountingHeights { get; set; }
     public TextStyle HeaderSubHeader { get; set; }
-    public TextStyle CollumHeaderTable { get; set; }
+    public TextStyle ColumnHeaderTable { get; set; }
     public TextStyle TextStyleTabelle { get; set; }
     public string TextForHeader { get; set; }
     public string TextForMaintenanceFactor { get; set; }

@@ -30,7 +30,7 @@ namespace Dial.PhotometrySuite.Charts.DataInterface
         DialColorWrapper TableColor { get; set; }
         List<double> LuminaireMountingHeights { get; set; }
         TextStyle HeaderSubHeader { get; set; }
-        TextStyle CollumHeaderTable { get; set; }
+        TextStyle ColumnHeaderTable { get; set; }
         TextStyle TextStyleTabelle { get; set; }
         double MaintenanceFactor { get; set; }
     }
