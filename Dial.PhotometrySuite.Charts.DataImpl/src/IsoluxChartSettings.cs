@@ -35,7 +35,7 @@ public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
         IsPhotometryFileIes = false;
         ShouldBeRotated = false;
 
-        DefaultValuesAleradyCalculated = false;
+        DefaultValuesAlreadyCalculated = false;
     }
 
     public string TextForAbcissa { get; set; }
@@ -75,5 +75,5 @@ public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
     /// <summary>
     /// Get-only, so only a constructor can set it.
     /// </summary>
-    public bool DefaultValuesAleradyCalculated { get; }
+    public bool DefaultValuesAlreadyCalculated { get; }
 }
