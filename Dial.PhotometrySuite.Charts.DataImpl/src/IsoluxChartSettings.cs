@@ -4,8 +4,8 @@ using Dial.PhotometrySuite.Charts.DataInterface;
 namespace Dial.PhotometrySuite.Charts.DataImpl;
 
 /// <summary>
-/// Settings for isolux charts. Lengths, counts and the light-centre height start at zero. Only the
-/// constructor that takes photometry data fills them in.
+/// Settings for isolux charts. Lengths, counts and the light-centre height start at zero. The isolux
+/// chart fills in those still at zero when it is created.
 /// </summary>
 public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
 {
