@@ -122,14 +122,14 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.IsoluxChartsSettingsDefaultCalcul
         /// <param name="leoLength">Leo length</param>
         /// <param name="leoWidth">Leo width</param>
         /// <returns>Light centre height</returns>
-        private static double GetLightCentreHeight(double leoLength, double leoWidth,IPhotometryData Data)
+        private static double GetLightCentreHeight(double leoLength, double leoWidth,IPhotometryData data)
         {
             // With a width, the height is ten times the diagonal. For example, width 0.3 and
             // length 0.4 give sqrt(0.25) × 10 = 5.0. Without a width, it is ten times the length,
             // so LeoLength 250 gives 2.5.
             var height = leoWidth > 0
                 ? Math.Round(Math.Sqrt(leoWidth* leoWidth + leoLength* leoLength) * 10d, 1)
-                : Math.Round(Data.LeoLength / 1000d * 10d, 2);
+                : Math.Round(data.LeoLength / 1000d * 10d, 2);
 
             // A result of zero falls back to a height of 4.
             return height.IsZero() ? 4 : height;
@@ -196,7 +196,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.IsoluxChartsSettingsDefaultCalcul
             var factorY = myCoordSys.Y / settings.YLength;
             leoCoordSys = SetupLeoCoordSys(settings, factorX, factorY);
 
-            int delta = 1;
+            int lineWidth = 1;
 
             // Start Pointer
             var pointer = settings.YCount % 2 == 1
@@ -284,9 +284,9 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.IsoluxChartsSettingsDefaultCalcul
             settings.IlluminanceThresholdValues.Add(iLuminance);
             // One dashed contour per threshold, in black, blue and red, in threshold order. Each
             // run appends three entries to PlaneConfiguration.
-            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[0], delta, LandenoColors.Black, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
-            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[1], delta, LandenoColors.Blue, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
-            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[2], delta, LandenoColors.Red, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
+            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[0], lineWidth, LandenoColors.Black, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
+            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[1], lineWidth, LandenoColors.Blue, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
+            settings.PlaneConfiguration.Add(new PathSettings(settings.IlluminanceThresholdValues[2], lineWidth, LandenoColors.Red, LandenoColors.Transparent, new DashStyle(1, 1), LineType.NONE));
         }
 
         /// <summary>
@@ -334,9 +334,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.IsoluxChartsSettingsDefaultCalcul
             // The axes are fixed, so the result depends only on the origin.
             var rotation = new Vector3D(-90.0, 1.0, 0.0);
             var yAxis = new Vector3D(0.0, 0.0, -1.0);
-            var newCoordSys = new CoordSys3D(origin, rotation, rotation % yAxis, yAxis);
-
-            return newCoordSys;
+            return new CoordSys3D(origin, rotation, rotation % yAxis, yAxis);
 
         }
 
