@@ -232,8 +232,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl.GlareRatingChart
 
             // Observers
             Observers.Clear();
-            var xObservers = elem.Elements("ObserverData");
-            foreach (XElement xObserver in xObservers)
+            foreach (XElement xObserver in elem.Elements("ObserverData"))
             {
                 Observers.Add(GlareRatingObserverData.CreateFromXml(xObserver));
             }
