@@ -262,7 +262,7 @@ namespace Dial.PlugIns.Backend.ArticleDetails
             }
             else
             {
-                return GetPreformatedDimensions(article);
+                return GetPreformattedDimensions(article);
             }
         }
 
@@ -283,13 +283,13 @@ namespace Dial.PlugIns.Backend.ArticleDetails
             return dimensions;
         }
 
-        private string GetPreformatedDimensions(Article article)
+        private string GetPreformattedDimensions(Article article)
         {
             bool hasDimensionString = !string.IsNullOrWhiteSpace(article.FirstDataItemWithLeoSizeInMillimeter);
 
             // The preformatted size is used only when the article has exactly one data item.
-            bool dimensionIsEmpty = article.NrDataItems == 1 && hasDimensionString;
-            if (dimensionIsEmpty)
+            bool usePreformattedDimensions = article.NrDataItems == 1 && hasDimensionString;
+            if (usePreformattedDimensions)
             {
                 return article.FirstDataItemWithLeoSizeInMillimeter + " " + Translations.MillimeterUnit;
             }
