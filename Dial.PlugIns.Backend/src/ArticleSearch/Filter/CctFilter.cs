@@ -20,11 +20,11 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
             _selectedRange = selectedRange;
             // The full range of the catalogue is taken from the articles passed in; with none,
             // both bounds stay 0.
-            var validCcTs = new ColourTemperatureQuery().Fetch(articles);
-            if (validCcTs.Any())
+            var validCcts = new ColourTemperatureQuery().Fetch(articles);
+            if (validCcts.Any())
             {
-                _cctMin = validCcTs.Min();
-                _cctMax = validCcTs.Max();
+                _cctMin = validCcts.Min();
+                _cctMax = validCcts.Max();
             }
         }
 
@@ -42,8 +42,8 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Filter
             if (lampColorTemperatures.Any(x => rangeFilter.IsMatch(x)))
                 return true;
 
-            var moduleChanelColorTemperatures = article.Modules.SelectMany(m => m.Channels).Where(c => int.TryParse(c.Lamp.ColorTemperature?.TrimEnd('k', 'K'), out var _)).Select(c => System.Convert.ToInt32(c.Lamp.ColorTemperature.TrimEnd('k', 'K')));
-            if (moduleChanelColorTemperatures.Any(x => rangeFilter.IsMatch(x)))
+            var moduleChannelColorTemperatures = article.Modules.SelectMany(m => m.Channels).Where(c => int.TryParse(c.Lamp.ColorTemperature?.TrimEnd('k', 'K'), out var _)).Select(c => System.Convert.ToInt32(c.Lamp.ColorTemperature.TrimEnd('k', 'K')));
+            if (moduleChannelColorTemperatures.Any(x => rangeFilter.IsMatch(x)))
                 return true;
 
             return false;
