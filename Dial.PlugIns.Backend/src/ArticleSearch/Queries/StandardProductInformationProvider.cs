@@ -98,23 +98,23 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 			var colourTemperatures = new ColourTemperatureQuery().Fetch(articles);
 			// With no temperatures the range is 0 to 0 rather than null, so an empty catalogue
 			// still produces a range.
-			var ctQuery = new Models.Filter.Range<int>(
+			var colourTemperatureRange = new Models.Filter.Range<int>(
 				colourTemperatures.Any() ? (int?) colourTemperatures.Min() : 0,
 				colourTemperatures.Any() ? (int?) colourTemperatures.Max() : 0);
 
-			model.ColorTemperatures = ctQuery;
+			model.ColorTemperatures = colourTemperatureRange;
 			return model;
 		}
 
 		private SearchPossibilities AddCri(SearchPossibilities model, IEnumerable<Dial.PlugInComponents.Model.Article> articles)
 		{
-			var colourRenderingIndcies = new ColourRenderingIndexQuery().Fetch(articles);
+			var colourRenderingIndices = new ColourRenderingIndexQuery().Fetch(articles);
 
 			// Only the highest index is kept; 0 stands for "no values", so an article with index 0
 			// is not told apart from an empty set.
 			var cri = 0;
-			if (colourRenderingIndcies.Any())
-				cri = colourRenderingIndcies.Max();
+			if (colourRenderingIndices.Any())
+				cri = colourRenderingIndices.Max();
 			
 			model.ColorRenderingIndex = cri;
 
@@ -125,37 +125,37 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 		{
 			// Ranges start at 0 to 0 so both properties are always set, even when no article has a
 			// power value.
-			var leRanges = new Models.Filter.Range<double>(0, 0);
+			var articleRanges = new Models.Filter.Range<double>(0, 0);
 			var lampRanges = new Models.Filter.Range<double>(0, 0);
 
 			// Article power and lamp power are collected separately; one can be empty while the
 			// other is not.
-			var levels = new ArticlePowerQuery().Fetch(articles);
-			if (levels.Any())
+			var articlePowers = new ArticlePowerQuery().Fetch(articles);
+			if (articlePowers.Any())
 			{
 				// For example, powers 12, 35 and 8 give a range of 8 to 35.
-				var minMaxLE = new
+				var minMax = new
 				{
-					Min = levels.Min(),
-					Max = levels.Max()
+					Min = articlePowers.Min(),
+					Max = articlePowers.Max()
 				};
 
-				leRanges = new Models.Filter.Range<double>(minMaxLE.Min, minMaxLE.Max);
+				articleRanges = new Models.Filter.Range<double>(minMax.Min, minMax.Max);
 			}
 
-			var lampLevel = new LampPowerQuery().Fetch(articles);
-			if (lampLevel.Any())
+			var lampPowers = new LampPowerQuery().Fetch(articles);
+			if (lampPowers.Any())
 			{
-				var minMaxLE = new
+				var minMax = new
 				{
-					Min = lampLevel.Min(),
-					Max = lampLevel.Max()
+					Min = lampPowers.Min(),
+					Max = lampPowers.Max()
 				};
 
-				lampRanges = new Models.Filter.Range<double>(minMaxLE.Min, minMaxLE.Max);
+				lampRanges = new Models.Filter.Range<double>(minMax.Min, minMax.Max);
 			}
 
-			model.TotalPower = leRanges;
+			model.TotalPower = articleRanges;
 			model.LampPower = lampRanges;
 			return model;
 		}
@@ -165,30 +165,30 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 			var articleRanges = new Models.Filter.Range<double>(0, 0);
 			var lampRanges = new Models.Filter.Range<double>(0, 0);
 
-			var levels = new ArticleFluxQuery().Fetch(articles);
-			if (levels.Any())
+			var articleFluxes = new ArticleFluxQuery().Fetch(articles);
+			if (articleFluxes.Any())
 			{
-				var minMaxLE = new
+				var minMax = new
 				{
-					Min = levels.Min(),
-					Max = levels.Max()
+					Min = articleFluxes.Min(),
+					Max = articleFluxes.Max()
 				};
 
-				articleRanges = new Models.Filter.Range<double>(minMaxLE.Min, minMaxLE.Max);
+				articleRanges = new Models.Filter.Range<double>(minMax.Min, minMax.Max);
 			}
 
 			// ToList makes Any, Min and Max read a single list instead of enumerating the query
 			// three times.
-			var lampLevel = new LampFluxQuery().Fetch(articles).ToList();
-			if (lampLevel.Any())
+			var lampFluxes = new LampFluxQuery().Fetch(articles).ToList();
+			if (lampFluxes.Any())
 			{
-				var minMaxLE = new
+				var minMax = new
 				{
-					Min = lampLevel.Min(),
-					Max = lampLevel.Max()
+					Min = lampFluxes.Min(),
+					Max = lampFluxes.Max()
 				};
 
-				lampRanges = new Models.Filter.Range<double>(minMaxLE.Min, minMaxLE.Max);
+				lampRanges = new Models.Filter.Range<double>(minMax.Min, minMax.Max);
 			}
 
 			model.TotalFlux = articleRanges;
@@ -204,13 +204,13 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 			var efficacies = new EfficacyQuery().Fetch(articles);
 			if (efficacies.Any())
 			{
-				var minMaxLE = new
+				var minMax = new
 				{
 					Min = efficacies.Min(),
 					Max = efficacies.Max()
 				};
 
-				articleRanges = new Models.Filter.Range<double>(minMaxLE.Min, minMaxLE.Max);
+				articleRanges = new Models.Filter.Range<double>(minMax.Min, minMax.Max);
 			}
 
 			model.Efficacy = articleRanges;
@@ -240,16 +240,14 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 		private SearchPossibilities AddInstallationDimensions(SearchPossibilities model, IEnumerable<Dial.PlugInComponents.Model.Article> articles)
 		{
 			var articleWidths = new ArticleInstallationWidthQuery().Fetch(articles);
-			// Installation depth fills the InstallationDepth property even though the local
-			// variable is named for heights.
-			var articleHeights = new ArticleInstallationDepthQuery().Fetch(articles);
+			var articleDepths = new ArticleInstallationDepthQuery().Fetch(articles);
 			var articleLengths = new ArticleInstallationLengthQuery().Fetch(articles);
 
 			if (articleWidths.Any())
 				model.InstallationWidth = new Models.Filter.Range<double>(articleWidths.Min(), articleWidths.Max());
 			
-			if (articleHeights.Any())
-				model.InstallationDepth = new Models.Filter.Range<double>(articleHeights.Min(), articleHeights.Max());
+			if (articleDepths.Any())
+				model.InstallationDepth = new Models.Filter.Range<double>(articleDepths.Min(), articleDepths.Max());
 
 			if (articleLengths.Any())
 				model.InstallationLength = new Models.Filter.Range<double>(articleLengths.Min(), articleLengths.Max());
