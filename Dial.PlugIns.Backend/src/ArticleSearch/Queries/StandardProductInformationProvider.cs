@@ -99,8 +99,8 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries
 			// With no temperatures the range is 0 to 0 rather than null, so an empty catalogue
 			// still produces a range.
 			var colourTemperatureRange = new Models.Filter.Range<int>(
-				colourTemperatures.Any() ? (int?) colourTemperatures.Min() : 0,
-				colourTemperatures.Any() ? (int?) colourTemperatures.Max() : 0);
+				colourTemperatures.Any() ? colourTemperatures.Min() : 0,
+				colourTemperatures.Any() ? colourTemperatures.Max() : 0);
 
 			model.ColorTemperatures = colourTemperatureRange;
 			return model;

@@ -50,12 +50,7 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries.Article
         {
             // Ordering by translated text happens before the set is built; the set itself does not
             // promise to keep that order.
-            return new HashSet<KeyValuePair<EmergencyLightingProperty, string>>(dataContext.Select(a =>
-            {
-                var
-                    requestedValue = RequestedValue(a);
-                return GetTranslatedValue(requestedValue);
-            }).OrderBy(x => x.Value));
+            return new HashSet<KeyValuePair<EmergencyLightingProperty, string>>(dataContext.Select(a => GetTranslatedValue(RequestedValue(a))).OrderBy(x => x.Value));
         }
     }
 }

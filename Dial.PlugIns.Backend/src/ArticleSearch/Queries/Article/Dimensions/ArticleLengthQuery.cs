@@ -10,8 +10,7 @@ namespace Dial.PlugIns.Backend.ArticleSearch.Queries.Article.Dimensions
         public HashSet<double> Fetch(IEnumerable<Dial.PlugInComponents.Model.Article> dataContext)
         {
             // An article is kept if it has a positive length or a positive diameter.
-            var ret = dataContext.Where(a => a.Length > 0 || a.Diameter > 0).Select(GetLengthOrDiameter);
-            return new HashSet<double>(ret);
+            return new HashSet<double>(dataContext.Where(a => a.Length > 0 || a.Diameter > 0).Select(GetLengthOrDiameter));
         }
 
         private double GetLengthOrDiameter(Dial.PlugInComponents.Model.Article article)
