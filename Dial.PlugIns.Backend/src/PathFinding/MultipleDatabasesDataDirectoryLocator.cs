@@ -68,7 +68,7 @@ namespace Dial.PlugIns.Backend.PathFinding
         /// </summary>
         private bool IsDataVersionFile(IFileInfo file)
         {
-            return file.Name == "DataVersion";
+            return file.Name == SearchTableLocatorConstants.DataVersionFileName;
         }
 
         private bool IsDatabaseInfoFile(IFileInfo file)
@@ -78,7 +78,7 @@ namespace Dial.PlugIns.Backend.PathFinding
 
         private bool IsDatabaseFile(IFileInfo file)
         {
-            return file.Name == "Catalogue.dxb";
+            return file.Name == SearchTableLocatorConstants.DatabaseFileName;
         }
     }
 }
