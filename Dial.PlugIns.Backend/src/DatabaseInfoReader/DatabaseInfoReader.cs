@@ -15,7 +15,7 @@ namespace Dial.PlugIns.Backend.DatabaseInfoReader
         /// Picks the file by exact, case-sensitive name; a file with no labels or one that
         /// deserializes to null throws JsonInvalidException.
         /// </summary>
-        internal DatabaseInfo ReadDatabaseinfo(IDirectoryInfo directory)
+        internal DatabaseInfo ReadDatabaseInfo(IDirectoryInfo directory)
         {
             var file = directory.GetFiles().FirstOrDefault(f => f.Name == DatabaseInfoFileName);
             if (file == null)

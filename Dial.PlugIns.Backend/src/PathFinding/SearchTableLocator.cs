@@ -77,7 +77,7 @@ namespace Dial.PlugIns.Backend.PathFinding
                     }
 
                     var databaseInfoReader = new DatabaseInfoReader.DatabaseInfoReader();
-                    var dbInfo = databaseInfoReader.ReadDatabaseinfo(dataPath);
+                    var dbInfo = databaseInfoReader.ReadDatabaseInfo(dataPath);
 
                     // The search table path is built from the internal name, not the folder name,
                     // and one missing table fails the whole call.
@@ -172,7 +172,7 @@ namespace Dial.PlugIns.Backend.PathFinding
             return DataVersionNotApplicable;
         }
 
-        internal string BuildPathToSearchTableFile(string rootPath, string dataBaseLabel, int dataVersion, int lcid, SearchTableFileFormats fileFormat)
+        internal string BuildPathToSearchTableFile(string rootPath, string databaseLabel, int dataVersion, int lcid, SearchTableFileFormats fileFormat)
         {
             string dataVersionPath = dataVersion.ToString();
 
@@ -203,7 +203,7 @@ namespace Dial.PlugIns.Backend.PathFinding
 
             // Combine skips the empty label and version segments, so the default catalogue
             // resolves to a file directly under the root.
-            return _fileSystem.Path.Combine(rootPath, dataBaseLabel, dataVersionPath, searchTableNameWithFileExtension);
+            return _fileSystem.Path.Combine(rootPath, databaseLabel, dataVersionPath, searchTableNameWithFileExtension);
         }
     }
 
