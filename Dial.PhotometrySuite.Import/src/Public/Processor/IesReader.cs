@@ -31,8 +31,8 @@ namespace Dial.PhotometrySuite.Import.Public.Processor
                 keywords.TryAdd(match.Groups[1].Value, match.Groups[2].Value.Trim());
             }
 
-            var fields = new FieldReader(lines.Select((l, i) => (l, i + 1)).Skip(tiltLine + 1)
-                .SelectMany(l => l.l.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(t => (t, l.Item2))).ToList());
+            var fields = new FieldReader(lines.Select((l, i) => (Text: l, Line: i + 1)).Skip(tiltLine + 1)
+                .SelectMany(l => l.Text.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(t => (t, l.Line))).ToList());
             if (lines[tiltLine].Trim().Substring(5).Trim().Equals("INCLUDE", StringComparison.OrdinalIgnoreCase))
             {
                 fields.Number(); // lamp-to-luminaire geometry
@@ -70,9 +70,9 @@ namespace Dial.PhotometrySuite.Import.Public.Processor
             var first = hAngles[0];
             var last = hAngles[^1];
             var symmetry = cCount == 1 ? LdtSymmetry.Rotational
-                : first.IsZero() && Math.Abs(last - 90) < Std.PercentageTreshold ? LdtSymmetry.QuadrantalPlanes
-                : first.IsZero() && Math.Abs(last - 180) < Std.PercentageTreshold ? LdtSymmetry.HorizontalPlanes
-                : Math.Abs(first - 90) < Std.PercentageTreshold && Math.Abs(last - 270) < Std.PercentageTreshold ? LdtSymmetry.C90ToC270
+                : first.IsZero() && Math.Abs(last - Std.C90Degree) < Std.PercentageTreshold ? LdtSymmetry.QuadrantalPlanes
+                : first.IsZero() && Math.Abs(last - Std.C180Degree) < Std.PercentageTreshold ? LdtSymmetry.HorizontalPlanes
+                : Math.Abs(first - Std.C90Degree) < Std.PercentageTreshold && Math.Abs(last - Std.C270Degree) < Std.PercentageTreshold ? LdtSymmetry.C90ToC270
                 : LdtSymmetry.None;
             var cAngles = symmetry == LdtSymmetry.Rotational ? new[] { 0.0 }
                 : symmetry == LdtSymmetry.None ? hAngles.Where(a => a < 360 - Std.PercentageTreshold).ToArray()
