@@ -75,7 +75,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             }
             if (g > Std.G180Degree)
             {
-                (c, g) = (c + Std.C180Degree, 360 - g);
+                (c, g) = (c + Std.C180Degree, Std.G360Degree - g);
             }
 
             var value = InterpolateC(c.CheckAngleRangeForC(), g, interpolation == InterpolationType.Quadratic);
