@@ -2,7 +2,7 @@ using System;
 
 namespace Dial.PhotometrySuite.Gfx.Interface;
 
-// The versions of the charts spell several members differently; an alias holds the value of the
+// The charts spell several members in more than one way; an alias holds the value of the
 // name it stands for, so a comparison with one name sees the other.
 
 public enum RenderingUnit
@@ -27,7 +27,7 @@ public enum FontWeight
 }
 
 /// <summary>
-/// Every version names the one upright face the charts use in its own way.
+/// The one upright face the charts use, under each of the names they give it.
 /// </summary>
 public enum FontType
 {
