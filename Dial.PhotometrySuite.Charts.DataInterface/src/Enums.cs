@@ -1,8 +1,7 @@
 namespace Dial.PhotometrySuite.Charts.DataInterface
 {
-    // The settings' defaults and the charts come from different versions and name several members
-    // differently; an alias holds the value of the name that the chart tests, so each default
-    // draws what it names.
+    // The settings' defaults and the charts name several members differently; an alias holds the
+    // value of the name that the chart tests, so each default draws what it names.
 
     /// <summary>
     /// The layers of a chart, painted in the order of the settings' Layerorder. The LDC charts
