@@ -37,8 +37,7 @@ namespace Dial.PhotometrySuite.Import.Public.Processor
             var setCount = fields.Integer();
             for (var i = 0; i < setCount; i++)
             {
-                var equipment = (IEquipmentMutable)Core.Module.CreateEquipment(fields.Integer(), fields.Text(), fields.Number(), fields.Text(), fields.Text(), fields.Number());
-                luminaire.Equipments.Add(equipment);
+                luminaire.Equipments.Add((IEquipmentMutable)Core.Module.CreateEquipment(fields.Integer(), fields.Text(), fields.Number(), fields.Text(), fields.Text(), fields.Number()));
             }
 
             luminaire.DirectRatios = fields.Numbers(10);
