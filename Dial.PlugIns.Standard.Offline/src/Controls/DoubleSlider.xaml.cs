@@ -101,10 +101,10 @@ namespace Dial.PlugIns.Standard.Offline.Controls
             // px. With ActualWidth 220, Minimum 0, Maximum 100 and LowerValue 25, that gives 2 px
             // per unit and a left margin of 2*25-10 = 40. If Maximum equals Minimum, the divisor
             // is zero and the margins become infinite or NaN.
-            var originalBarPixel = (ActualWidth - 20) / (Maximum - Minimum);
-            var rigthPixel = ActualWidth - 20 - (originalBarPixel * (UpperValue - Minimum)) - 10;
-            var LeftPixel = (originalBarPixel * (LowerValue - Minimum)) - 10;
-            SelectedRangeMarginValue = new Thickness(LeftPixel, 0, rigthPixel, 0);
+            var pixelsPerUnit = (ActualWidth - 20) / (Maximum - Minimum);
+            var rightPixel = ActualWidth - 20 - (pixelsPerUnit * (UpperValue - Minimum)) - 10;
+            var leftPixel = (pixelsPerUnit * (LowerValue - Minimum)) - 10;
+            SelectedRangeMarginValue = new Thickness(leftPixel, 0, rightPixel, 0);
         }
 
         private void ValidateRangeValues()
@@ -136,10 +136,10 @@ namespace Dial.PlugIns.Standard.Offline.Controls
 
         private void SetSelectedRangeMargin()
         {
-            var originalBarPixel = (ActualWidth - 20) / (Maximum - Minimum);
-            var rigthPixel = ActualWidth - 20 - (originalBarPixel * (UpperValue - Minimum)) - 10;
-            var LeftPixel = (originalBarPixel * (LowerValue - Minimum)) - 10;
-            SelectedRangeMarginValue = new Thickness(LeftPixel, 0, rigthPixel, 0);
+            var pixelsPerUnit = (ActualWidth - 20) / (Maximum - Minimum);
+            var rightPixel = ActualWidth - 20 - (pixelsPerUnit * (UpperValue - Minimum)) - 10;
+            var leftPixel = (pixelsPerUnit * (LowerValue - Minimum)) - 10;
+            SelectedRangeMarginValue = new Thickness(leftPixel, 0, rightPixel, 0);
         }
 
         private void SetRangeValues()
@@ -147,11 +147,11 @@ namespace Dial.PlugIns.Standard.Offline.Controls
             ValidateRangeValues();
             // Unlike the selected span, the allowed span uses the full ActualWidth with no 20 px
             // inset or 10 px offset.
-            var originalBarPixel = ActualWidth / (Maximum - Minimum);
-            RangeWidth = (RangeMax - RangeMin) * originalBarPixel;
-            var rigthPixel = ActualWidth - (originalBarPixel * (RangeMax - Minimum));
-            var LeftPixel = (originalBarPixel * (RangeMin - Minimum));
-            RangeMarginValue = new Thickness(LeftPixel, 0, rigthPixel, 0);
+            var pixelsPerUnit = ActualWidth / (Maximum - Minimum);
+            RangeWidth = (RangeMax - RangeMin) * pixelsPerUnit;
+            var rightPixel = ActualWidth - (pixelsPerUnit * (RangeMax - Minimum));
+            var leftPixel = (pixelsPerUnit * (RangeMin - Minimum));
+            RangeMarginValue = new Thickness(leftPixel, 0, rightPixel, 0);
         }
 
         public double Minimum
@@ -210,8 +210,8 @@ namespace Dial.PlugIns.Standard.Offline.Controls
         {
             get
             {
-                var originalBarPixel = (ActualWidth - 20) / (Maximum - Minimum);
-                return originalBarPixel * (LowerValue - Minimum) - 10;
+                var pixelsPerUnit = (ActualWidth - 20) / (Maximum - Minimum);
+                return pixelsPerUnit * (LowerValue - Minimum) - 10;
             }
         }
 
@@ -219,8 +219,8 @@ namespace Dial.PlugIns.Standard.Offline.Controls
         {
             get
             {
-                var originalBarPixel = (ActualWidth - 20) / (Maximum - Minimum);
-                return originalBarPixel * (UpperValue - Minimum) - 10;
+                var pixelsPerUnit = (ActualWidth - 20) / (Maximum - Minimum);
+                return pixelsPerUnit * (UpperValue - Minimum) - 10;
             }
         }
 
