@@ -153,7 +153,7 @@ namespace Dial.PlugIns.Standard.Offline.Export
         {
             var saveFileDialog = new System.Windows.Forms.SaveFileDialog
             {
-                FileName = DeletePermittedCharactersFromFilename(articleNumber + "_" + articleName),
+                FileName = DeleteForbiddenCharactersFromFilename(articleNumber + "_" + articleName),
                 AddExtension = true,
                 Filter = fileFilter
             };
@@ -163,7 +163,7 @@ namespace Dial.PlugIns.Standard.Offline.Export
                        : string.Empty;
         }
 
-        private string DeletePermittedCharactersFromFilename(string filename)
+        private string DeleteForbiddenCharactersFromFilename(string filename)
         {
             filename = filename.Replace("<", "");
             filename = filename.Replace(">", "");
