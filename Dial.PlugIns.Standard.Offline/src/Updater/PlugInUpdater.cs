@@ -71,13 +71,13 @@ namespace Dial.PlugIns.Standard.Offline.Updater
                 _logger);
         }
 
-        private string GetCatalogueDatabaseUpdateIndexUrl(string label)
+        private string GetCatalogueDatabaseUpdateIndexUrl(string databaseInternalName)
         {
-            if (string.IsNullOrWhiteSpace(label))
+            if (string.IsNullOrWhiteSpace(databaseInternalName))
             {
                 return @"http://www.catalogue-updates.example/BeldeRio/CatalogueDatabaseUpdateIndex.bin";
             }
-            return @"http://www.catalogue-updates.example/BeldeRio/" + label + @"/CatalogueDatabaseUpdateIndex.bin";
+            return @"http://www.catalogue-updates.example/BeldeRio/" + databaseInternalName + @"/CatalogueDatabaseUpdateIndex.bin";
         }
 
         private void OnUpdateAvailable(bool? updateAvailable)
