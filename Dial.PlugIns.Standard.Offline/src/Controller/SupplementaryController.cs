@@ -103,8 +103,7 @@ namespace Dial.PlugIns.Standard.Offline.Controller
 
         private Version GetVersion()
         {
-            var assembly = Assembly.GetExecutingAssembly().GetName();
-            return assembly.Version;
+            return Assembly.GetExecutingAssembly().GetName().Version;
         }
     }
 }
