@@ -69,11 +69,11 @@ namespace Dial.IESTM33.Parsing
                 new XElement("NumberMeasured", data.Intensities.Length),
                 new XElement("NumberHorz", data.CCount),
                 new XElement("NumberVert", data.GCount));
-            for (var j = 0; j < data.CCount; j++)
+            for (var c = 0; c < data.CCount; c++)
             {
-                for (var k = 0; k < data.GCount; k++)
+                for (var g = 0; g < data.GCount; g++)
                 {
-                    intensity.Add(new XElement("IntData", new XAttribute("h", data.CAngles[j]), new XAttribute("v", data.GAngles[k]), data.Intensities[j * data.GCount + k] * factor));
+                    intensity.Add(new XElement("IntData", new XAttribute("h", data.CAngles[c]), new XAttribute("v", data.GAngles[g]), data.Intensities[c * data.GCount + g] * factor));
                 }
             }
 
