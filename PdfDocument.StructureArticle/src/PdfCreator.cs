@@ -48,7 +48,7 @@ namespace PdfDocument.StructureArticle
         /// Name, number, description, group1 and group2 use the default name if the translation does not exist.
         /// </summary>
         /// <param name="article"></param>
-        /// <param name="langId">The selected langguage id of the user in the combobox of the ui.</param>
+        /// <param name="langId">The selected language id of the user in the combobox of the ui.</param>
         /// <param name="pdfFilePath"></param>
         public void CreatePdf(Article article, int langId, string pdfFilePath)
         {
@@ -83,7 +83,7 @@ namespace PdfDocument.StructureArticle
                 pdfArticle.Description = GetLdiName(
                     () => article.GetDescription(langId),
                     () => article.GetDescription(0));
-                pdfArticle.MountigType = GetMountingType(article, langId);
+                pdfArticle.MountingType = GetMountingType(article, langId);
                 pdfArticle.IP = GetIp(article, langId);
                 pdfArticle.IK = article.IkRating;
                 pdfArticle.Dimensions = GetDimensions(article);
@@ -171,7 +171,7 @@ namespace PdfDocument.StructureArticle
                 return FormatDimensions(length, width, height, diameter, isCylinder);
             }
 
-            return GetPreformatedDimensions(article);
+            return GetPreformattedDimensions(article);
         }
 
         private string FormatDimensions(double length, double width, double height, double diameter, bool isCylinder)
@@ -191,7 +191,7 @@ namespace PdfDocument.StructureArticle
             return dimension;
         }
 
-        private string GetPreformatedDimensions(Article article)
+        private string GetPreformattedDimensions(Article article)
         {
             // Computed before the data item count is checked, so the dimension lookup always runs
             // even when the result is then dropped.

@@ -49,7 +49,7 @@ namespace PdfDocument
                 DrawEquipment(gfx, article.Equipment, y + 205, text, bold);
 
                 double right = y;
-                right = DrawProperty(gfx, Translations.MountingType, article.MountigType, right, text, bold);
+                right = DrawProperty(gfx, Translations.MountingType, article.MountingType, right, text, bold);
                 right = DrawProperty(gfx, Translations.Ip, article.IP, right, text, bold);
                 right = DrawProperty(gfx, Translations.Ik, article.IK, right, text, bold);
                 right = DrawProperty(gfx, Translations.Dimensions, article.Dimensions, right, text, bold);

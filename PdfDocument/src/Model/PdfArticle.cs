@@ -10,7 +10,7 @@ namespace PdfDocument.Model
         public string Name { get; set; }
         public string Number { get; set; }
         public string Description { get; set; }
-        public string MountigType { get; set; }
+        public string MountingType { get; set; }
         public string IP { get; set; }
         public string IK { get; set; }
         public string Dimensions { get; set; }
