@@ -29,7 +29,7 @@ namespace LuminaireDataTools.Impl
                 return false;
             }
 
-            var enableUldExport = _registryAccess.GetInt("HKEY_CURRENT_USER\\SOFTWARE\\DIAL GmbH\\RalneRen 2.0\\Global", "EnableULDExport");
+            var enableUldExport = _registryAccess.GetInt(KnownRegistryValues.GlobalsKey, KnownRegistryValues.EnableUldExportKey);
 
             // A missing value counts as disabled; any stored non-zero number, including negative
             // ones, enables export.
