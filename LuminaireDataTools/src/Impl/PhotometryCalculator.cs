@@ -70,7 +70,7 @@ namespace LuminaireDataTools.Impl
             var interpolation = interpolationType.ToPhotometrySuite();
             // The library result is divided by 1000, the same scaling the legacy path applies, so
             // both paths return comparable units.
-            return _intensitiesCalculator.GetIntensity(interpolation, cInDegree, gInDegree, false) / 1000.0;
+            return _intensitiesCalculator.GetIntensity(interpolation, cInDegree, gInDegree, false) / Constants.ReferenceFlux;
         }
 
         /// <inheritdoc />
@@ -96,7 +96,7 @@ namespace LuminaireDataTools.Impl
             }
 
             var interpolation = interpolationType.ToPhotometrySuite();
-            return _luminanceCalculator.GetIntensity(interpolation, cInDegree, gInDegree, false) / 1000.0;
+            return _luminanceCalculator.GetIntensity(interpolation, cInDegree, gInDegree, false) / Constants.ReferenceFlux;
         }
 
         /// <inheritdoc />

@@ -55,7 +55,7 @@ namespace LuminaireDataTools.Impl
 
             // Negative interpolation results are clamped to 0. This matters for the quadratic
             // path, which can overshoot below zero between points.
-            return Math.Max((interpolationType == InterpolationType.Linear ? GetLinearInterpolatedLegacy(data) : GetQuadraticInterpolatedLegacy(data)) / 1000.0, 0);
+            return Math.Max((interpolationType == InterpolationType.Linear ? GetLinearInterpolatedLegacy(data) : GetQuadraticInterpolatedLegacy(data)) / Constants.ReferenceFlux, 0);
         }
 
         /// <inheritdoc />
@@ -82,7 +82,7 @@ namespace LuminaireDataTools.Impl
 
             CalculationData data = CreateCalculationIndexes(lightDistribution, lightDistribution.LuminanceValues, cInDegree, gInDegree);
 
-            return Math.Max((interpolationType == InterpolationType.Linear ? GetLinearInterpolatedLegacy(data) : GetQuadraticInterpolatedLegacy(data)) / 1000.0, 0);
+            return Math.Max((interpolationType == InterpolationType.Linear ? GetLinearInterpolatedLegacy(data) : GetQuadraticInterpolatedLegacy(data)) / Constants.ReferenceFlux, 0);
         }
 
         private static CalculationData CreateCalculationIndexes(ILightDistribution ld, double[] values, double cInDegree, double gInDegree)
