@@ -137,12 +137,12 @@ namespace LuminaireDataTools.Impl
 
         private double GetProjectedAreaCylinderShape(SurfaceData surface, double gInRadian)
         {
-            double area1 = surface.Length * surface.HeightC0;
+            double sideArea = surface.Length * surface.HeightC0;
 
             // The top disc (diameter = Length) projects with |cos γ|, and the side wall Length ×
             // HeightC0 projects with sin γ. Example: at γ = 90° only the side counts, so 100 mm ×
             // 50 mm gives 5000 mm².
-            return surface.Length * surface.Length * Math.PI / 4d * Math.Abs(Math.Cos(gInRadian)) + (area1 * Math.Sin(gInRadian));
+            return surface.Length * surface.Length * Math.PI / 4d * Math.Abs(Math.Cos(gInRadian)) + (sideArea * Math.Sin(gInRadian));
         }
         
         private double GetProjectedAreaSphere(SurfaceData surface)
@@ -166,38 +166,38 @@ namespace LuminaireDataTools.Impl
             // clamped at 0.
             area += surface.Width * surface.Length * Math.Abs(scalarProduct);
 
-            var area1 = surface.Length * surface.HeightC0;
+            var areaC0 = surface.Length * surface.HeightC0;
 
             // Side faces with zero height are skipped. Side faces at C0 and C180 span Length ×
             // height, and those at C90 and C270 span Width × height.
-            if (area1 > double.Epsilon)
+            if (areaC0 > double.Epsilon)
             {
                 scalarProduct = VectorNormalC0 * viewVector;
-                area += area1 * Math.Max(scalarProduct, 0);
+                area += areaC0 * Math.Max(scalarProduct, 0);
             }
 
-            var area2 = surface.Width * surface.HeightC90;
+            var areaC90 = surface.Width * surface.HeightC90;
 
-            if (area2 > double.Epsilon)
+            if (areaC90 > double.Epsilon)
             {
                 scalarProduct = VectorNormalC90 * viewVector;
-                area += area2 * Math.Max(scalarProduct, 0);
+                area += areaC90 * Math.Max(scalarProduct, 0);
             }
 
-            var area3 = surface.Length * surface.HeightC180;
+            var areaC180 = surface.Length * surface.HeightC180;
 
-            if (area3 > double.Epsilon)
+            if (areaC180 > double.Epsilon)
             {
                 scalarProduct = VectorNormalC180 * viewVector;
-                area += area3 * Math.Max(scalarProduct, 0);
+                area += areaC180 * Math.Max(scalarProduct, 0);
             }
 
-            var area4 = surface.Width * surface.HeightC270;
+            var areaC270 = surface.Width * surface.HeightC270;
 
-            if (area4 > double.Epsilon)
+            if (areaC270 > double.Epsilon)
             {
                 scalarProduct = VectorNormalC270 * viewVector;
-                area += area4 * Math.Max(scalarProduct, 0);
+                area += areaC270 * Math.Max(scalarProduct, 0);
             }
 
             return area;

@@ -258,8 +258,8 @@ namespace LuminaireDataTools.Impl
             // and 2h². Otherwise the full uneven-grid formula is used.
             if (calculationData.Ld.CIncrement > 0)
             {
-                c1 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (cAngle3 - calculationData.CAngle) / calculationData.CIncrement2;
-                c2 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (calculationData.CAngle - calculationData.CAngles[cIndex2]) / (2 * calculationData.CIncrement2);
+                c1 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (cAngle3 - calculationData.CAngle) / calculationData.CIncrementSquared;
+                c2 = (calculationData.CAngle - calculationData.CAngles[cIndex1]) * (calculationData.CAngle - calculationData.CAngles[cIndex2]) / (2 * calculationData.CIncrementSquared);
             }
             else
             {
@@ -289,8 +289,8 @@ namespace LuminaireDataTools.Impl
 
             if (calculationData.Ld.GIncrement > 0)
             {
-                v1 = d1 * (calculationData.GAngles[gIndex3] - calculationData.GAngle) / calculationData.GIncrement2;
-                v2 = d2 * d1 / (2 * calculationData.GIncrement2);
+                v1 = d1 * (calculationData.GAngles[gIndex3] - calculationData.GAngle) / calculationData.GIncrementSquared;
+                v2 = d2 * d1 / (2 * calculationData.GIncrementSquared);
             }
             else
             {
@@ -395,9 +395,9 @@ namespace LuminaireDataTools.Impl
 
             public double GAngleAbove { get; }
 
-            public double CIncrement2 { get; }
+            public double CIncrementSquared { get; }
 
-            public double GIncrement2 { get; }
+            public double GIncrementSquared { get; }
 
             public CalculationData(ILightDistribution ld, double[] values, double cAngle, double gAngle, int cBelow, int cAbove, int gBelow, int gAbove)
             {
@@ -410,8 +410,8 @@ namespace LuminaireDataTools.Impl
                 GBelow = gBelow;
                 GAbove = gAbove;
 
-                CIncrement2 = ld.CIncrement * ld.CIncrement;
-                GIncrement2 = ld.GIncrement * ld.GIncrement;
+                CIncrementSquared = ld.CIncrement * ld.CIncrement;
+                GIncrementSquared = ld.GIncrement * ld.GIncrement;
 
                 CAngles = ld.CAngles;
                 GAngles = ld.GAngles;
