@@ -16,7 +16,7 @@ using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
 using UnifiedLuminaireDataTools.Extensions;
 using MathFunctions = UnifiedLuminaireDataTools.Extensions.MathFunctions;
-using Photometry_Shape2D = M3DToolBox.Abstract.Enums.Shape2D;
+using M3dShape2D = M3DToolBox.Abstract.Enums.Shape2D;
 using Shape3dCodes = UnifiedLuminaireDataTools.Abstract.DataItem.Shape3dCodes;
 
 namespace LuminaireDataTools.Impl
@@ -88,15 +88,15 @@ namespace LuminaireDataTools.Impl
         }
         public void Enrich(UnifiedLuminaireDataTools.Abstract.LightEmittingObj.IUldLightEmittingObject leo, Dial.PhotometrySuite.Core.Public.IPhotometryData photometryData, bool setShape)
         {
-            Dial.PhotometrySuite.Core.Public.IntegratedFluxes ifx = photometryData.Calculations.IntegratedFluxes;
+            Dial.PhotometrySuite.Core.Public.IntegratedFluxes integratedFluxes = photometryData.Calculations.IntegratedFluxes;
             // The percentage is on a 0 to 100 scale. For example, 99.5 is Downward, 0.4 is Upward,
             // and 50 is Both. Exactly 99 or 1 falls into Both.
-            double ratio = ifx.GetDownwardPercentage() * 100;
-            if (ratio > 99)
+            double downwardPercentage = integratedFluxes.GetDownwardPercentage() * 100;
+            if (downwardPercentage > 99)
             {
                 leo.DistType = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LumDistType.Downward;
             }
-            else if (ratio < 1)
+            else if (downwardPercentage < 1)
             {
                 leo.DistType = UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LumDistType.Upward;
             }
@@ -226,9 +226,9 @@ namespace LuminaireDataTools.Impl
             // photometry wins.
             if (leo.Shape2D == UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.NotSet)
             {
-                leo.Shape2D = m3dLeo.Shape2D == Photometry_Shape2D.Rectangle
+                leo.Shape2D = m3dLeo.Shape2D == M3dShape2D.Rectangle
                     ? UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Rectangle
-                    : m3dLeo.Shape2D == Photometry_Shape2D.Circular
+                    : m3dLeo.Shape2D == M3dShape2D.Circular
                         ? UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.Circular
                         : UnifiedLuminaireDataTools.Abstract.LightEmittingObj.LightEmittingPartShape.NotSet;
             }
@@ -380,19 +380,19 @@ namespace LuminaireDataTools.Impl
         }
         private static double CalculateDirectRatioDivisor(Dial.PhotometrySuite.Core.Public.IPhotometryData photometryData)
         {
-            IntegratedFluxes intFluxes = photometryData.Calculations.IntegratedFluxes;
+            IntegratedFluxes integratedFluxes = photometryData.Calculations.IntegratedFluxes;
             bool isAbs = photometryData.ReadModel.Leos[0].IsAbsolutePhotometry;
             double result;
             switch (photometryData.Calculations.IntegratedFluxes.LdcType)
             {
                 case LdcType.Downwards:
-                    result = isAbs ? intFluxes.Below : intFluxes.NormalizedBelow;
+                    result = isAbs ? integratedFluxes.Below : integratedFluxes.NormalizedBelow;
                     break;
                 case LdcType.Upwards:
-                    result = isAbs ? intFluxes.Above : intFluxes.NormalizedAbove;
+                    result = isAbs ? integratedFluxes.Above : integratedFluxes.NormalizedAbove;
                     break;
                 default:
-                    result = isAbs ? intFluxes.Sum : intFluxes.NormalizedSum;
+                    result = isAbs ? integratedFluxes.Sum : integratedFluxes.NormalizedSum;
                     break;
             }
             return result;
