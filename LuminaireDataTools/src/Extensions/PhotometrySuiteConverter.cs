@@ -46,10 +46,10 @@ public static class PhotometrySuiteConverter
     /// Unknown interpolation values fall back to Linear, so the result is always one of the two
     /// named members.
     /// </summary>
-    public static InterpolationType ToUnifiedLuminaireData(this Dial.PhotometrySuite.Core.Public.InterpolationType symmetry)
+    public static InterpolationType ToUnifiedLuminaireData(this Dial.PhotometrySuite.Core.Public.InterpolationType interpolation)
     {
         InterpolationType interpolationType;
-        switch (symmetry)
+        switch (interpolation)
         {
             case Dial.PhotometrySuite.Core.Public.InterpolationType.Linear:
                 interpolationType = UnifiedLuminaireDataTools.Abstract.Photometry.InterpolationType.Linear;
@@ -101,10 +101,10 @@ public static class PhotometrySuiteConverter
     /// <summary>
     /// Unmatched values become Linear, which mirrors the fallback of the opposite direction.
     /// </summary>
-    public static Dial.PhotometrySuite.Core.Public.InterpolationType ToPhotometrySuite(this InterpolationType symmetry)
+    public static Dial.PhotometrySuite.Core.Public.InterpolationType ToPhotometrySuite(this InterpolationType interpolation)
     {
         Dial.PhotometrySuite.Core.Public.InterpolationType interpolationType;
-        switch (symmetry)
+        switch (interpolation)
         {
             case InterpolationType.Linear:
                 interpolationType = Dial.PhotometrySuite.Core.Public.InterpolationType.Linear;

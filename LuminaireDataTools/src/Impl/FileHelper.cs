@@ -207,10 +207,10 @@ namespace LuminaireDataTools.Impl
                 return FileType.SLD;
             }
 
-            return GetFileFromNonUldData(data);
+            return GetFileTypeFromNonUldData(data);
         }
 
-        private FileType GetFileFromNonUldData(byte[] data)
+        private FileType GetFileTypeFromNonUldData(byte[] data)
         {
             using (var memoryStream = new MemoryStream(data))
             {

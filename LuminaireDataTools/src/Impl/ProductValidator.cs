@@ -74,7 +74,7 @@ namespace LuminaireDataTools.Impl
             // application knows.
             var manufacturer = _pluginHelper.GetCorrectManufacturerName(uldProduct.Manufacturer);
 
-            if (IsManufacturerValid(manufacturer) && DoesManufactureHaveFlag(manufacturer, "SaveLuminaire"))
+            if (IsManufacturerValid(manufacturer) && DoesManufacturerHaveFlag(manufacturer, "SaveLuminaire"))
             {
                 return true;
             }
@@ -102,7 +102,7 @@ namespace LuminaireDataTools.Impl
             var manufacturer = _pluginHelper.GetCorrectManufacturerName(uldProduct.Manufacturer);
 
             return IsManufacturerValid(manufacturer) &&
-                   DoesManufactureHaveFlag(manufacturer, "OfferULD");
+                   DoesManufacturerHaveFlag(manufacturer, "OfferULD");
         }
 
         private bool IsManufacturerValid(string manufacturer)
@@ -141,7 +141,7 @@ namespace LuminaireDataTools.Impl
             return valid;
         }
 
-        private bool DoesManufactureHaveFlag(string manufacturer, string requiredFlag)
+        private bool DoesManufacturerHaveFlag(string manufacturer, string requiredFlag)
         {
             var requestMsg = _framework.CreateMessageForManufFeatureRequest(manufacturer);
             var replyMsg = _framework.SendMessageWithReply(requestMsg);
