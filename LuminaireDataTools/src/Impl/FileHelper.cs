@@ -3,7 +3,6 @@ using System.IO;
 using Dial.PhotometrySuite.Import;
 using Dial.PhotometrySuite.Import.Public;
 using LuminaireDataTools.Abstracts;
-using Exception = System.Exception;
 
 namespace LuminaireDataTools.Impl
 {
