@@ -140,16 +140,16 @@ namespace Dial.Ralneren.LuminaireDataTools
 
             try
             {
-                var uldProduct = _uldCreator.CreateFromFile(bstrURL);
+                var product = _uldCreator.CreateFromFile(bstrURL);
                 // The created product must be a bundle; a single product file is rejected and the
                 // current bundle is kept.
-                if(!ProductConverter.TryGetAsSldProduct(uldProduct, out var result))
+                if(!ProductConverter.TryGetAsSldProduct(product, out var sldProduct))
                 {
-                    uldProduct?.Dispose();
+                    product?.Dispose();
                     throw new InvalidDataException("File is an uld not a sld");
                 }
                 _sldProduct.Dispose();
-                _sldProduct = result;
+                _sldProduct = sldProduct;
             }
             catch (System.Exception ex)
             {
