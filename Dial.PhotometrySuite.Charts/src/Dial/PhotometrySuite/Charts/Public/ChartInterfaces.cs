@@ -42,7 +42,7 @@ namespace Dial.PhotometrySuite.Charts.Public
     {
     }
 
-    public interface ICieUcsLuv1967Chart : ICieUcs1960Chart
+    public interface ICieUcsLuv1976Chart : ICieUcs1960Chart
     {
     }
 

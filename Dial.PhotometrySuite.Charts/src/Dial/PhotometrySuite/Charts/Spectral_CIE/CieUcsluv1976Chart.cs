@@ -15,7 +15,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
     /// The 1976 u'v' chart. It reuses all of the 1960 drawing and changes only the axis ranges, the
     /// outline, the black-body conversion and the background sampling.
     /// </summary>
-    internal class CieUcsluv1976Chart : CieUcs1960Chart, ICieUcsLuv1967Chart {
+    internal class CieUcsluv1976Chart : CieUcs1960Chart, ICieUcsLuv1976Chart {
         public CieUcsluv1976Chart(IPhotometryData            data, IList<CieUvUcs> coordinates,
                                   ICieChromaticityChartSettings    settings)
             : base(data, coordinates, settings) { }
