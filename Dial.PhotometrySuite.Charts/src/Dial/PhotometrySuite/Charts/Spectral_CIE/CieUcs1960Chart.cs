@@ -68,9 +68,8 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
         /// Room for one line of normal-size text plus four frame distances.
         /// </summary>
         protected override int GetLegendHeight() {
-            var legendHeight = 4*FrameDistance +
+            return 4*FrameDistance +
                                Canvas.PtToPx(_settings.FontSizeNormalInPt);
-            return legendHeight;
         }
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                                             _settings.FrameColor,
                                                             StdTransparent);
             var background = Gfx.Image(AoI.LeftCorner.X, AoI.LeftCorner.Y, AoI.Extension.Width, AoI.Extension.Height,
-                                       CreateBackround(AoI.Extension.Width, AoI.Extension.Height),
+                                       CreateBackground(AoI.Extension.Width, AoI.Extension.Height),
                                        null);
             // Looks the outline up by its caption, so this text must stay equal to the one given
             // in CreatePlot; First throws if no curve carries it.
@@ -159,7 +158,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                     7,
                                     5,
                                     _settings.TextForAbcissa);
-            var ordinata = new Axis(0,
+            var ordinate = new Axis(0,
                                     0.4,
                                     8,
                                     5,
@@ -167,7 +166,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                     2);
             // The constructor takes the ordinate first; the samples are still added as (u, v)
             // pairs.
-            var coordSys = new LinePlot(ordinata, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,
@@ -211,26 +210,25 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
 
         /// <summary>
         /// Builds a width by height bitmap covering the same fixed ranges as the axes. The
-        /// horizontal range 0.7 is spread over the width and 0.4 over the height, although the
-        /// names vStep and uStep suggest the opposite.
+        /// horizontal range 0.7 is spread over the width and 0.4 over the height.
         /// </summary>
-        protected virtual byte[] CreateBackround(int width, int height) {
+        protected virtual byte[] CreateBackground(int width, int height) {
             var cie            = Data.Cie15SpectralCalculations;
             var backgroundData = new SKColor[width*height];
-            var vStep          = 0.7 / width;
-            var uStep          = 0.4 / height;
+            var uStep          = 0.7 / width;
+            var vStep          = 0.4 / height;
 
             // Rows count from 1, so the top row sits at the full 0.4 and the v = 0 row is never
             // sampled. The index height - i puts row 1 at the bottom of the image, because bitmap
             // rows run top-down while v grows upward.
             for (var i = 1; i <= height; i++) {
-                var v = i * uStep;
+                var v = i * vStep;
                 for (var j = 0; j < width; j++) {
-                    var u = j * vStep;
+                    var u = j * uStep;
                     var xyz = GetXyFromUv1960(u, v);
 
                     backgroundData[(height-i)*width + j] =
-                        (uint) (cie.GetRgbColorFromCie(xyz));
+                        cie.GetRgbColorFromCie(xyz);
                 }
             }
 

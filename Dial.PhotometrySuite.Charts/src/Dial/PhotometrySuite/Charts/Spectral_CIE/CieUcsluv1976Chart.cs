@@ -33,19 +33,19 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                            SKColors.Transparent));
             }
             // Here u' runs 0 to 0.7 and v' runs 0 to 0.6, matching the ranges sampled in
-            // CreateBackround.
+            // CreateBackground.
             var abcissa  = new Axis(0,
                                     0.7,
                                     7,
                                     7,
                                     UcsSettings.TextForAbcissa);
-            var ordinata = new Axis(0,
+            var ordinate = new Axis(0,
                                     0.6,
                                     6,
                                     8,
                                     UcsSettings.TextForMajorAxis,
                                     2);
-            var coordSys = new LinePlot(ordinata, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,
@@ -63,10 +63,10 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                     // Black-body points pass through 1960 (u, v) first and are then converted to
                     // 1976 coordinates.
                     var ucs60 = Data.Cie15SpectralCalculations.GetCie1960UcsCoordinates(blackBodyPoint);
-                    var ucs_luv76 = Data.Cie15SpectralCalculations.GetCie1976UcsLuvCoordinates(ucs60);
+                    var ucsLuv76 = Data.Cie15SpectralCalculations.GetCie1976UcsLuvCoordinates(ucs60);
 
-                    blackBody.Add(new LinePlotSample(ucs_luv76.U,
-                                                     ucs_luv76.V,
+                    blackBody.Add(new LinePlotSample(ucsLuv76.U,
+                                                     ucsLuv76.V,
                                                      UcsSettings.BlackBodyPenColor));
                 }
                 strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth*2,
@@ -94,20 +94,20 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
         /// dividing v' by 1.5, since v = v' / 1.5 while u = u'. Example: v' = 0.45 is converted as
         /// v = 0.3.
         /// </summary>
-        protected override byte[] CreateBackround(int width, int height) {
+        protected override byte[] CreateBackground(int width, int height) {
             var cie            = Data.Cie15SpectralCalculations;
             var backgroundData = new SKColor[width*height];
-            var vStep          = 0.7 / width;
-            var uStep          = 0.6 / height;
+            var uStep          = 0.7 / width;
+            var vStep          = 0.6 / height;
 
             for (var i = 1; i <= height; i++) {
-                var v = i * uStep;
+                var v = i * vStep;
                 for (var j = 0; j < width; j++) {
-                    var u = j * vStep;
+                    var u = j * uStep;
                     var xyz = GetXyFromUv1960(u , v/1.5);
 
                     backgroundData[(height-i)*width + j] =
-                        (uint) (cie.GetRgbColorFromCie(xyz));
+                        cie.GetRgbColorFromCie(xyz);
                 }
             }
 

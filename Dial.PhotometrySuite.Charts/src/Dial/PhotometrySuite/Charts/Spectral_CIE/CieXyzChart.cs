@@ -66,9 +66,8 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
         /// Room for one line of normal-size text plus four frame distances.
         /// </summary>
         protected override int GetLegendHeight() {
-            var legendHeight = 4*FrameDistance +
+            return 4*FrameDistance +
                                Canvas.PtToPx(_settings.FontSizeNormalInPt);
-            return legendHeight;
         }
 
         /// <summary>
@@ -136,14 +135,14 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                     _settings.SubStepCountAbcissa,
                                     _settings.TextForAbcissa,
                                     _settings.DigitsAbcissa);
-            var ordinata = new Axis(_settings.MinLimitMajorAxis,
+            var ordinate = new Axis(_settings.MinLimitMajorAxis,
                                     _settings.MaxLimitMajorAxis,
                                     _settings.StepCountMajorAxis,
                                     _settings.SubStepCountMajorAxis,
                                     _settings.TextForMajorAxis,
                                     _settings.DigitsMajorAxis);
             // The constructor takes the ordinate first; the samples are still (x, y).
-            var coordSys = new LinePlot(ordinata, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,
@@ -201,7 +200,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                 for (var j = 0; j < width; j++) {
                     var x = j * xStep;
                     backgroundData[(height-i)*width + j] =
-                        (uint) (cie.GetRgbColorFromCie(x, y));
+                        cie.GetRgbColorFromCie(x, y);
                 }
             }
 

@@ -86,7 +86,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                 var clipPath = Gfx.ClipPath("tregenza", Gfx.Circle(AoI.Centre, AoI.Centre.X - 65, null));
                 // The bitmap covers the whole chart area. Pixels outside the clip circle are never
                 // shown.
-                var bmporg = CreateBackround(AoI.Extension.Width, AoI.Extension.Height);
+                var bmporg = CreateBackground(AoI.Extension.Width, AoI.Extension.Height);
                 Canvas.Childrens.Add(Gfx.Image(0, 0, AoI.Extension.Width, AoI.Extension.Height, bmporg, clipPath));
                 Canvas.Definitions.Add(clipPath);
             }
@@ -305,7 +305,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
         /// The buffer is filled with white first, so any pixel that no mesh triangle covers stays
         /// white.
         /// </summary>
-        private byte[] CreateBackround(int width, int height)
+        private byte[] CreateBackground(int width, int height)
         {
             var pixel = new SKColor[width * height];
             var defaultcolor = SKColors.White;
