@@ -399,41 +399,41 @@ namespace Dial.PhotometrySuite.Charts
         {
             // This is the height at which an edge leaving the apex meets a side wall: half width
             // divided by tan(half angle). For example, 200 / tan(45°) = 200 px below the apex.
-            var leftAndRightX = Math.Abs((apex.X) / Math.Tan(beamAngleInRad));
+            var wallHitY = Math.Abs((apex.X) / Math.Tan(beamAngleInRad));
             if (_isIndirect)
             {
                 // For indirect cones the wall hit is measured upward from the bottom of the area.
-                leftAndRightX = AoI.Extension.Height - leftAndRightX;
+                wallHitY = AoI.Extension.Height - wallHitY;
             }
 
             var points = new[]
                              {
                                  apex,
-                                 new Point2D(0, (int)leftAndRightX),
+                                 new Point2D(0, (int)wallHitY),
                                  new Point2D(0, coneBottomY),
                                  new Point2D(AoI.Extension.Width - _legendWidth, coneBottomY),
-                                 new Point2D(AoI.Extension.Width - _legendWidth, (int)leftAndRightX),
+                                 new Point2D(AoI.Extension.Width - _legendWidth, (int)wallHitY),
                                  apex
                              };
 
             Canvas.Childrens.Add(Gfx.Polygon(points, strokeAndFill));
-            Canvas.Childrens.Add(Gfx.Line(apex, new Point2D(0, (int)leftAndRightX), strokeAndFill));
-            Canvas.Childrens.Add(Gfx.Line(apex, new Point2D(AoI.Extension.Width - _legendWidth, (int)leftAndRightX), strokeAndFill));
+            Canvas.Childrens.Add(Gfx.Line(apex, new Point2D(0, (int)wallHitY), strokeAndFill));
+            Canvas.Childrens.Add(Gfx.Line(apex, new Point2D(AoI.Extension.Width - _legendWidth, (int)wallHitY), strokeAndFill));
         }
 
         #region Cone Descriptions
 
         private void DrawIlluminances()
         {
-            var convertColors = _settings.PlaneConfiguration;
+            var planeConfiguration = _settings.PlaneConfiguration;
             var intensities = new double[_beamAngles.Count + 1];
             // The last slot holds the on-axis intensity, at gamma 0 for direct light and 180 for
             // indirect light, in plane C0.
-            var countHalfAngle = _isIndirect ? 180.0 : 0;
-            intensities[_beamAngles.Count] = Data.Calculations.GetIntensity(InterpolationType.Linear, 0, countHalfAngle, false);
+            var axisGammaAngle = _isIndirect ? 180.0 : 0;
+            intensities[_beamAngles.Count] = Data.Calculations.GetIntensity(InterpolationType.Linear, 0, axisGammaAngle, false);
             for (var i = 0; i < _beamAngles.Count; i++)
             {
-                intensities[i] = Data.Calculations.GetIntensity(InterpolationType.Linear, convertColors[i].Angle, GetGAngleForHalfBeam(_beamAngles[i]), false);
+                intensities[i] = Data.Calculations.GetIntensity(InterpolationType.Linear, planeConfiguration[i].Angle, GetGAngleForHalfBeam(_beamAngles[i]), false);
             }
 
             if (!Data.IsAbsolutePhotometry)
@@ -463,14 +463,14 @@ namespace Dial.PhotometrySuite.Charts
                         var halfBeamAngle = GetGAngleForHalfBeam(_beamAngles[j]);
                         // The indirect half angle is mapped back to its offset from the vertical
                         // axis before the cosine is taken.
-                        var planeDistance = _isIndirect ? 180.0 - halfBeamAngle : halfBeamAngle;
+                        var angleFromAxis = _isIndirect ? 180.0 - halfBeamAngle : halfBeamAngle;
                         // Illuminance on a horizontal plane is I / d² × cos θ, where d = h / cos
                         // θ, which equals I·cos³θ / h². For example, I = 1000 cd, h = 2 m and θ =
                         // 30° give 1000 / 5.33 × 0.866 ≈ 162 lx.
-                        var illuminance = (intensities[j] / Math.Pow(i * stepLengthInHeight / Math.Cos(planeDistance.ToRadian()), 2))
-                                          * Math.Cos(planeDistance.ToRadian());
+                        var illuminance = (intensities[j] / Math.Pow(i * stepLengthInHeight / Math.Cos(angleFromAxis.ToRadian()), 2))
+                                          * Math.Cos(angleFromAxis.ToRadian());
 
-                        DrawIlluminanceValueLeftOrRight(yPosition, convertColors[j].Angle, halfBeamAngle, illuminance);
+                        DrawIlluminanceValueLeftOrRight(yPosition, planeConfiguration[j].Angle, halfBeamAngle, illuminance);
                         // Each plane's value is stacked one text line above the previous one
                         // within the same step.
                         yPosition -= Canvas.PtToPx(Settings.FontSizeNormalInPt) + HalfLineSpacing;
@@ -487,12 +487,12 @@ namespace Dial.PhotometrySuite.Charts
                 {
                     // showC is false here, so the label shows the gamma angle (0° or 180°) instead
                     // of a plane and beam angle.
-                    DrawIlluminanceValueLeftOrRight(yPosition, countHalfAngle, 0.0, illuminanceC0C180, false);
+                    DrawIlluminanceValueLeftOrRight(yPosition, axisGammaAngle, 0.0, illuminanceC0C180, false);
                 }
             }
         }
 
-        private void DrawIlluminanceValueCentered(int yPosition, double intensity)
+        private void DrawIlluminanceValueCentered(int yPosition, double illuminance)
         {
             var style = _centerStyle;
             if (_settings.ShowIlluminanceValuesInBold)
@@ -506,8 +506,8 @@ namespace Dial.PhotometrySuite.Charts
             var position = _isIndirect
                                ? new Point2D(AoI.Extension.Width + FrameDistance, yPosition - _coneStepInPx + textHeightInPx)
                                : new Point2D(AoI.Extension.Width + FrameDistance, yPosition - textHeightInPx);
-            var text = string.Format(CultureInfo.InvariantCulture, "{0:F0}", intensity);
-            var intensitySize = _settings.ShowIlluminanceValuesInBold
+            var text = string.Format(CultureInfo.InvariantCulture, "{0:F0}", illuminance);
+            var illuminanceSize = _settings.ShowIlluminanceValuesInBold
                                     ? MeasureText(
                                         text,
                                         _settings.FontName,
@@ -518,10 +518,10 @@ namespace Dial.PhotometrySuite.Charts
                                         text,
                                         _settings.FontName,
                                         _settings.FontSizeNormalInPt);
-            Canvas.Childrens.Add(Gfx.Text(text, AoI.Extension.Width / 2, position.Y, intensitySize.Width, style));
+            Canvas.Childrens.Add(Gfx.Text(text, AoI.Extension.Width / 2, position.Y, illuminanceSize.Width, style));
         }
 
-        private void DrawIlluminanceValueLeftOrRight(int yPosition, double planeAngle, double beamAngle, double intensity, bool showC = true)
+        private void DrawIlluminanceValueLeftOrRight(int yPosition, double planeAngle, double beamAngle, double illuminance, bool showC = true)
         {
             var legendPosition = _beamAngles.Count + 1;
             // Indirect labels move down from the step line by one text line per plane plus one,
@@ -556,9 +556,9 @@ namespace Dial.PhotometrySuite.Charts
                 style.FontWeight = FontWeight.Bold;
             }
 
-            var text = string.Format(CultureInfo.InvariantCulture, "{0:F0}", intensity);
-            var intensitySize = MeasureText(text, _settings.FontName, _settings.FontSizeNormalInPt);
-            Canvas.Childrens.Add(Gfx.Text(text, AoI.Extension.Width - FrameDistance, position.Y, intensitySize.Width, style));
+            var text = string.Format(CultureInfo.InvariantCulture, "{0:F0}", illuminance);
+            var illuminanceSize = MeasureText(text, _settings.FontName, _settings.FontSizeNormalInPt);
+            Canvas.Childrens.Add(Gfx.Text(text, AoI.Extension.Width - FrameDistance, position.Y, illuminanceSize.Width, style));
         }
 
         private void DrawOffsetsAndDiameter()
@@ -771,7 +771,7 @@ namespace Dial.PhotometrySuite.Charts
 
         private Point2D GetPositionForColumnDescription(Point2D position)
         {
-            var halfCStepInPx = Canvas.PtToPx(Settings.FontSizeNormalInPt);
+            var textHeightInPx = Canvas.PtToPx(Settings.FontSizeNormalInPt);
 
             if (_settings.ColumnDescriptionAlignment == ConeColumnDescriptionAlignment.ColumnDescriptionAfterCone)
             {
@@ -785,7 +785,7 @@ namespace Dial.PhotometrySuite.Charts
                 return new Point2D(FrameDistance, FrameDistance);
             }
 
-            return new Point2D(FrameDistance, AoI.Extension.Height - halfCStepInPx - HalfLineSpacing);
+            return new Point2D(FrameDistance, AoI.Extension.Height - textHeightInPx - HalfLineSpacing);
         }
 
         private bool AreSomeBeamAngles90(IList<double> beamAngles)
@@ -802,15 +802,15 @@ namespace Dial.PhotometrySuite.Charts
         private bool AreBeamAngles180OrGreater(ILightDistributionCalculator calculator)
         {
             var exceedBeamAngle = false;
-            var gammaAngles = new List<double>();
+            var cPlaneAngles = new List<double>();
             // The values 0 and 90 are passed as C-plane angles, so only those two planes are
             // checked here.
-            gammaAngles.Add(0);
-            gammaAngles.Add(90);
-            foreach (var g in gammaAngles)
+            cPlaneAngles.Add(0);
+            cPlaneAngles.Add(90);
+            foreach (var cPlaneAngle in cPlaneAngles)
             {
                 double beamAngle;
-                calculator.TryGetBeamAngleForCPlane(g, out beamAngle);
+                calculator.TryGetBeamAngleForCPlane(cPlaneAngle, out beamAngle);
                 if (beamAngle >= 180)
                 {
                     exceedBeamAngle = true;
@@ -825,8 +825,8 @@ namespace Dial.PhotometrySuite.Charts
         #region Fields
 
         /// <summary>
-        /// This holds the same settings object as the base class, kept with its cone-specific type.
-        /// Height and PlaneConfiguration are changed in place.
+        /// A copy of the settings given to the base class, kept with its cone-specific type.
+        /// Height and PlaneConfiguration are changed in this copy.
         /// </summary>
         private readonly IConeChartSettings _settings;
         /// <summary>
