@@ -33,9 +33,9 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         private readonly int _maxIndex = 21;
 
         /// <summary>
-        /// The factor
+        /// The share of the centre's height by which a half-space chart moves its centre
         /// </summary>
-        private readonly double factor = 0.692;
+        private readonly double _halfSpaceCentreShift = 0.692;
 
         /// <summary>
         /// The steps
@@ -131,21 +131,20 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         /// </returns>
         public override bool IsAvailable()
         {
-            Double dInt = Data.Calculations.IntegratedFluxes.Sum;
+            Double luminaireFlux = Data.Calculations.IntegratedFluxes.Sum;
             // In .NET, Double.NaN.Equals(Double.NaN) is true, so this flag is true only when the
-            // sum is not NaN. The flag name is the reverse of its value.
-            Boolean fluxIsNaN = !dInt.Equals(Double.NaN);
+            // sum is not NaN.
+            Boolean fluxIsNotNaN = !luminaireFlux.Equals(Double.NaN);
             // This flag is true when the sum is not exactly zero. Both flags are true only for a
             // usable flux.
-            Boolean fluxIsZero = !dInt.Equals(0.0);
-            if (!(fluxIsZero && fluxIsNaN))
+            Boolean fluxIsNotZero = !luminaireFlux.Equals(0.0);
+            if (!(fluxIsNotZero && fluxIsNotNaN))
             {
                 Data.MsgHandler.SendMessage(this, new MessageEventArgs(MessageType.Information, ExceptionAndMessageStrings.LuminaireFluxIsZeroString));
             }
             // Even an unusable flux still gives an available chart when the settings ask for an
             // empty chart. The message above is sent either way.
-            Boolean available = (fluxIsZero && fluxIsNaN) || _settings.DoCreateEmptyChartWhenLuminaireFluxIsZero;
-            return available;
+            return (fluxIsNotZero && fluxIsNotNaN) || _settings.DoCreateEmptyChartWhenLuminaireFluxIsZero;
         }
 
         /// <summary>
@@ -153,12 +152,12 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         /// </summary>
         public override void ValidateAndThrow()
         {
-            Double dInt = Data.Calculations.IntegratedFluxes.Sum;
-            Boolean fluxIsNaN = !dInt.Equals(Double.NaN);
-            Boolean fluxIsZero = !dInt.Equals(0.0);
+            Double luminaireFlux = Data.Calculations.IntegratedFluxes.Sum;
+            Boolean fluxIsNotNaN = !luminaireFlux.Equals(Double.NaN);
+            Boolean fluxIsNotZero = !luminaireFlux.Equals(0.0);
             // The same test as IsAvailable: a sum that is neither NaN nor zero passes. Anything
             // else throws, with the flux exception as the inner exception.
-            if (fluxIsZero && fluxIsNaN)
+            if (fluxIsNotZero && fluxIsNotNaN)
             {
                 return;
             }
@@ -358,7 +357,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
             Double gammaAngle = ldcType == LdcType.DirectHalfSpace ? 0 : 180;
             // This is the intensity on the axis where the labels sit. A label is skipped when a
             // ring value lies within ±20% of a step from it, so the curve does not cover the text.
-            Double planeEmpty = Data.Calculations.GetIntensity(InterpolationType.Linear, 0.0, gammaAngle) * IntensityFactor;
+            Double axisIntensity = Data.Calculations.GetIntensity(InterpolationType.Linear, 0.0, gammaAngle) * IntensityFactor;
             TextStyle textStyle = _normalTextStyle;
             textStyle.Background = StdTransparent;
 
@@ -372,10 +371,9 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
             for (Int32 i = 2; i < StepCount + 1; i++)
             {
                 Double iStepRound = intensityStepSize * i;
-                // Example: a step of 100 cd and an axis value of 250 skip the 200 and 300 labels?
-                // No: 200 ± 20 and 300 ± 20 both exclude 250, so both are drawn, and only a value
-                // of 180 to 220 would hide the 200 label.
-                if (planeEmpty > iStepRound + 0.2 * intensityStepSize || planeEmpty < iStepRound - 0.2 * intensityStepSize)
+                // Example: with a step of 100 cd, an axis value of 250 hides neither the 200 nor
+                // the 300 label; only a value of 180 to 220 would hide the 200 label.
+                if (axisIntensity > iStepRound + 0.2 * intensityStepSize || axisIntensity < iStepRound - 0.2 * intensityStepSize)
                 {
                     Double yValue = (i * StepSize);
                     Point2D po = new Point2D(AoI.Centre.X, Convert.ToInt32(AoI.Centre.Y + yValue * direction));
@@ -407,7 +405,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         /// <returns><c>true</c> if the angle is not drawn for this LDC type; otherwise, <c>false</c>.</returns>
         private bool GetAngleDrawingPosition(LdcType ldcType, ref double angle, ref double pX, ref double pY)
         {
-            double cosForRad = 0.0;
+            double verticalDistance = 0.0;
             double rad = angle.ToRadian();
 
             switch (ldcType)
@@ -415,7 +413,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
                 case LdcType.DirectHalfSpace:
                     // Dividing by cos gives the distance along the ray to a horizontal edge. It is
                     // negative for upper angles and infinite at 90° and 270°.
-                    cosForRad = _radiusForDirectHalfSpace / Math.Cos(rad);
+                    verticalDistance = _radiusForDirectHalfSpace / Math.Cos(rad);
 
                     // A direct half-space chart labels only 0 to 105° and 255 to 360°. A true
                     // return means "skip this angle".
@@ -426,7 +424,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
                     break;
                 case LdcType.IndirectHalfSpace:
 
-                    cosForRad = _radiusForIndirectHalfSpace / Math.Cos(rad);
+                    verticalDistance = _radiusForIndirectHalfSpace / Math.Cos(rad);
 
                     // An indirect half-space chart labels only 75 to 285°.
                     if (angle > 285.0 || angle < 75.0)
@@ -437,14 +435,14 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
                     break;
 
                 case LdcType.BothHalfSpaces:
-                    cosForRad = _radiusForBothHalfSpaces / Math.Cos(rad);
+                    verticalDistance = _radiusForBothHalfSpaces / Math.Cos(rad);
                     break;
             }
 
             // This is the distance along the ray to a vertical edge, using cos(rad − π/2), which
             // equals sin(rad).
-            double tmp = _longestHorizontalDistance / Math.Cos(rad - _halfPI);
-            GetAngles(angle, rad, tmp, cosForRad, ref pX, ref pY);
+            double horizontalDistance = _longestHorizontalDistance / Math.Cos(rad - _halfPI);
+            GetAngles(angle, rad, horizontalDistance, verticalDistance, ref pX, ref pY);
 
             return false;
         }
@@ -467,7 +465,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
             // For a half-space chart the centre moves by 69.2% of its height to make room for the
             // single lobe. Example: Centre.Y 200 gives dxy 138, so the centre moves to 62 for
             // direct or 338 for indirect.
-            int dxy = (int)Math.Floor(factor * aoi.Centre.Y);
+            int dxy = (int)Math.Floor(_halfSpaceCentreShift * aoi.Centre.Y);
             // This simplifies to Centre.Y + dxy and uses the centre before it is moved. Example:
             // 200 + 138 = 338 px.
             rIMax = aoi.Extension.Height - (aoi.Extension.Height - (aoi.Centre.Y + dxy));
@@ -551,25 +549,25 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
         private void GetAngles(double angle, double rad, double horizontal, double vertical, ref double pX, ref double pY)
         {
             double horizontalAbsVal = Math.Abs(horizontal);
-            double verticalABsValue = Math.Abs(vertical);
+            double verticalAbsValue = Math.Abs(vertical);
             // Whichever edge distance is shorter in absolute value is used, so the label sits on
             // the inset rectangle. The sign picks the mirror direction.
-            if (vertical < 0.0 && horizontalAbsVal > verticalABsValue)
+            if (vertical < 0.0 && horizontalAbsVal > verticalAbsValue)
             {
                 pX = AoI.Centre.X - (vertical * Math.Sin(rad));
                 pY = AoI.Centre.Y - (vertical * Math.Cos(rad));
             }
-            else if ((vertical > 0.0 || horizontal < 0.0) && horizontalAbsVal > verticalABsValue)
+            else if ((vertical > 0.0 || horizontal < 0.0) && horizontalAbsVal > verticalAbsValue)
             {
                 pX = AoI.Centre.X + (vertical * Math.Sin(rad));
                 pY = AoI.Centre.Y + (vertical * Math.Cos(rad));
             }
-            else if (horizontal > 0.0 && horizontalAbsVal < verticalABsValue)
+            else if (horizontal > 0.0 && horizontalAbsVal < verticalAbsValue)
             {
                 pX = (horizontal * Math.Sin(rad)) + AoI.Centre.X;
                 pY = (horizontal * Math.Cos(rad)) + AoI.Centre.Y;
             }
-            else if (horizontal < 0.0 && horizontalAbsVal < verticalABsValue)
+            else if (horizontal < 0.0 && horizontalAbsVal < verticalAbsValue)
             {
                 pX = AoI.Centre.X - (horizontal * Math.Sin(rad));
                 pY = AoI.Centre.Y - (horizontal * Math.Cos(rad));
@@ -673,9 +671,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
                 cAngles[i + PlanesToDraw.Count] = PlanesToDraw[i].Angle + Std.C180Degree;
             }
 
-            Double gAngle = GetGAngleOfIMaxForHalfPlanes(ld, cAngles);
-
-            return gAngle;
+            return GetGAngleOfIMaxForHalfPlanes(ld, cAngles);
         }
 
         /// <summary>
