@@ -131,7 +131,7 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
 
             for (int i = 1; i < SegmentCount; i++)
             {
-                int vPos = System.Convert.ToInt32(i * vStep);
+                int vPos = i * vStep;
                 this.Canvas.Childrens.Add(this.Gfx.Line(vPos, 0, vPos, this.AoI.Extension.Height, strokeStyle));
             }
         }
@@ -300,8 +300,8 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
             // half width.
             var hStep = this.AoI.Centre.X / steps;
 
-            double negativC = Std.CheckAngleRangeForC(cInDegree);
-            double positivC = Std.CheckAngleRangeForC(cInDegree + Std.C180Degree);
+            double rightC = Std.CheckAngleRangeForC(cInDegree);
+            double leftC = Std.CheckAngleRangeForC(cInDegree + Std.C180Degree);
 
             var points = new List<Point2D>
             {
@@ -311,16 +311,16 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
 
             for (int i = 0; i < steps; i++)
             {
-                var intensityNeg = this.Data.Calculations.GetIntensity(InterpolationType.LinearAngular, negativC, i) * this.IntensityFactor;
-                var intensityPos = this.Data.Calculations.GetIntensity(InterpolationType.LinearAngular, positivC, i) * this.IntensityFactor;
+                var intensityRight = this.Data.Calculations.GetIntensity(InterpolationType.LinearAngular, rightC, i) * this.IntensityFactor;
+                var intensityLeft = this.Data.Calculations.GetIntensity(InterpolationType.LinearAngular, leftC, i) * this.IntensityFactor;
 
                 // Scales intensity to pixels. Example: an intensity of 250 with a MaxIntensity of
                 // 500 and a height of 400 gives 200 pixels up from the bottom.
-                double vPosNeg = intensityNeg / this.MaxIntensity * this.AoI.Extension.Height;
-                double vPosPos = intensityPos / this.MaxIntensity * this.AoI.Extension.Height;
+                double vPosRight = intensityRight / this.MaxIntensity * this.AoI.Extension.Height;
+                double vPosLeft = intensityLeft / this.MaxIntensity * this.AoI.Extension.Height;
 
-                points.Add(new Point2D(System.Convert.ToInt32(this.AoI.Centre.X + (i * hStep)), System.Convert.ToInt32(this.AoI.Extension.Height - vPosNeg)));
-                points.Add(new Point2D(System.Convert.ToInt32(this.AoI.Centre.X - (i * hStep)), System.Convert.ToInt32(this.AoI.Extension.Height - vPosPos)));
+                points.Add(new Point2D(System.Convert.ToInt32(this.AoI.Centre.X + (i * hStep)), System.Convert.ToInt32(this.AoI.Extension.Height - vPosRight)));
+                points.Add(new Point2D(System.Convert.ToInt32(this.AoI.Centre.X - (i * hStep)), System.Convert.ToInt32(this.AoI.Extension.Height - vPosLeft)));
             }
 
             // The 0-degree value is added once at the centre, because the loop adds it twice, once

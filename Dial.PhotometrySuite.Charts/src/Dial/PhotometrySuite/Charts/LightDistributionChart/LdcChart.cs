@@ -50,8 +50,8 @@ namespace Dial.PhotometrySuite.Charts.LightDistributionChart
             };
 
             // The right-aligned and normal styles start from the left huge style and then override
-            // some fields. Whether those overrides also reach _legendLeftHugeStyle depends on
-            // whether TextStyle is a value type.
+            // some fields. TextStyle is a value type, so those overrides don't reach
+            // _legendLeftHugeStyle.
             _legendRightHugeStyle = _legendLeftHugeStyle;
             _legendRightHugeStyle.BoxOrigin = BoxOrigin.NorthEast;
             _legendRightHugeStyle.TextAlignment = TextAlignment.Right;
