@@ -316,8 +316,8 @@ namespace Dial.PhotometrySuite.Charts
             do
             {
                 var label = $"C{angle:F0}";
-                var seize = MeasureText(label, _settings.FontName, _settings.FontSizeNormalInPt, FontType.Text, FontWeight.Normal);
-                var textDelta = (float) (seize.Width / 2.0 + FrameDistance);
+                var size = MeasureText(label, _settings.FontName, _settings.FontSizeNormalInPt, FontType.Text, FontWeight.Normal);
+                var textDelta = (float) (size.Width / 2.0 + FrameDistance);
                 var rAngle = angle.ToRadian();
                 // hyp * cos(angle) is always deltaY, so the diagonal labels share a row with the
                 // vertical ones and only the x position differs.
@@ -330,32 +330,32 @@ namespace Dial.PhotometrySuite.Charts
 
                     if (angle.Equals(0.0))
                         Canvas.Childrens.Add(Gfx.Text(label, AoI.Centre.X, y - HalfLineSpacing,
-                            seize.Width, _normalCenterStyle, false));
+                            size.Width, _normalCenterStyle, false));
                     else if (angle.Equals(45.0))
                         Canvas.Childrens.Add(Gfx.Text(label, AoI.RightCorner.X - textDelta, y - HalfLineSpacing,
-                            seize.Width, _normalCenterStyle, false));
+                            size.Width, _normalCenterStyle, false));
                     else
-                        Canvas.Childrens.Add(Gfx.Text(label, AoI.LeftCorner.X + textDelta, y - HalfLineSpacing, seize.Width, _normalCenterStyle, false));
+                        Canvas.Childrens.Add(Gfx.Text(label, AoI.LeftCorner.X + textDelta, y - HalfLineSpacing, size.Width, _normalCenterStyle, false));
                 }
                 else if (angle.Equals(180.0) || angle.Equals(135.0) || angle.Equals(225.0))
                 {
                     var y = AoI.Centre.Y - hyp * Math.Cos(rAngle);
 
                     if (angle.Equals(180.0))
-                        Canvas.Childrens.Add(Gfx.Text(label, AoI.Centre.X, y + HalfLineSpacing, seize.Width, _normalCenterStyle, false));
+                        Canvas.Childrens.Add(Gfx.Text(label, AoI.Centre.X, y + HalfLineSpacing, size.Width, _normalCenterStyle, false));
                     else if (angle.Equals(135.0))
-                        Canvas.Childrens.Add(Gfx.Text(label, AoI.RightCorner.X - textDelta, y + HalfLineSpacing, seize.Width, _normalCenterStyle, false));
+                        Canvas.Childrens.Add(Gfx.Text(label, AoI.RightCorner.X - textDelta, y + HalfLineSpacing, size.Width, _normalCenterStyle, false));
                     else
-                        Canvas.Childrens.Add(Gfx.Text(label, AoI.LeftCorner.X + textDelta, y + HalfLineSpacing, seize.Width, _normalCenterStyle, false));
+                        Canvas.Childrens.Add(Gfx.Text(label, AoI.LeftCorner.X + textDelta, y + HalfLineSpacing, size.Width, _normalCenterStyle, false));
                 }
                 else if (angle.Equals(90.0) || angle.Equals(270.0))
                 {
                     if (angle.Equals(270.0))
                         Canvas.Childrens.Add(Gfx.Text(label, AoI.LeftCorner.X + textDelta, AoI.Centre.Y,
-                            seize.Width, _normalCenterStyle, false));
+                            size.Width, _normalCenterStyle, false));
                     else
                         Canvas.Childrens.Add(Gfx.Text(label,
-                            AoI.RightCorner.X - textDelta, AoI.Centre.Y, seize.Width, _normalCenterStyle, false));
+                            AoI.RightCorner.X - textDelta, AoI.Centre.Y, size.Width, _normalCenterStyle, false));
                 }
 
                 angle += 45.0;
@@ -365,11 +365,11 @@ namespace Dial.PhotometrySuite.Charts
         private void DrawLuminance()
         {
             var firstLeo = Data.ReadModel.Leos.First();
-            var maxValuesForSetPlanes = new double[_settings.PlaneConfiguration.Count];
+            var planeValuesAtC0 = new double[_settings.PlaneConfiguration.Count];
             for (var i = 0; i < _settings.PlaneConfiguration.Count; i++)
             {
                 // The ring labels sit along C0, so each plane's value there is what could cover them.
-                maxValuesForSetPlanes[i] = Data.Calculations.GetLuminance(firstLeo,
+                planeValuesAtC0[i] = Data.Calculations.GetLuminance(firstLeo,
                     InterpolationType.Quadratic, 0, _settings.PlaneConfiguration[i].Angle, Data.ReadModel.Leos[0].Photometry.TotalFlux);
             }
 
@@ -380,13 +380,13 @@ namespace Dial.PhotometrySuite.Charts
             {
                 var ok = true;
                 var stepLuminance = step * luminancePerStep;
-                for (var i = 0; i < maxValuesForSetPlanes.Length; i++)
+                for (var i = 0; i < planeValuesAtC0.Length; i++)
                 {
                     // A ring is labelled only when every plane value is more than 20 % of a step
                     // away from it; for example, with a step of 100 and ring 300, values from 280
                     // to 320 suppress the label.
-                    ok = maxValuesForSetPlanes[i] > stepLuminance + 0.2 * luminancePerStep ||
-                         maxValuesForSetPlanes[i] < stepLuminance - 0.2 * luminancePerStep;
+                    ok = planeValuesAtC0[i] > stepLuminance + 0.2 * luminancePerStep ||
+                         planeValuesAtC0[i] < stepLuminance - 0.2 * luminancePerStep;
                     if (!ok)
                         break;
                 }
@@ -397,8 +397,8 @@ namespace Dial.PhotometrySuite.Charts
                 var radius = step * _stepSize;
                 var p1 = new Point(AoI.Centre.X, Convert.ToInt32(AoI.Centre.Y + radius));
                 var label = $"{step * luminancePerStep:F0}";
-                var seize = MeasureText(label, _settings.FontName, _settings.FontSizeNormalInPt, FontType.Text, FontWeight.Normal);
-                Canvas.Childrens.Add(Gfx.Text(label, p1.X, p1.Y, seize.Width, _normalCenterStyle, false));
+                var size = MeasureText(label, _settings.FontName, _settings.FontSizeNormalInPt, FontType.Text, FontWeight.Normal);
+                Canvas.Childrens.Add(Gfx.Text(label, p1.X, p1.Y, size.Width, _normalCenterStyle, false));
             }
         }
 
@@ -420,7 +420,7 @@ namespace Dial.PhotometrySuite.Charts
             p.X = FrameDistance;
             p.Y += 2 * FrameDistance + Canvas.PtToPx(_settings.FontSizeNormalInPt);
             // The sample line is 5 % of the plot width.
-            var markingRectangleLenght = (int) (AoI.Extension.Width * 0.05);
+            var markingRectangleLength = (int) (AoI.Extension.Width * 0.05);
             var rectWidth = Canvas.PtToPx(_settings.FontSizeNormalInPt) * 5;
             for (var index = 0; index < _settings.PlaneConfiguration.Count; index++)
             {
@@ -436,8 +436,8 @@ namespace Dial.PhotometrySuite.Charts
                     pen = Gfx.StrokeStyle(1.0, _settings.PlaneConfiguration[index].PathColor);
                 }
 
-                Canvas.Childrens.Add(Gfx.Line(p.X, p.Y, p.X + markingRectangleLenght, p.Y, pen, null));
-                p.X += markingRectangleLenght + FrameDistance;
+                Canvas.Childrens.Add(Gfx.Line(p.X, p.Y, p.X + markingRectangleLength, p.Y, pen, null));
+                p.X += markingRectangleLength + FrameDistance;
 
                 Canvas.Childrens.Add(Gfx.Text(string.Format(CultureInfo.InvariantCulture, "g = {0:F1}°",
                     _settings.PlaneConfiguration[index].Angle), p.X, p.Y, rectWidth, _legendLeftStyle, false));
