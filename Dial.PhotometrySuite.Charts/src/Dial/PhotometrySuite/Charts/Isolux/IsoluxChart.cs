@@ -192,8 +192,8 @@ namespace Dial.PhotometrySuite.Charts.Isolux
         /// </summary>
         protected override void DrawLegend()
         {
-            Point2D testPoint = new Point2D(_settings.LeftScaleWidth, CanvasHeight - GetLegendHeight() / 4);
-            DrawPlaneLegend(testPoint);
+            Point2D legendPosition = new Point2D(_settings.LeftScaleWidth, CanvasHeight - GetLegendHeight() / 4);
+            DrawPlaneLegend(legendPosition);
             DrawAxisLegend();
         }
 
@@ -341,10 +341,10 @@ namespace Dial.PhotometrySuite.Charts.Isolux
             }
             else
             {
-                var xLen2 = Convert.ToInt32(_settings.XLengthBody * _xFactor * scaleFactor);
+                var xLen = Convert.ToInt32(_settings.XLengthBody * _xFactor * scaleFactor);
                 var yLen = Convert.ToInt32(_settings.YLengthBody * _yFactor * scaleFactor);
                 // The rectangle is centred on the light position.
-                Canvas.Childrens.Add(Gfx.Rectangle(circlePosition.X - xLen2 /2, circlePosition.Y - yLen / 2, xLen2, yLen, pen));
+                Canvas.Childrens.Add(Gfx.Rectangle(circlePosition.X - xLen /2, circlePosition.Y - yLen / 2, xLen, yLen, pen));
             }
         }
 
@@ -453,8 +453,7 @@ namespace Dial.PhotometrySuite.Charts.Isolux
             var theta = Math.Acos(-dirInMyCoordSys.Z);
             // Angles are passed in degrees, and values between measured angles are linearly
             // interpolated.
-            var i = calc.GetIntensity(InterpolationType.Linear, phi.ToDegree(), theta.ToDegree());
-            return i;
+            return calc.GetIntensity(InterpolationType.Linear, phi.ToDegree(), theta.ToDegree());
         }
 
         /// <summary>
@@ -510,9 +509,6 @@ namespace Dial.PhotometrySuite.Charts.Isolux
         /// </summary>
         private void DrawAxisLegend()
         {
-            // px pt conversion.
-            int pt = Canvas.PtToPx(_settings.FontSizeNormalInPt);
-
             // Prepare center grid lines
             var yAxis = new Point2D();
             var xAxis = new Point2D();
@@ -953,7 +949,7 @@ namespace Dial.PhotometrySuite.Charts.Isolux
         /// </summary>
         private void CreateDefaultThresholdValues()
         {
-            var dstYValue = 1;
+            var lineWidth = 1;
 
             // Grid points are stored row by row, so row index times XCount gives the flat index of
             // the middle row's first point. YCount 41 gives row 20, and YCount 40 gives row 20.
@@ -1036,11 +1032,11 @@ namespace Dial.PhotometrySuite.Charts.Isolux
             // Each default level gets a solid line in its own colour: black, blue, then red, in
             // the order the levels were added.
             _settings.PlaneConfiguration.Add(
-                new PathSettings(_settings.IlluminanceThresholdValues[0],dstYValue, SKColors.Black, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
+                new PathSettings(_settings.IlluminanceThresholdValues[0],lineWidth, SKColors.Black, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
             _settings.PlaneConfiguration.Add(
-                new PathSettings(_settings.IlluminanceThresholdValues[1], dstYValue, SKColors.Blue, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
+                new PathSettings(_settings.IlluminanceThresholdValues[1], lineWidth, SKColors.Blue, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
             _settings.PlaneConfiguration.Add(
-                new PathSettings(_settings.IlluminanceThresholdValues[2], dstYValue, SKColors.Red, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
+                new PathSettings(_settings.IlluminanceThresholdValues[2], lineWidth, SKColors.Red, SKColors.Transparent, new DashStyle(1, 1), LineType.Solid));
         }
 
         /// <summary>
@@ -1056,11 +1052,10 @@ namespace Dial.PhotometrySuite.Charts.Isolux
 
             var normalizedDir = Vector3D.Normalize(directionVector);
             var cosine = (normalizedDir * Vector3D.ZAxis) / normalizedDir.GetLength();
-            var tmp = CalculateIntensityValue(normalizedDir, _lightDistribution) * _intensityFactor * cosine / (distance * distance);
+            var illuminance = CalculateIntensityValue(normalizedDir, _lightDistribution) * _intensityFactor * cosine / (distance * distance);
             // Rounding to 0.1 lx is what lets the duplicate checks above compare levels with
             // Equals.
-            var illuminanceValue = Math.Round(tmp, 1);
-            return illuminanceValue;
+            return Math.Round(illuminance, 1);
         }
         #region Initialize methods
         /// <summary>
