@@ -36,15 +36,15 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
         {
             _settings = settings;
 
-            (_settings as ISettings).Dimensions = new CanvasSize(600);
+            _settings.Dimensions = new CanvasSize(600);
             // The sky model holds the values in percent, which matches the " %" appended to the
             // unit text in DrawLegend; the caller's array stays as it is.
             _skymodel = TregenzaSkyModel.Create(settings.TransmissionValues?.Select(v => v * 100.0).ToArray());
 
             _textStyle = new TextStyle
             {
-                FontName = (_settings as ISettings).FontName,
-                FontSize = (_settings as ISettings).FontSizeHugeInPt,
+                FontName = _settings.FontName,
+                FontSize = _settings.FontSizeHugeInPt,
                 Background = StdBackground,
                 FontColor = StdFontColor,
                 FontWeight = FontWeight.Bold,
@@ -53,13 +53,13 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             };
 
             _legendHugeTextStyle = _textStyle;
-            _legendHugeTextStyle.FontSize = (_settings as ISettings).FontSizeHugeInPt;
+            _legendHugeTextStyle.FontSize = _settings.FontSizeHugeInPt;
             _legendHugeTextStyle.FontWeight = FontWeight.Normal;
             _legendHugeTextStyle.BoxOrigin = BoxOrigin.Left;
             _legendHugeTextStyle.TextAlignment = TextAlignment.Left;
 
             _legendSmallTextStyle = _legendHugeTextStyle;
-            _legendSmallTextStyle.FontSize = (_settings as ISettings).FontSizeSmallInPt;
+            _legendSmallTextStyle.FontSize = _settings.FontSizeSmallInPt;
         }
 
         public override bool IsAvailable()
@@ -86,8 +86,8 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                 var clipPath = Gfx.ClipPath("tregenza", Gfx.Circle(AoI.Centre, AoI.Centre.X - 65, null));
                 // The bitmap covers the whole chart area. Pixels outside the clip circle are never
                 // shown.
-                var bmporg = CreateBackground(AoI.Extension.Width, AoI.Extension.Height);
-                Canvas.Childrens.Add(Gfx.Image(0, 0, AoI.Extension.Width, AoI.Extension.Height, bmporg, clipPath));
+                var background = CreateBackground(AoI.Extension.Width, AoI.Extension.Height);
+                Canvas.Childrens.Add(Gfx.Image(0, 0, AoI.Extension.Width, AoI.Extension.Height, background, clipPath));
                 Canvas.Definitions.Add(clipPath);
             }
             else
@@ -124,7 +124,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             if (_settings.ShowColourTable)
             {
                 p.X = FrameDistance;
-                p.Y += Canvas.PtToPx((_settings as ISettings).FontSizeHugeInPt);
+                p.Y += Canvas.PtToPx(_settings.FontSizeHugeInPt);
 
                 // Each colour cell gets an equal share of half the chart width. For example, a
                 // centre X of 300 with 10 entries gives cells 30 px wide.
@@ -139,7 +139,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
 
                     // This moves down to the label row for this cell. The matching subtraction
                     // after the labels restores Y, so all rectangles stay on one row.
-                    p.Y += 2 * FrameDistance + Canvas.PtToPx((_settings as ISettings).FontSizeSmallInPt);
+                    p.Y += 2 * FrameDistance + Canvas.PtToPx(_settings.FontSizeSmallInPt);
 
                     // numbers below the rectangle
                     if (i == 0)
@@ -160,20 +160,20 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                         localWidth, _legendSmallTextStyle));
                     }
 
-                    p.Y -= 2 * FrameDistance + Canvas.PtToPx((_settings as ISettings).FontSizeSmallInPt);
+                    p.Y -= 2 * FrameDistance + Canvas.PtToPx(_settings.FontSizeSmallInPt);
                 }
             }
         }
 
         protected override int GetLegendHeight()
         {
-            if ((_settings as ISettings).ShowLegend == false) return 0;
+            if (_settings.ShowLegend == false) return 0;
 
             var height = 0;
 
-            if (_settings.ShowValueUnit) height += 2 * FrameDistance + Canvas.PtToPx((_settings as ISettings).FontSizeHugeInPt);
+            if (_settings.ShowValueUnit) height += 2 * FrameDistance + Canvas.PtToPx(_settings.FontSizeHugeInPt);
             // This reserves room for the 12 px colour bar plus one line of labels.
-            if (_settings.ShowColourTable) height += 15 + 2 * FrameDistance + Canvas.PtToPx((_settings as ISettings).FontSizeNormalInPt);
+            if (_settings.ShowColourTable) height += 15 + 2 * FrameDistance + Canvas.PtToPx(_settings.FontSizeNormalInPt);
 
             return height;
         }
@@ -184,12 +184,12 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             var size = new Size2D(CanvasWidth, CanvasHeight - legendHeight);
             var origin = new Point2D(0, 0);
 
-            AoI = new AoI(size, origin, (_settings as ISettings).FrameWidth, (_settings as ISettings).DrawFrame);
+            AoI = new AoI(size, origin, _settings.FrameWidth, _settings.DrawFrame);
         }
 
         protected override void DrawCoordinateSystem()
         {
-            const int leftX = 25;
+            const int labelWidth = 25;
 
             var centerX = AoI.Centre.X;
             var centerY = AoI.Centre.Y;
@@ -197,7 +197,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
 
             var solidTextStyle = _textStyle;
             solidTextStyle.FontWeight = FontWeight.Normal;
-            solidTextStyle.FontSize = (_settings as ISettings).FontSizeNormalInPt;
+            solidTextStyle.FontSize = _settings.FontSizeNormalInPt;
 
             var onBlackStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth, SKColors.Black, StdTransparent);
 
@@ -211,20 +211,20 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                 // The fixed 45° only sets the length of the vector before normalising, so only the
                 // direction from the angle matters. The angle is negated so degrees increase
                 // counter-clockwise on the y-down canvas.
-                var rad = GetProjectedVector(-angle.ToRadian(), 45.0.ToRadian());
+                var direction = GetProjectedVector(-angle.ToRadian(), 45.0.ToRadian());
 
-                rad.Scale(radius);
+                direction.Scale(radius);
 
-                var lineStart = new Point2D(Convert.ToInt32(centerX + rad.X), Convert.ToInt32(centerY + rad.Y));
-                rad.Scale(i % 2 == 0 ? 1.05 : 1.02);
-                var lineEnd = new Point2D(Convert.ToInt32(centerX + rad.X), Convert.ToInt32(centerY + rad.Y));
+                var lineStart = new Point2D(Convert.ToInt32(centerX + direction.X), Convert.ToInt32(centerY + direction.Y));
+                direction.Scale(i % 2 == 0 ? 1.05 : 1.02);
+                var lineEnd = new Point2D(Convert.ToInt32(centerX + direction.X), Convert.ToInt32(centerY + direction.Y));
                 Canvas.Childrens.Add(Gfx.Line(lineStart, lineEnd, onBlackStyle));
 
                 if (i % 2 != 0) continue;
 
-                rad.Scale(1.05);
-                var angleP = new Point2D(Convert.ToInt32(centerX + rad.X), Convert.ToInt32(centerY + rad.Y));
-                Canvas.Childrens.Add(Gfx.Text($"{i * 15:F0}°", angleP.X, angleP.Y, leftX, solidTextStyle));
+                direction.Scale(1.05);
+                var angleP = new Point2D(Convert.ToInt32(centerX + direction.X), Convert.ToInt32(centerY + direction.Y));
+                Canvas.Childrens.Add(Gfx.Text($"{i * 15:F0}°", angleP.X, angleP.Y, labelWidth, solidTextStyle));
             }
 
             // The rings split the radius evenly, and the loop draws from radius 0 up to one step
@@ -237,14 +237,14 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
 
             Canvas.Childrens.Add(Gfx.Line(centerX, centerY, centerX + radius, centerY, onBlackStyle));
             Canvas.Childrens.Add(Gfx.Line(centerX, centerY, centerX, centerY + 5, onBlackStyle));
-            Canvas.Childrens.Add(Gfx.Text("0°", centerX, centerY + 8, leftX, _textStyle));
+            Canvas.Childrens.Add(Gfx.Text("0°", centerX, centerY + 8, labelWidth, _textStyle));
 
             // The 30°, 60° and 90° labels sit on rings 3, 6 and 9. They mark those angles only
             // when each ring stands for 10°, which means ThetaValues has nine entries and 90°
             // falls on the rim.
-            Canvas.Childrens.Add(Gfx.Text("30°", centerX + 3 * step, centerY + 8, leftX, _textStyle));
-            Canvas.Childrens.Add(Gfx.Text("60°", centerX + 6 * step, centerY + 8, leftX, _textStyle));
-            Canvas.Childrens.Add(Gfx.Text("90°", centerX + 9 * step, centerY + 8, leftX, _textStyle));
+            Canvas.Childrens.Add(Gfx.Text("30°", centerX + 3 * step, centerY + 8, labelWidth, _textStyle));
+            Canvas.Childrens.Add(Gfx.Text("60°", centerX + 6 * step, centerY + 8, labelWidth, _textStyle));
+            Canvas.Childrens.Add(Gfx.Text("90°", centerX + 9 * step, centerY + 8, labelWidth, _textStyle));
         }
         #endregion
 
@@ -265,14 +265,14 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                 for (var j = 0; j < _skymodel.PhiPerCircle[i]; j++)
                 {
                     var phi = j * stepPhi;
-                    var rad = GetProjectedVector(-phi.ToRadian(), _skymodel.ThetaAngles[i].ToRadian());
-                    rad.Scale(i * radius * 2.2);
+                    var direction = GetProjectedVector(-phi.ToRadian(), _skymodel.ThetaAngles[i].ToRadian());
+                    direction.Scale(i * radius * 2.2);
 
                     var brush = GetCircleBrushAndPen(_skymodel.TransmissionValues[count]);
 
                     var pos = new Point2D(
-                        Convert.ToInt32(AoI.Centre.X + rad.X),
-                        Convert.ToInt32(AoI.Centre.Y + rad.Y));
+                        Convert.ToInt32(AoI.Centre.X + direction.X),
+                        Convert.ToInt32(AoI.Centre.Y + direction.Y));
                     Canvas.Childrens.Add(Gfx.Circle(pos, radius, brush));
 
                     Canvas.Childrens.Add(Gfx.Text(string.Format(CultureInfo.InvariantCulture, "{0:F0}", _skymodel.TransmissionValues[count]), pos.X, pos.Y, radius, _textStyle));
@@ -318,37 +318,35 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             foreach (var tri in _skymodel.Mesh)
             {
                 // colours of the triangle corners
-                var c = new SKColor[3];
-                c[0] = GetColor(_skymodel.TransmissionValues[tri.Indexes[0]]);
-                c[1] = GetColor(_skymodel.TransmissionValues[tri.Indexes[1]]);
-                c[2] = GetColor(_skymodel.TransmissionValues[tri.Indexes[2]]);
+                var colours = new SKColor[3];
+                colours[0] = GetColor(_skymodel.TransmissionValues[tri.Indexes[0]]);
+                colours[1] = GetColor(_skymodel.TransmissionValues[tri.Indexes[1]]);
+                colours[2] = GetColor(_skymodel.TransmissionValues[tri.Indexes[2]]);
 
                 // calculate triangles
-                var z = new Point2D[3];
+                var corners = new Point2D[3];
                 // The direction's X and Y are scaled by ScaleFactor to pixels and offset to the
                 // chart centre.
                 double x = tri.Directions[tri.Indexes[0]].X * ScaleFactor;
                 double y = tri.Directions[tri.Indexes[0]].Y * ScaleFactor;
-                z[0] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
+                corners[0] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
 
                 x = tri.Directions[tri.Indexes[1]].X * ScaleFactor;
                 y = tri.Directions[tri.Indexes[1]].Y * ScaleFactor;
-                z[1] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
+                corners[1] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
 
                 x = tri.Directions[tri.Indexes[2]].X * ScaleFactor;
                 y = tri.Directions[tri.Indexes[2]].Y * ScaleFactor;
-                z[2] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
+                corners[2] = new Point2D(Convert.ToInt32(x) + AoI.Centre.X, Convert.ToInt32(y) + AoI.Centre.Y);
 
                 // rasterize triangle
-                RasterizeTriangle(ref z[0], ref c[0], ref z[1], ref c[1], ref z[2], ref c[2], pixel, width, height);
+                RasterizeTriangle(ref corners[0], ref colours[0], ref corners[1], ref colours[1], ref corners[2], ref colours[2], pixel, width, height);
 
                 // The pixel corners of each triangle are kept in _triangles after rasterizing.
-                _triangles.Add(z);
+                _triangles.Add(corners);
             }
 
-            var bmp = BitmapFactory.GetBitmapFromPixelAsByteArray(width, height, pixel);
-
-            return bmp;
+            return BitmapFactory.GetBitmapFromPixelAsByteArray(width, height, pixel);
         }
         
         /// <summary>
@@ -357,7 +355,7 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
         /// 0. A triangle whose corners wind the other way therefore gives negative weights and
         /// draws nothing.
         /// </summary>
-        private void RasterizeTriangle(ref Point2D pointA, ref SKColor colorA, ref Point2D pointB, ref SKColor colorB, ref Point2D pointC, ref SKColor colorC, SKColor[] bmp, int width, int height)
+        private void RasterizeTriangle(ref Point2D pointA, ref SKColor colorA, ref Point2D pointB, ref SKColor colorB, ref Point2D pointC, ref SKColor colorC, SKColor[] pixels, int width, int height)
         {
             // convert colors to bytes
             byte redA = colorA.Red;
@@ -371,29 +369,29 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
             byte blueC = colorC.Blue;
 
             // get bounding rectangle parameters
-            var p1 = Math.Min(Math.Min(pointA.X, pointB.X), pointC.X);
-            var p2 = Math.Min(Math.Min(pointA.Y, pointB.Y), pointC.Y);
-            var p3 = Math.Max(Math.Max(pointA.X, pointB.X), pointC.X);
-            var p4 = Math.Max(Math.Max(pointA.Y, pointB.Y), pointC.Y);
+            var minX = Math.Min(Math.Min(pointA.X, pointB.X), pointC.X);
+            var minY = Math.Min(Math.Min(pointA.Y, pointB.Y), pointC.Y);
+            var maxX = Math.Max(Math.Max(pointA.X, pointB.X), pointC.X);
+            var maxY = Math.Max(Math.Max(pointA.Y, pointB.Y), pointC.Y);
 
             // clamp values
-            p1 = Math.Max(p1, 0);
-            p2 = Math.Max(p2, 0);
+            minX = Math.Max(minX, 0);
+            minY = Math.Max(minY, 0);
             // Clamping keeps the box inside the buffer, so a triangle that reaches past the image
             // edge cannot index outside it.
-            p3 = Math.Min(p3, width - 1);
-            p4 = Math.Min(p4, height - 1);
+            maxX = Math.Min(maxX, width - 1);
+            maxY = Math.Min(maxY, height - 1);
 
-            var point = new Point2D(p1, p2);
-            // The loops use a strict less-than, so pixels on the last column p3 and the last row
-            // p4 of the box are not visited.
-            for (var y = point.Y; y < p4; y++)
+            var point = new Point2D(minX, minY);
+            // The loops use a strict less-than, so pixels on the last column maxX and the last row
+            // maxY of the box are not visited.
+            for (var y = point.Y; y < maxY; y++)
             {
                 // The local x tracks point.X and is used for the buffer index. point.X is reset to
-                // p1 after each row.
+                // minX after each row.
                 var x = point.X;
 
-                for (; point.X < p3; point.X++)
+                for (; point.X < maxX; point.X++)
                 {
                     var w0 = GetTriangleOrientation(ref pointB, ref pointC, ref point);
                     var w1 = GetTriangleOrientation(ref pointC, ref pointA, ref point);
@@ -409,14 +407,14 @@ namespace Dial.PhotometrySuite.Charts.Tregenza
                     var b = MathToolBox.Clamp((float)(blueA * w0 / wx + blueB * w1 / wx + blueC * w2 / wx), 0f, 255f);
 
                     // The channels are packed as opaque ARGB, with 0xFF alpha in the top byte.
-                    var sc = new SKColor(0xFF000000 + ((uint)(byte)r << 16) + ((uint)(byte)g << 8) + (byte)b);
+                    var pixelColour = new SKColor(0xFF000000 + ((uint)(byte)r << 16) + ((uint)(byte)g << 8) + (byte)b);
                     if (w0 >= 0 && w1 >= 0 && w2 >= 0)
                     {
-                        bmp[x + y * width] = sc;
+                        pixels[x + y * width] = pixelColour;
                     }
                     x++;
                 }
-                point.X = p1;
+                point.X = minX;
                 point.Y++;
             }
         }
