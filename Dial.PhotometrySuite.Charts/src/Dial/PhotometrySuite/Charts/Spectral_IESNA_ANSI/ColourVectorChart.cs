@@ -131,11 +131,11 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
         {
             // The width of the standard measure text reserves room left of the plot for the axis
             // labels; the plot starts at that x.
-            SKSize sizeTime = MeasureText(StdMeasureText,
+            SKSize textSize = MeasureText(StdMeasureText,
                          _settings.FontName,
                          _settings.FontSizeNormalInPt);
 
-            var absOrigin = new Point2D(Convert.ToInt32(sizeTime.Width), 0);
+            var absOrigin = new Point2D(Convert.ToInt32(textSize.Width), 0);
 
             var size = new Size2D(CanvasWidth - absOrigin.X,
                                   CanvasHeight - legendHeight);
@@ -146,13 +146,13 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
         protected override void DrawCoordinateSystem()
         {
             // Adds a bitmap the size of the area of interest behind the coordinate system.
-            var o = Gfx.Image(AoI.LeftCorner.X,
+            var bitmap = Gfx.Image(AoI.LeftCorner.X,
                               AoI.LeftCorner.Y,
                               AoI.Extension.Width,
                               AoI.Extension.Height,
                               CreateBitmap(AoI.Extension.Width, AoI.Extension.Height));
 
-            Canvas.Childrens.Add(o);
+            Canvas.Childrens.Add(bitmap);
 
             _linePlotChart.RenderCoordinateSystem();
         }
@@ -195,7 +195,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
         private void DrawPlaneLegend(Point2D p)
         {
             // Legend sample lines are 5% of the plot width, e.g. 30 px for a 600 px wide area.
-            var lineLenght = (int)(AoI.Extension.Width * 0.05);
+            var lineLength = (int)(AoI.Extension.Width * 0.05);
             var scale = Canvas.PtToPx(_settings.FontSizeNormalInPt) * 8;
 
             var styleTest = Gfx.StrokeStyle(1, _settings.TestColour);
@@ -204,10 +204,10 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
             Canvas.Childrens.Add(
                 Gfx.Line(p.X,
                          p.Y,
-                         p.X + lineLenght,
+                         p.X + lineLength,
                          p.Y,
                          styleTest));
-            p.X = p.X + lineLenght + FrameDistance;
+            p.X = p.X + lineLength + FrameDistance;
 
             Canvas.Childrens.Add(Gfx.Text(_settings.TextForTestSpectrum,
                                           p.X,
@@ -223,10 +223,10 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
             Canvas.Childrens.Add(
                 Gfx.Line(p.X,
                          p.Y,
-                         p.X + lineLenght,
+                         p.X + lineLength,
                          p.Y,
                          styleRef));
-            p.X = p.X + lineLenght + FrameDistance;
+            p.X = p.X + lineLength + FrameDistance;
 
             Canvas.Childrens.Add(Gfx.Text(_settings.TextForReferenceSpectrum,
                 p.X,

@@ -97,9 +97,9 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
         {
             // The width of the standard measure text reserves room left of the plot for the axis
             // labels.
-            SKSize sizeTime = MeasureText(StdMeasureText, _settings.FontName, _settings.FontSizeNormalInPt);
+            SKSize textSize = MeasureText(StdMeasureText, _settings.FontName, _settings.FontSizeNormalInPt);
 
-            var absOrigin = new Point2D(Convert.ToInt32(sizeTime.Width), 0);
+            var absOrigin = new Point2D(Convert.ToInt32(textSize.Width), 0);
 
             var size = new Size2D(CanvasWidth - absOrigin.X,
                                   CanvasHeight - legendHeight);
