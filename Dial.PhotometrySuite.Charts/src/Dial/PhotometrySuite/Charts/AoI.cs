@@ -57,17 +57,17 @@ namespace Dial.PhotometrySuite.Charts
             // Without a frame the border corners stay equal to the outer corners.
             if (!drawFrame) { return; }
 
-            double half_thick = frameThickness / 2;
+            double halfThickness = frameThickness / 2;
             // Half the frame thickness is rounded to a whole inset of at least 1, so a thin frame
             // is still pulled inside the area. Example: thickness 5 gives 2.5, which
             // Convert.ToInt32 rounds to even, giving 2.
-            int thick = half_thick < 1 ? 1 : Convert.ToInt32(half_thick);
-            this.LeftBorderCorner = new Point2D(this.LeftCorner.X + thick,
-                                                      this.LeftCorner.Y + thick);
+            int inset = halfThickness < 1 ? 1 : Convert.ToInt32(halfThickness);
+            this.LeftBorderCorner = new Point2D(this.LeftCorner.X + inset,
+                                                      this.LeftCorner.Y + inset);
             // The right border value is the frame's width and height, not an absolute corner;
             // DrawFrame passes it as the rectangle's size. With a non-zero origin it is not
             // shifted by origin.
-            this.RightBorderCorner = new Point2D(this.Extension.Width - 2 * thick, this.Extension.Height - 2 * thick);
+            this.RightBorderCorner = new Point2D(this.Extension.Width - 2 * inset, this.Extension.Height - 2 * inset);
         }
 
     }

@@ -104,16 +104,16 @@ namespace Dial.PhotometrySuite.Charts
             var width = SKFontStyleWidth.Normal;
             var slant = fontType == FontType.Regular ? SKFontStyleSlant.Upright : SKFontStyleSlant.Italic;
 
-            using SKPaint t = new SKPaint();
-            t.TextSize = (float)fontSize;
+            using SKPaint paint = new SKPaint();
+            paint.TextSize = (float)fontSize;
             // Only Regular maps to Normal weight and Upright slant; every other enum value becomes
             // Bold or Italic.
-            t.Typeface = SKTypeface.FromFamilyName(fontFamily, weight, width, slant);
+            paint.Typeface = SKTypeface.FromFamilyName(fontFamily, weight, width, slant);
             SKRect bounds = new SKRect();
-            var CalcWidth = t.MeasureText(text, ref bounds);
+            var textWidth = paint.MeasureText(text, ref bounds);
             // The height is twice the glyph bounds height, which leaves room above and below the
             // text. The width is the advance width from MeasureText, not the bounds width.
-            return new SKSize(CalcWidth, bounds.Height * 2);
+            return new SKSize(textWidth, bounds.Height * 2);
         }
 
         private int GetFrameDistance()

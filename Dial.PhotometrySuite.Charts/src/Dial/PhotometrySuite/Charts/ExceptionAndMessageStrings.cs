@@ -28,10 +28,6 @@ namespace Dial.PhotometrySuite.Charts
 
         public static string IsoluxChartRenderIssueString => Defaults.IsoluxChartRenderIssue;
         
-        /// <summary>
-        /// Unlike the other members, this name has no "String" suffix; callers must use it exactly
-        /// as it stands.
-        /// </summary>
         public static string AtLeastOneBeamAngle180OrAbove => Defaults.AtLeastOneBeamAngle180OrAbove;
     }
 }

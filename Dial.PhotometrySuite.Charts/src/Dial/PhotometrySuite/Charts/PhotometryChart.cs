@@ -28,25 +28,25 @@ namespace Dial.PhotometrySuite.Charts
                 return 5;
 
             // Array with maximum values for the y-axis-settings and step distances ascending.
-            double[] cnst = { 
+            double[] values = { 
                 10 , 12 , 12.5, 14 , 15, 
                 16 , 17.5, 20 , 24 , 25, 
                 28 , 30 , 35 , 40 , 50, 
                 60 , 70 , 75 , 80 , 90, 100};
 
-            int[] distance = { 5, 6, 5, 7, 5, 8, 7, 5, 6, 5, 7, 6, 7, 5, 5, 6, 7, 5, 5, 6, 5 };
+            int[] steps = { 5, 6, 5, 7, 5, 8, 7, 5, 6, 5, 7, 6, 7, 5, 5, 6, 7, 5, 5, 6, 5 };
             // Shifting by one below the magnitude puts expo in the range 10 to under 100. For
             // example, 3400 gives basis 2 and expo 34.
             var basis = Convert.ToInt32(Math.Floor(Math.Log10(maxIntensity) - 1));
             var expo = maxIntensity / Math.Pow(10, basis);
             var i = 0;
-            while (i < 21 && cnst[i] < expo)
+            while (i < values.Length && values[i] < expo)
                 i++;
 
             // This picks the smallest table entry not below expo. For example, 34 picks 35, so
             // maxValue is 3500 with 7 steps.
-            maxValue = cnst[i] * Math.Pow(10, basis);
-            return distance[i];
+            maxValue = values[i] * Math.Pow(10, basis);
+            return steps[i];
         }
     }
 }

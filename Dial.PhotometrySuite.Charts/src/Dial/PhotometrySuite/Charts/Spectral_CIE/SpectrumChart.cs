@@ -130,16 +130,16 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE
 
         private LinePlot CreatePlot()
         {
-            ObservableCollection<LinePlotSample> emmisionValues = new ObservableCollection<LinePlotSample>();
+            ObservableCollection<LinePlotSample> emissionValues = new ObservableCollection<LinePlotSample>();
             ISpectrumImmutable spec = Data.ReadModel.Equipments[0].Spectrum;
             // Reciprocal of the peak, so the largest emission value plots as 1. Example: a peak of
             // 2.5 gives a factor of 0.4. An all-zero spectrum yields infinity here, and an empty
             // one makes Max throw.
-            double maxY = 1 / spec.EmmisionValues.Max();
+            double normalisingFactor = 1 / spec.EmmisionValues.Max();
 
             for (int i = 0; i < spec.Wavelengths.Length; i++)
             {
-                emmisionValues.Add(new LinePlotSample(spec.Wavelengths[i], spec.EmmisionValues[i] * maxY, _settings.FrameFillColor, SampleVisualisation.NoOption));
+                emissionValues.Add(new LinePlotSample(spec.Wavelengths[i], spec.EmmisionValues[i] * normalisingFactor, _settings.FrameFillColor, SampleVisualisation.NoOption));
             }
 
             Axis abscissa = new Axis(_settings.MinLimitAbcissa,
@@ -160,7 +160,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE
 
             IStrokeAndFillStyle strokeAndFill = Gfx.StrokeAndFillStyle(_settings.CoordSysWidth, _settings.FrameColor, SKColors.Transparent);
 
-            Curve curve = new Curve(emmisionValues, plot.MajorAxis, "Emissionen", strokeAndFill, true);
+            Curve curve = new Curve(emissionValues, plot.MajorAxis, "Emissionen", strokeAndFill, true);
 
             if (curve.IsPolygon)
             {
