@@ -76,82 +76,82 @@ namespace Dial.PhotometrySuite.Charts.Basics
             var offsetToReferenceLineInPx = _settings.OffsetToReferenceLineInPx;
             // The vertical dimension line sits OffsetToReferenceLineInPx to the left of the
             // measured points.
-            var x11 = _settings.P1.X - offsetToReferenceLineInPx;
-            var y11 = _settings.P1.Y;
-            var x22 = _settings.P2.X - offsetToReferenceLineInPx;
-            var y22 = _settings.P2.Y;
+            var x1 = _settings.P1.X - offsetToReferenceLineInPx;
+            var y1 = _settings.P1.Y;
+            var x2 = _settings.P2.X - offsetToReferenceLineInPx;
+            var y2 = _settings.P2.Y;
 
             // Arrow tips are moved inward by the pen width so the stroke does not overshoot the
             // end points; the bases lie _arrX beyond the tips.
-            var yf1 = y11 + _arrX + penStrokeWidth;
-            var yf2 = y22 - _arrX - penStrokeWidth;
+            var yf1 = y1 + _arrX + penStrokeWidth;
+            var yf2 = y2 - _arrX - penStrokeWidth;
 
             var arrowPoints1 = new[]
             {
-                new Point2D(x11, y11 + penStrokeWidth),
-                new Point2D(x11 + _arrY, yf1),
-                new Point2D(x11 - _arrY, yf1)
+                new Point2D(x1, y1 + penStrokeWidth),
+                new Point2D(x1 + _arrY, yf1),
+                new Point2D(x1 - _arrY, yf1)
             };
 
             var arrowPoints2 = new[]
             {
-                new Point2D(x22, y22 - penStrokeWidth),
-                new Point2D(x22 + _arrY, yf2),
-                new Point2D(x22 - _arrY, yf2)
+                new Point2D(x2, y2 - penStrokeWidth),
+                new Point2D(x2 + _arrY, yf2),
+                new Point2D(x2 - _arrY, yf2)
             };
 
-            _canvas.Childrens.Add(_gfx.Line(x11, y11, x22, y22, _settings.DimensionsPen));
+            _canvas.Childrens.Add(_gfx.Line(x1, y1, x2, y2, _settings.DimensionsPen));
             _canvas.Childrens.Add(_gfx.Polygon(arrowPoints1, _arrowPen));
             _canvas.Childrens.Add(_gfx.Polygon(arrowPoints2, _arrowPen));
 
-            var halfHeightDimension = (y22 - y11) / 2;
+            var halfHeightDimension = (y2 - y1) / 2;
             var labelContent = string.Format(CultureInfo.InvariantCulture, "{0} {1}", GetPrecisionFormat(_settings.LabelContent), _unitDescriptionText);
 
             // 14 px frame centred on the line, LabelWidth long along it, behind the rotated text.
-            _canvas.Childrens.Add(_gfx.Rectangle(x11 - 7, y11 + halfHeightDimension - _settings.LabelWidth / 2, 14, _settings.LabelWidth, _textBoundaryPen));
-            _canvas.Childrens.Add(_gfx.Text(labelContent, x11, y11 + halfHeightDimension, Math.Abs(y22 - y11), style, true));
+            _canvas.Childrens.Add(_gfx.Rectangle(x1 - 7, y1 + halfHeightDimension - _settings.LabelWidth / 2, 14, _settings.LabelWidth, _textBoundaryPen));
+            _canvas.Childrens.Add(_gfx.Text(labelContent, x1, y1 + halfHeightDimension, Math.Abs(y2 - y1), style, true));
 
             if (_settings.DrawBoundaries == false) return;
 
             // The extension lines run from the offset line back to the original X of the points.
-            _canvas.Childrens.Add(_gfx.Line(x11, y11, x22 + offsetToReferenceLineInPx, y11, _boundaryPen));
-            _canvas.Childrens.Add(_gfx.Line(x11, y22, x22 + offsetToReferenceLineInPx, y22, _boundaryPen));
+            _canvas.Childrens.Add(_gfx.Line(x1, y1, x2 + offsetToReferenceLineInPx, y1, _boundaryPen));
+            _canvas.Childrens.Add(_gfx.Line(x1, y2, x2 + offsetToReferenceLineInPx, y2, _boundaryPen));
         }
 
         private void DrawHorizontalOne(ref TextStyle style)
         {
             int penStrokeWidth = (int)_pen.Width;
             var offsetToReferenceLineInPx = _settings.OffsetToReferenceLineInPx;
-            var x11 = _settings.P1.X;
+            var x1 = _settings.P1.X;
             // The horizontal dimension line sits OffsetToReferenceLineInPx below the measured
             // points.
-            var y11 = _settings.P1.Y + offsetToReferenceLineInPx;
-            var x22 = _settings.P2.X;
-            var y22 = _settings.P2.Y + offsetToReferenceLineInPx;
+            var y1 = _settings.P1.Y + offsetToReferenceLineInPx;
+            var x2 = _settings.P2.X;
+            var y2 = _settings.P2.Y + offsetToReferenceLineInPx;
 
-            var xf2 = x22 - _arrX - penStrokeWidth;
-            var xf1 = x11 + _arrX + penStrokeWidth;
+            var xf2 = x2 - _arrX - penStrokeWidth;
+            var xf1 = x1 + _arrX + penStrokeWidth;
 
-            var arrowPoints1 = new[] { new Point2D(x22 - penStrokeWidth, y22), new Point2D(xf2, y22 - _arrY), new Point2D(xf2, y22 + _arrY) };
-            // The base corners use y22, which equals y11 only because Draw sends through here only
+            var arrowPoints1 = new[] { new Point2D(x2 - penStrokeWidth, y2), new Point2D(xf2, y2 - _arrY), new Point2D(xf2, y2 + _arrY) };
+            // The base corners use y2, which equals y1 only because Draw sends through here only
             // when P1.Y equals P2.Y.
-            var arrowPoints2 = new[] { new Point2D(x11 + penStrokeWidth, y11), new Point2D(xf1, y22 - _arrY), new Point2D(xf1, y22 + _arrY) };
+            var arrowPoints2 = new[] { new Point2D(x1 + penStrokeWidth, y1), new Point2D(xf1, y2 - _arrY), new Point2D(xf1, y2 + _arrY) };
 
-            _canvas.Childrens.Add(_gfx.Line(x11, y11, x22, y22, _settings.DimensionsPen));
+            _canvas.Childrens.Add(_gfx.Line(x1, y1, x2, y2, _settings.DimensionsPen));
             _canvas.Childrens.Add(_gfx.Polygon(arrowPoints2, _arrowPen));
             _canvas.Childrens.Add(_gfx.Polygon(arrowPoints1, _arrowPen));
 
-            var halfWidthDimension = (x22 - x11) / 2;
+            var halfWidthDimension = (x2 - x1) / 2;
             var labelContent = string.Format(CultureInfo.InvariantCulture, "{0} {1}", GetPrecisionFormat(_settings.LabelContent), _unitDescriptionText);
 
-            _canvas.Childrens.Add(_gfx.Rectangle(x11 + halfWidthDimension - _settings.LabelWidth / 2, y11 - 7, _settings.LabelWidth, 14, _textBoundaryPen));
-            _canvas.Childrens.Add(_gfx.Text(labelContent, x11 + halfWidthDimension, y11, Math.Abs(x22 - x11), style, false));
+            _canvas.Childrens.Add(_gfx.Rectangle(x1 + halfWidthDimension - _settings.LabelWidth / 2, y1 - 7, _settings.LabelWidth, 14, _textBoundaryPen));
+            _canvas.Childrens.Add(_gfx.Text(labelContent, x1 + halfWidthDimension, y1, Math.Abs(x2 - x1), style, false));
 
             if (_settings.DrawBoundaries == false) return;
 
             // Extension lines go from the dimension line back up to the measured points.
-            _canvas.Childrens.Add(_gfx.Line(x11, y11, x11, y11 - offsetToReferenceLineInPx, _boundaryPen));
-            _canvas.Childrens.Add(_gfx.Line(x22, y11, x22, y11 - offsetToReferenceLineInPx, _boundaryPen));
+            _canvas.Childrens.Add(_gfx.Line(x1, y1, x1, y1 - offsetToReferenceLineInPx, _boundaryPen));
+            _canvas.Childrens.Add(_gfx.Line(x2, y1, x2, y1 - offsetToReferenceLineInPx, _boundaryPen));
         }
 
         /// <summary>

@@ -244,7 +244,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
 
         void RenderAbcissaLegend(Axis abcissa)
         {
-            var xStepFactor = (double)Aoi.Extension.Width / (double)Plot.Abcissa.StepCount;
+            var xStepFactor = (double)Aoi.Extension.Width / Plot.Abcissa.StepCount;
             var abcissaWidth = abcissa.Range / abcissa.StepCount;
 
             // There are StepCount + 1 labels, one at each grid line including both ends.
