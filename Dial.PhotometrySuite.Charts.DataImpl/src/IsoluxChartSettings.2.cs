@@ -14,7 +14,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
 	{
 		public IsoluxChartSettings()
 		{
-			TextForAbcissa = Defaults.HorizontalAxisForIsoluxChart;
+			TextForAbscissa = Defaults.HorizontalAxisForIsoluxChart;
 			TextForMajorAxis = Defaults.VerticalAxisForIsoluxChart;
 			XLength = 0.0;
 			YLength = 0.0;
@@ -55,7 +55,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
 		public int TopScaleHeight { get; set; }
 		public bool IsPhotometryFileIes { get; set; }
 		public bool ShouldBeRotated { get; set; }
-		public string TextForAbcissa { get; set; }
+		public string TextForAbscissa { get; set; }
 		public string TextForMajorAxis { get; set; }
 	}
 }

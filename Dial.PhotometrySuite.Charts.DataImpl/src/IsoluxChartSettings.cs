@@ -11,7 +11,7 @@ public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
 {
     public IsoluxChartSettings()
     {
-        TextForAbcissa = Defaults.HorizontalAxisForIsoluxChart;
+        TextForAbscissa = Defaults.HorizontalAxisForIsoluxChart;
         TextForMajorAxis = Defaults.VerticalAxisForIsoluxChart;
 
         XLength = 0;
@@ -38,7 +38,7 @@ public sealed class IsoluxChartSettings : Settings, IIsoluxChartSettings
         DefaultValuesAlreadyCalculated = false;
     }
 
-    public string TextForAbcissa { get; set; }
+    public string TextForAbscissa { get; set; }
 
     public string TextForMajorAxis { get; set; }
 

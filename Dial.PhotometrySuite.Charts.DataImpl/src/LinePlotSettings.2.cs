@@ -14,18 +14,18 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
         /// The three-argument-group constructors leave every minor-axis value at its default: zero
         /// limits, zero counts and a null caption.
         /// </summary>
-        protected LinePlotSettings(string textForAbcissa, double minLimitAbcissa, double maxLimitAbcissa, int stepCountAbcissa, int digitsAbcissa, int subStepCountAbcissa, string textForMajorAxis, double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis, int subStepCountMajorAxis)
+        protected LinePlotSettings(string textForAbscissa, double minLimitAbscissa, double maxLimitAbscissa, int stepCountAbscissa, int digitsAbscissa, int subStepCountAbscissa, string textForMajorAxis, double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis, int subStepCountMajorAxis)
         {
             // SampleColor and SamplePenWidth copy the base frame colour and coordinate-system
             // width at construction time. Changing those later does not update the sample values.
             SampleColor = FrameColor;
             SamplePenWidth = CoordSysWidth;
-            TextForAbcissa = textForAbcissa;
-            MinLimitAbcissa = minLimitAbcissa;
-            MaxLimitAbcissa = maxLimitAbcissa;
-            StepCountAbcissa = stepCountAbcissa;
-            SubStepCountAbcissa = subStepCountAbcissa;
-            DigitsAbcissa = digitsAbcissa;
+            TextForAbscissa = textForAbscissa;
+            MinLimitAbscissa = minLimitAbscissa;
+            MaxLimitAbscissa = maxLimitAbscissa;
+            StepCountAbscissa = stepCountAbscissa;
+            SubStepCountAbscissa = subStepCountAbscissa;
+            DigitsAbscissa = digitsAbscissa;
             TextForMajorAxis = textForMajorAxis;
             MinLimitMajorAxis = minLimitMajorAxis;
             MaxLimitMajorAxis = maxLimitMajorAxis;
@@ -43,7 +43,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
         /// matching the minor properties. The abscissa and major groups take digits before sub-step
         /// count instead.
         /// </summary>
-        protected LinePlotSettings(string textForAbcissa, double minLimitAbcissa, double maxLimitAbcissa, int stepCountAbcissa, int digitsAbcissa, int subStepCountAbcissa, string textForMajorAxis, double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis, int subStepCountMajorAxis, string textForMinorAxis, double minLimitMinorAxis, double maxLimitMinorAxis, int stepCountMinorAxis, int subStepCountMinorAxis, int digitsMinorAxis) : this(textForAbcissa, minLimitAbcissa, maxLimitAbcissa, stepCountAbcissa, digitsAbcissa, subStepCountAbcissa, textForMajorAxis, minLimitMajorAxis, maxLimitMajorAxis, stepCountMajorAxis, digitsMajorAxis, subStepCountMajorAxis)
+        protected LinePlotSettings(string textForAbscissa, double minLimitAbscissa, double maxLimitAbscissa, int stepCountAbscissa, int digitsAbscissa, int subStepCountAbscissa, string textForMajorAxis, double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis, int subStepCountMajorAxis, string textForMinorAxis, double minLimitMinorAxis, double maxLimitMinorAxis, int stepCountMinorAxis, int subStepCountMinorAxis, int digitsMinorAxis) : this(textForAbscissa, minLimitAbscissa, maxLimitAbscissa, stepCountAbscissa, digitsAbscissa, subStepCountAbscissa, textForMajorAxis, minLimitMajorAxis, maxLimitMajorAxis, stepCountMajorAxis, digitsMajorAxis, subStepCountMajorAxis)
         {
             TextForMinorAxis = textForMinorAxis;
             MinLimitMinorAxis = minLimitMinorAxis;
@@ -57,12 +57,12 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
 
         public double SamplePenWidth { get; set; }
 
-        public double MinLimitAbcissa { get; set; }
-        public double MaxLimitAbcissa { get; set; }
-        public int StepCountAbcissa { get; set; }
-        public int SubStepCountAbcissa { get; set; }
-        public int DigitsAbcissa { get; set; }
-        public string TextForAbcissa { get; set; }
+        public double MinLimitAbscissa { get; set; }
+        public double MaxLimitAbscissa { get; set; }
+        public int StepCountAbscissa { get; set; }
+        public int SubStepCountAbscissa { get; set; }
+        public int DigitsAbscissa { get; set; }
+        public string TextForAbscissa { get; set; }
 
         public double MinLimitMajorAxis { get; set; }
         public double MaxLimitMajorAxis { get; set; }

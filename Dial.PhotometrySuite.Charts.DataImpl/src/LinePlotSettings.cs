@@ -13,8 +13,8 @@ public class LinePlotSettings : Settings, ILinePlotSettings
     * Constructors
     ****************************************************************************/
 
-    protected LinePlotSettings(string textForAbcissa,
-        double minLimitAbcissa, double maxLimitAbcissa, int stepCountAbcissa, int digitsAbcissa, int subStepCountAbcissa,
+    protected LinePlotSettings(string textForAbscissa,
+        double minLimitAbscissa, double maxLimitAbscissa, int stepCountAbscissa, int digitsAbscissa, int subStepCountAbscissa,
         string textForMajorAxis,
         double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis,
         int subStepCountMajorAxis)
@@ -24,12 +24,12 @@ public class LinePlotSettings : Settings, ILinePlotSettings
         SampleColor = FrameColor;
         SamplePenWidth = CoordSysWidth;
 
-        TextForAbcissa = textForAbcissa;
-        MinLimitAbcissa = minLimitAbcissa;
-        MaxLimitAbcissa = maxLimitAbcissa;
-        StepCountAbcissa = stepCountAbcissa;
-        SubStepCountAbcissa = subStepCountAbcissa;
-        DigitsAbcissa = digitsAbcissa;
+        TextForAbscissa = textForAbscissa;
+        MinLimitAbscissa = minLimitAbscissa;
+        MaxLimitAbscissa = maxLimitAbscissa;
+        StepCountAbscissa = stepCountAbscissa;
+        SubStepCountAbscissa = subStepCountAbscissa;
+        DigitsAbscissa = digitsAbscissa;
 
         TextForMajorAxis = textForMajorAxis;
         MinLimitMajorAxis = minLimitMajorAxis;
@@ -47,15 +47,15 @@ public class LinePlotSettings : Settings, ILinePlotSettings
     /// When only the two-axis constructor is used, the minor-axis properties keep their type
     /// defaults.
     /// </summary>
-    protected LinePlotSettings(string textForAbcissa,
-        double minLimitAbcissa, double maxLimitAbcissa, int stepCountAbcissa, int digitsAbcissa, int subStepCountAbcissa,
+    protected LinePlotSettings(string textForAbscissa,
+        double minLimitAbscissa, double maxLimitAbscissa, int stepCountAbscissa, int digitsAbscissa, int subStepCountAbscissa,
         string textForMajorAxis,
         double minLimitMajorAxis, double maxLimitMajorAxis, int stepCountMajorAxis, int digitsMajorAxis,
         int subStepCountMajorAxis,
         string textForMinorAxis,
         double minLimitMinorAxis, double maxLimitMinorAxis, int stepCountMinorAxis, int subStepCountMinorAxis, int digitsMinorAxis)
-        : this(textForAbcissa,
-            minLimitAbcissa, maxLimitAbcissa, stepCountAbcissa, digitsAbcissa, subStepCountAbcissa,
+        : this(textForAbscissa,
+            minLimitAbscissa, maxLimitAbscissa, stepCountAbscissa, digitsAbscissa, subStepCountAbscissa,
             textForMajorAxis,
             minLimitMajorAxis, maxLimitMajorAxis, stepCountMajorAxis, digitsMajorAxis, subStepCountMajorAxis)
     {
@@ -74,17 +74,17 @@ public class LinePlotSettings : Settings, ILinePlotSettings
 
     public double SamplePenWidth { get; set; }
 
-    public double MinLimitAbcissa { get; set; }
+    public double MinLimitAbscissa { get; set; }
 
-    public double MaxLimitAbcissa { get; set; }
+    public double MaxLimitAbscissa { get; set; }
 
-    public int StepCountAbcissa { get; set; }
+    public int StepCountAbscissa { get; set; }
 
-    public int SubStepCountAbcissa { get; set; }
+    public int SubStepCountAbscissa { get; set; }
 
-    public int DigitsAbcissa { get; set; }
+    public int DigitsAbscissa { get; set; }
 
-    public string TextForAbcissa { get; set; }
+    public string TextForAbscissa { get; set; }
 
     public double MinLimitMajorAxis { get; set; }
 

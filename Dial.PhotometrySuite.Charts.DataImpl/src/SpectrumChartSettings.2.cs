@@ -17,7 +17,7 @@ namespace Dial.PhotometrySuite.Charts.DataImpl
         /// Same axis ranges as the default constructor, with only the captions and fill choice
         /// supplied.
         /// </summary>
-        public SpectrumChartSettings(string textForAbcissa, string textForMajorAxis, bool fillCurve) : base(textForAbcissa, 380, 780, 20, 0, 1, textForMajorAxis, 0, 1, 6, 1, 2)
+        public SpectrumChartSettings(string textForAbscissa, string textForMajorAxis, bool fillCurve) : base(textForAbscissa, 380, 780, 20, 0, 1, textForMajorAxis, 0, 1, 6, 1, 2)
         {
             FillCurve = fillCurve;
         }

@@ -20,7 +20,7 @@ public sealed class SpectrumChartSettings : LinePlotSettings, ISpectrumChartSett
     /// <summary>
     /// Same axis ranges as the default. Only the labels and the fill choice differ.
     /// </summary>
-    public SpectrumChartSettings(string textForAbcissa, string textForMajorAxis, bool fillCurve) : base(textForAbcissa,
+    public SpectrumChartSettings(string textForAbscissa, string textForMajorAxis, bool fillCurve) : base(textForAbscissa,
         380, 780, 20, 0, 1,
         textForMajorAxis, 0, 1, 6, 1, 2)
     {

@@ -8,12 +8,12 @@ namespace Dial.PhotometrySuite.Charts.DataInterface
     public interface ILinePlotSettings : ISettings
     {
         double SamplePenWidth { get; set; }
-        double MinLimitAbcissa { get; set; }
-        double MaxLimitAbcissa { get; set; }
-        int StepCountAbcissa { get; set; }
-        int SubStepCountAbcissa { get; set; }
-        int DigitsAbcissa { get; set; }
-        string TextForAbcissa { get; set; }
+        double MinLimitAbscissa { get; set; }
+        double MaxLimitAbscissa { get; set; }
+        int StepCountAbscissa { get; set; }
+        int SubStepCountAbscissa { get; set; }
+        int DigitsAbscissa { get; set; }
+        string TextForAbscissa { get; set; }
         double MinLimitMajorAxis { get; set; }
         double MaxLimitMajorAxis { get; set; }
         int StepCountMajorAxis { get; set; }

@@ -54,11 +54,11 @@ namespace Dial.PhotometrySuite.Core
         }
 
         /// <summary>
-        /// A lamp's spectrum: emmisionValues[i] at wavelengths[i] nm, ascending.
+        /// A lamp's spectrum: emissionValues[i] at wavelengths[i] nm, ascending.
         /// </summary>
-        public static ISpectrumImmutable CreateSpectrum(double[] wavelengths, double[] emmisionValues)
+        public static ISpectrumImmutable CreateSpectrum(double[] wavelengths, double[] emissionValues)
         {
-            return new Spectrum(wavelengths, emmisionValues);
+            return new Spectrum(wavelengths, emissionValues);
         }
 
         public static ICalculationGrid CreateCalculationGrid(double xLength, double yLength, int xCount, int yCount)

@@ -197,7 +197,7 @@ namespace Dial.Tests.Charts
             var peak = curve.OrderBy(p => p.Y).First();
             Assert.Equal((0, (580 - 380) / 400.0), (peak.Y, InGrid(svg, peak.X, peak.Y).X), new ToleranceComparer(0.005));
             Assert.Equal(fill, svg.Contains("url(#Spectrum)"));
-            Assert.Contains(settings.TextForAbcissa, Texts(svg));
+            Assert.Contains(settings.TextForAbscissa, Texts(svg));
         }
 
         [Theory]
@@ -227,7 +227,7 @@ namespace Dial.Tests.Charts
             var svg = Svg(ChartModule.Charts.CreateRfRgChart(LedSpectrum(), settings, 85, 102));
 
             var (x, y) = InGrid(svg, Marker(svg, "rgb(255, 0, 0)").X, Marker(svg, "rgb(255, 0, 0)").Y);
-            Assert.Equal(((85 - settings.MinLimitAbcissa) / (settings.MaxLimitAbcissa - settings.MinLimitAbcissa), (102 - settings.MinLimitMajorAxis) / (settings.MaxLimitMajorAxis - settings.MinLimitMajorAxis)), (x, y), new ToleranceComparer(0.005));
+            Assert.Equal(((85 - settings.MinLimitAbscissa) / (settings.MaxLimitAbscissa - settings.MinLimitAbscissa), (102 - settings.MinLimitMajorAxis) / (settings.MaxLimitMajorAxis - settings.MinLimitMajorAxis)), (x, y), new ToleranceComparer(0.005));
         }
 
         [Fact]

@@ -62,14 +62,14 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
 
     internal class Spectrum : ISpectrumImmutable
     {
-        public Spectrum(double[] wavelengths, double[] emmisionValues)
+        public Spectrum(double[] wavelengths, double[] emissionValues)
         {
             Wavelengths = wavelengths;
-            EmmisionValues = emmisionValues;
+            EmissionValues = emissionValues;
         }
 
         public double[] Wavelengths { get; }
-        public double[] EmmisionValues { get; }
+        public double[] EmissionValues { get; }
     }
 
     internal class Metadata : IMetadata

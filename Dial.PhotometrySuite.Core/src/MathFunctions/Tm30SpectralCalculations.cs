@@ -48,11 +48,11 @@ namespace Dial.PhotometrySuite.Core.MathFunctions
             {
                 if (w[i] == nm)
                 {
-                    return spectrum.EmmisionValues[i];
+                    return spectrum.EmissionValues[i];
                 }
                 if (w[i] > nm)
                 {
-                    return i == 0 ? 0 : spectrum.EmmisionValues[i - 1] + (spectrum.EmmisionValues[i] - spectrum.EmmisionValues[i - 1]) * (nm - w[i - 1]) / (w[i] - w[i - 1]);
+                    return i == 0 ? 0 : spectrum.EmissionValues[i - 1] + (spectrum.EmissionValues[i] - spectrum.EmissionValues[i - 1]) * (nm - w[i - 1]) / (w[i] - w[i - 1]);
                 }
             }
             return 0;

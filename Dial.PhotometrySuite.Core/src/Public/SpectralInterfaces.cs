@@ -4,12 +4,12 @@ using Dial.PhotometrySuite.Core.MathFunctions;
 namespace Dial.PhotometrySuite.Core.Public
 {
     /// <summary>
-    /// Relative spectral power of a lamp: EmmisionValues[i] at Wavelengths[i] nm, ascending.
+    /// Relative spectral power of a lamp: EmissionValues[i] at Wavelengths[i] nm, ascending.
     /// </summary>
     public interface ISpectrumImmutable
     {
         double[] Wavelengths { get; }
-        double[] EmmisionValues { get; }
+        double[] EmissionValues { get; }
     }
 
     /// <summary>

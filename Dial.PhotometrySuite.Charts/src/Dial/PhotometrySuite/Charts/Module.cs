@@ -190,10 +190,10 @@ namespace Dial.PhotometrySuite.Charts
             /// The spectrum settings take the axis titles and fill flag directly instead of a
             /// settings object.
             /// </summary>
-            public static ISpectrumChartSettings CreateForSpectrumChart(string textForAbcissa, string textForMajorAxis,
+            public static ISpectrumChartSettings CreateForSpectrumChart(string textForAbscissa, string textForMajorAxis,
                 bool fillCurve)
             {
-                return new SpectrumChartSettings(textForAbcissa, textForMajorAxis, fillCurve);
+                return new SpectrumChartSettings(textForAbscissa, textForMajorAxis, fillCurve);
             }
 
             public static IAnsiBinningChartSettings CreateForAnsiBinningChart()

@@ -16,18 +16,18 @@ namespace Dial.PhotometrySuite.Charts.Basics
 
         public ObservableCollection<LinePlotSample> Points { get; } = new ObservableCollection<LinePlotSample>();
 
-        public LinePlot(Axis majorAxis, Axis abcissa)
+        public LinePlot(Axis majorAxis, Axis abscissa)
         {
-            Abcissa = abcissa ?? throw new ArgumentNullException(nameof(abcissa));
+            Abscissa = abscissa ?? throw new ArgumentNullException(nameof(abscissa));
             MajorAxis = majorAxis ?? throw new ArgumentNullException(nameof(majorAxis));
         }
 
-        public LinePlot(Axis majorAxis, Axis minorAxis, Axis abcissa) : this(majorAxis, abcissa)
+        public LinePlot(Axis majorAxis, Axis minorAxis, Axis abscissa) : this(majorAxis, abscissa)
         {
             MinorAxis = minorAxis ?? throw new ArgumentNullException(nameof(minorAxis));
         }
 
-        public Axis Abcissa { get; }
+        public Axis Abscissa { get; }
         public Axis MajorAxis { get; }
         public Axis MinorAxis { get; }
 

@@ -128,8 +128,8 @@ namespace Dial.PhotometrySuite.Charts.Basics
             var sampleLocation = _canvas.ViewBoxHeight - vertAxisCentre - reservedHeight;
 
             RenderMajorAxisLegend(Plot.MajorAxis);
-            RenderAbcissaLegend(Plot.Abcissa);
-            _canvas.Childrens.Add(_gfx.Text(_settings.TextForAbcissa, horAxisCentre, sampleLocation,
+            RenderAbscissaLegend(Plot.Abscissa);
+            _canvas.Childrens.Add(_gfx.Text(_settings.TextForAbscissa, horAxisCentre, sampleLocation,
                 Aoi.Extension.Width, _centerLegendHugeStyle, false));
             _canvas.Childrens.Add(_gfx.Text(_settings.TextForMajorAxis, vertAxisCentre, Aoi.Centre.Y, Aoi.Extension.Height,
                 _centerLegendHugeStyle, true));
@@ -139,7 +139,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
         {
             // Axis units to pixels. For example, a width of 400 px over a range of 100 gives 4 px
             // per unit. A zero range makes the factor infinite.
-            var xFactor = Aoi.Extension.Width / Plot.Abcissa.Range;
+            var xFactor = Aoi.Extension.Width / Plot.Abscissa.Range;
             var yFactor = Aoi.Extension.Height / Plot.MajorAxis.Range;
 
             foreach (var sample in Plot.Points)
@@ -148,7 +148,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
 
                 // The position is computed before the Hidden check, but hidden samples draw
                 // nothing.
-                var x = Aoi.Origin.X + Convert.ToInt32((sample.X - Plot.Abcissa.MinLimit) * xFactor);
+                var x = Aoi.Origin.X + Convert.ToInt32((sample.X - Plot.Abscissa.MinLimit) * xFactor);
                 // Screen y grows downwards, so the value is flipped against the area height. For
                 // example, height 400, range 100, minimum 0 and Y = 25 give 400 - 100 = 300.
                 var y = Aoi.Extension.Height - Convert.ToInt32((sample.Y - Plot.MajorAxis.MinLimit) * yFactor);
@@ -193,7 +193,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
                     _gfx.Line(Aoi.LeftCorner.X, y, Aoi.RightCorner.X, y, thinGreyPen));
             }
 
-            nSteps = Plot.Abcissa.StepCount * Plot.Abcissa.Substeps;
+            nSteps = Plot.Abscissa.StepCount * Plot.Abscissa.Substeps;
             stepWidth = Aoi.Extension.Width / (nSteps * 1.0);
             for (var i = 0; i <= nSteps; i++)
             {
@@ -205,11 +205,11 @@ namespace Dial.PhotometrySuite.Charts.Basics
 
         public Point2D[] GetPointsForCurve(Curve curve)
         {
-            var xFactor = Aoi.Extension.Width / Plot.Abcissa.Range;
+            var xFactor = Aoi.Extension.Width / Plot.Abscissa.Range;
             var yFactor = Aoi.Extension.Height / Plot.MajorAxis.Range;
 
             // Uses the same mapping as RenderPoints, so curves and sample markers line up.
-            var points = curve.Samples.Select(s => new { s, x = Aoi.Origin.X + Convert.ToInt32((s.X - Plot.Abcissa.MinLimit) * xFactor) }).Select(
+            var points = curve.Samples.Select(s => new { s, x = Aoi.Origin.X + Convert.ToInt32((s.X - Plot.Abscissa.MinLimit) * xFactor) }).Select(
                 a => new { a, y = Aoi.Extension.Height - Convert.ToInt32((a.s.Y - Plot.MajorAxis.MinLimit) * yFactor) })
                 .Select(a => new Point2D(a.a.x, a.y));
             return points.ToArray();
@@ -242,15 +242,15 @@ namespace Dial.PhotometrySuite.Charts.Basics
             }
         }
 
-        void RenderAbcissaLegend(Axis abcissa)
+        void RenderAbscissaLegend(Axis abscissa)
         {
-            var xStepFactor = (double)Aoi.Extension.Width / Plot.Abcissa.StepCount;
-            var abcissaWidth = abcissa.Range / abcissa.StepCount;
+            var xStepFactor = (double)Aoi.Extension.Width / Plot.Abscissa.StepCount;
+            var abscissaWidth = abscissa.Range / abscissa.StepCount;
 
             // There are StepCount + 1 labels, one at each grid line including both ends.
-            for (var i = 0; i < abcissa.StepCount + 1; i++)
+            for (var i = 0; i < abscissa.StepCount + 1; i++)
             {
-                var sampleLabel = string.Format(CultureInfo.InvariantCulture, $"{{0:F{abcissa.Digits}}}", abcissa.MinLimit + abcissaWidth * i);
+                var sampleLabel = string.Format(CultureInfo.InvariantCulture, $"{{0:F{abscissa.Digits}}}", abscissa.MinLimit + abscissaWidth * i);
                 // Labels sit 1.5 frame distances below the plot area.
                 var y = Aoi.Extension.Height + (1.5) * (this._chart.FrameDistance);
                 var x = i * xStepFactor + Aoi.Origin.X;
@@ -261,7 +261,7 @@ namespace Dial.PhotometrySuite.Charts.Basics
                 {
                     _canvas.Childrens.Add(_gfx.Text(sampleLabel, x, y, x, _leftLegendStyle));
                 }
-                else if (i == abcissa.StepCount)
+                else if (i == abscissa.StepCount)
                 {
                     _canvas.Childrens.Add(_gfx.Text(sampleLabel, Aoi.RightCorner.X, y, x, _rightLegendStyle));
                 }

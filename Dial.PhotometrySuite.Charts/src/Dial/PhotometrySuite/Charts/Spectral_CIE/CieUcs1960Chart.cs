@@ -153,11 +153,11 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                            c.Y,
                                            SKColors.Transparent));
             }
-            var abcissa  = new Axis(0,
+            var abscissa  = new Axis(0,
                                     0.7,
                                     7,
                                     5,
-                                    _settings.TextForAbcissa);
+                                    _settings.TextForAbscissa);
             var ordinate = new Axis(0,
                                     0.4,
                                     8,
@@ -166,7 +166,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                     2);
             // The constructor takes the ordinate first; the samples are still added as (u, v)
             // pairs.
-            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abscissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,

@@ -34,18 +34,18 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
             }
             // Here u' runs 0 to 0.7 and v' runs 0 to 0.6, matching the ranges sampled in
             // CreateBackground.
-            var abcissa  = new Axis(0,
+            var abscissa  = new Axis(0,
                                     0.7,
                                     7,
                                     7,
-                                    UcsSettings.TextForAbcissa);
+                                    UcsSettings.TextForAbscissa);
             var ordinate = new Axis(0,
                                     0.6,
                                     6,
                                     8,
                                     UcsSettings.TextForMajorAxis,
                                     2);
-            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abscissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,

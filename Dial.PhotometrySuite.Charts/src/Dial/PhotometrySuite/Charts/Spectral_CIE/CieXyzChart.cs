@@ -129,12 +129,12 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
             // The axis limits are configurable, but the background always covers x from 0 to 0.8
             // and y from 0 to 0.9. The fill only lines up with the outline when the settings use
             // those same limits.
-            var abcissa  = new Axis(_settings.MinLimitAbcissa,
-                                    _settings.MaxLimitAbcissa,
-                                    _settings.StepCountAbcissa,
-                                    _settings.SubStepCountAbcissa,
-                                    _settings.TextForAbcissa,
-                                    _settings.DigitsAbcissa);
+            var abscissa  = new Axis(_settings.MinLimitAbscissa,
+                                    _settings.MaxLimitAbscissa,
+                                    _settings.StepCountAbscissa,
+                                    _settings.SubStepCountAbscissa,
+                                    _settings.TextForAbscissa,
+                                    _settings.DigitsAbscissa);
             var ordinate = new Axis(_settings.MinLimitMajorAxis,
                                     _settings.MaxLimitMajorAxis,
                                     _settings.StepCountMajorAxis,
@@ -142,7 +142,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE {
                                     _settings.TextForMajorAxis,
                                     _settings.DigitsMajorAxis);
             // The constructor takes the ordinate first; the samples are still (x, y).
-            var coordSys = new LinePlot(ordinate, abcissa); //Transposed
+            var coordSys = new LinePlot(ordinate, abscissa); //Transposed
 
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(Settings.CoordSysWidth,
                                                             SKColors.Transparent,

@@ -135,18 +135,18 @@ namespace Dial.PhotometrySuite.Charts.Spectral_CIE
             // Reciprocal of the peak, so the largest emission value plots as 1. Example: a peak of
             // 2.5 gives a factor of 0.4. An all-zero spectrum yields infinity here, and an empty
             // one makes Max throw.
-            double normalisingFactor = 1 / spec.EmmisionValues.Max();
+            double normalisingFactor = 1 / spec.EmissionValues.Max();
 
             for (int i = 0; i < spec.Wavelengths.Length; i++)
             {
-                emissionValues.Add(new LinePlotSample(spec.Wavelengths[i], spec.EmmisionValues[i] * normalisingFactor, _settings.FrameFillColor, SampleVisualisation.NoOption));
+                emissionValues.Add(new LinePlotSample(spec.Wavelengths[i], spec.EmissionValues[i] * normalisingFactor, _settings.FrameFillColor, SampleVisualisation.NoOption));
             }
 
-            Axis abscissa = new Axis(_settings.MinLimitAbcissa,
-                                        _settings.MaxLimitAbcissa,
-                                         _settings.StepCountAbcissa,
-                                         _settings.TextForAbcissa,
-                                         _settings.DigitsAbcissa,
+            Axis abscissa = new Axis(_settings.MinLimitAbscissa,
+                                        _settings.MaxLimitAbscissa,
+                                         _settings.StepCountAbscissa,
+                                         _settings.TextForAbscissa,
+                                         _settings.DigitsAbscissa,
                                          ScaleMode.Automatic);
 
             LinePlot plot = new LinePlot(new Axis(

@@ -126,9 +126,9 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
 
         private LinePlot CreatePlot()
         {
-            var abcissa = new Axis(_settings.MinLimitAbcissa, _settings.MaxLimitAbcissa, _settings.StepCountAbcissa, _settings.SubStepCountAbcissa, _settings.TextForAbcissa, _settings.DigitsAbcissa);
+            var abscissa = new Axis(_settings.MinLimitAbscissa, _settings.MaxLimitAbscissa, _settings.StepCountAbscissa, _settings.SubStepCountAbscissa, _settings.TextForAbscissa, _settings.DigitsAbscissa);
             var ordinate = new Axis(_settings.MinLimitMajorAxis, _settings.MaxLimitMajorAxis, _settings.StepCountMajorAxis, _settings.SubStepCountMajorAxis, _settings.TextForMajorAxis, _settings.DigitsMajorAxis);
-            var plot = new LinePlot(ordinate, abcissa);
+            var plot = new LinePlot(ordinate, abscissa);
             var cie = Data.Cie15SpectralCalculations;
 
             foreach (var q in Quadrangles)

@@ -159,11 +159,11 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
 
         private LinePlot CreatePlot()
         {
-            var axisAbcissa = new Axis(_settings.MinLimitAbcissa,
-                                       _settings.MaxLimitAbcissa,
-                                       _settings.StepCountAbcissa,
-                                       _settings.TextForAbcissa,
-                                       _settings.DigitsAbcissa,
+            var axisAbscissa = new Axis(_settings.MinLimitAbscissa,
+                                       _settings.MaxLimitAbscissa,
+                                       _settings.StepCountAbscissa,
+                                       _settings.TextForAbscissa,
+                                       _settings.DigitsAbscissa,
                                        ScaleMode.Automatic);
 
             var linePlot = new LinePlot(new Axis(_settings.MinLimitMajorAxis,
@@ -172,7 +172,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
                                                  _settings.TextForMajorAxis,
                                                  _settings.DigitsMajorAxis,
                                                  ScaleMode.Automatic),
-                                        axisAbcissa);
+                                        axisAbscissa);
 
             // Any style other than AbsoluteGamut or TestCoordinates falls back to the normalised
             // gamut.

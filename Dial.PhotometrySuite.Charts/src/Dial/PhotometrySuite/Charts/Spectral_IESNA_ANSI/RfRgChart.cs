@@ -141,11 +141,11 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
             activeColourUnit.Add(new LinePlotSample(60, 140, testUnitColour));
             activeColourUnit.Add(new LinePlotSample(100, 140, testUnitColour));
 
-            var axisAbcissa = new Axis(_settings.MinLimitAbcissa,
-                                       _settings.MaxLimitAbcissa,
-                                       _settings.StepCountAbcissa,
-                                       _settings.TextForAbcissa,
-                                       _settings.DigitsAbcissa,
+            var axisAbscissa = new Axis(_settings.MinLimitAbscissa,
+                                       _settings.MaxLimitAbscissa,
+                                       _settings.StepCountAbscissa,
+                                       _settings.TextForAbscissa,
+                                       _settings.DigitsAbscissa,
                                        ScaleMode.Automatic);
 
             var linePlot = new LinePlot(new Axis(_settings.MinLimitMajorAxis,
@@ -154,7 +154,7 @@ namespace Dial.PhotometrySuite.Charts.Spectral_IESNA_ANSI
                                                  _settings.TextForMajorAxis,
                                                  _settings.DigitsMajorAxis,
                                                  ScaleMode.Automatic),
-                                        axisAbcissa);
+                                        axisAbscissa);
 
             // Width 0 and a transparent stroke give the areas a fill only, with no outline.
             var strokeAndFillStyle = Gfx.StrokeAndFillStyle(0, SKColors.Transparent,
