@@ -147,7 +147,7 @@ namespace Dial.PhotometrySuite.Core.BaseFormat
             }
 
             var step = angles[1] - angles[0];
-            return angles.Skip(1).Select((a, i) => a - angles[i]).All(d => Math.Abs(d - step) < Std.PercentageTreshold) ? step : 0;
+            return angles.Skip(1).Select((a, i) => a - angles[i]).All(d => Math.Abs(d - step) < Std.PercentageThreshold) ? step : 0;
         }
 
         /// <summary>

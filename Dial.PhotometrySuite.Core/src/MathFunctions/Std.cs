@@ -22,7 +22,7 @@ namespace Dial.PhotometrySuite.Core.MathFunctions
         public const double DefaultMaxIntensity = 100.0;
 
         /// <summary>Tolerance when angles or values are compared.</summary>
-        public const double PercentageTreshold = 0.01;
+        public const double PercentageThreshold = 0.01;
 
         /// <summary>Relative intensities are given per 1000 lm of lamp flux (cd/klm).</summary>
         public const double ReferenceFlux = 1000.0;

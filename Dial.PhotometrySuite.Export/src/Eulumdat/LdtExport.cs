@@ -161,20 +161,20 @@ namespace Dial.PhotometrySuite.Export.Eulumdat
 			var cStart = 3 * Data.CCount / 4;
 			
 			// Check if rounding produces much more accurate turning point
-			var idx = Array.FindIndex(Data.CAngles, a =>  { return Math.Abs(a - Std.C90Degree) < Std.PercentageTreshold; });
+			var idx = Array.FindIndex(Data.CAngles, a =>  { return Math.Abs(a - Std.C90Degree) < Std.PercentageThreshold; });
 			// The first angle within the threshold replaces the even-spacing guess.
 			if (idx > -1)
 			{
 				cEnd = idx;
 			}
 
-			idx = Array.FindIndex(Data.CAngles, a => { return Math.Abs(a - Std.C180Degree) < Std.PercentageTreshold; });
+			idx = Array.FindIndex(Data.CAngles, a => { return Math.Abs(a - Std.C180Degree) < Std.PercentageThreshold; });
 			if (idx > -1)
 			{
 				cMiddle = idx;
 			}
 
-			idx = Array.FindIndex(Data.CAngles, a => { return Math.Abs(a - Std.C270Degree) < Std.PercentageTreshold; });
+			idx = Array.FindIndex(Data.CAngles, a => { return Math.Abs(a - Std.C270Degree) < Std.PercentageThreshold; });
 			if (idx > -1)
 			{
 				cStart = idx;

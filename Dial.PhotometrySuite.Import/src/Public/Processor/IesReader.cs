@@ -70,12 +70,12 @@ namespace Dial.PhotometrySuite.Import.Public.Processor
             var first = hAngles[0];
             var last = hAngles[^1];
             var symmetry = cCount == 1 ? LdtSymmetry.Rotational
-                : first.IsZero() && Math.Abs(last - Std.C90Degree) < Std.PercentageTreshold ? LdtSymmetry.QuadrantalPlanes
-                : first.IsZero() && Math.Abs(last - Std.C180Degree) < Std.PercentageTreshold ? LdtSymmetry.HorizontalPlanes
-                : Math.Abs(first - Std.C90Degree) < Std.PercentageTreshold && Math.Abs(last - Std.C270Degree) < Std.PercentageTreshold ? LdtSymmetry.C90ToC270
+                : first.IsZero() && Math.Abs(last - Std.C90Degree) < Std.PercentageThreshold ? LdtSymmetry.QuadrantalPlanes
+                : first.IsZero() && Math.Abs(last - Std.C180Degree) < Std.PercentageThreshold ? LdtSymmetry.HorizontalPlanes
+                : Math.Abs(first - Std.C90Degree) < Std.PercentageThreshold && Math.Abs(last - Std.C270Degree) < Std.PercentageThreshold ? LdtSymmetry.C90ToC270
                 : LdtSymmetry.None;
             var cAngles = symmetry == LdtSymmetry.Rotational ? new[] { 0.0 }
-                : symmetry == LdtSymmetry.None ? hAngles.Where(a => a < 360 - Std.PercentageTreshold).ToArray()
+                : symmetry == LdtSymmetry.None ? hAngles.Where(a => a < 360 - Std.PercentageThreshold).ToArray()
                 : Symmetry.FullAngles(hAngles, symmetry);
             values = Symmetry.Expand(cAngles, hAngles, values, gCount, symmetry);
 
